@@ -1,0 +1,113 @@
+using PELDEBEX.Client.Access.Proxy;
+using PELDEBEX.Client.Framework;
+using PELDEBEX.Client.Framework.Business;
+using PELDEBEX.Client.Framework.Documents;
+using PELDEBEX.Client.Framework.Documents.DocumentDepot.EventArgs;
+using PELDEBEX.Client.Framework.Main.BusinessPanel;
+using PELDEBEX.Client.Framework.Main.BusinessPanel.EventArgs;
+using PELDEBEX.Client.Framework.Main.ContentPanel.EventArgs;
+using PELDEBEX.ServerCluster.Document;
+using PELDEBEX.ServerCluster.Object;
+using System.Collections.Generic;
+using System.Timers;
+
+namespace PELDEBEX.Client.Entity;
+
+public class MSWordQueue
+{
+    public const int AcquireLockTimeout = 10000;
+    private static MSWordQueue s_MSWordQueue;
+    private readonly System.Threading.ReaderWriterLock mReaderWriterLock;
+    private readonly Queue<MSWordQueueItem> mQueue;
+    private readonly Timer mTimer;
+
+    private MSWordQueue()
+    {
+        mQueue = new Queue<MSWordQueueItem>();
+        mTimer = new Timer(1000);
+        mReaderWriterLock = new System.Threading.ReaderWriterLock();
+        mTimer.Elapsed += OnTimedEvent;
+        mTimer.Start();
+    }
+
+    public static MSWordQueue InstanceOf()
+    {
+        if (s_MSWordQueue == null)
+            s_MSWordQueue = new MSWordQueue();
+        return s_MSWordQueue;
+    }
+
+    private void OnTimedEvent(object sender, ElapsedEventArgs args)
+    {
+        mReaderWriterLock.AcquireReaderLock(AcquireLockTimeout);
+        try
+        {
+            mTimer.Stop();
+            while (mQueue.Count > 0)
+            {
+                MSWordQueueItem queueItem = mQueue.Dequeue();
+                if (queueItem != null)
+                {
+                    if (queueItem.GetType() == typeof (MSWordQueueItem))
+                        AssociateDocument(queueItem.EntityItem, queueItem.Filename);
+                    else if (queueItem.GetType() == typeof (MSWordQueueItemProjectMember))
+                    {
+                        MSWordQueueItemProjectMember queueItemProjectMember = (MSWordQueueItemProjectMember) queueItem;
+                        AssociateProjectDocument(queueItemProjectMember.EntityItem, queueItemProjectMember.Project, queueItemProjectMember.Filename);
+                    }
+                }
+            }
+
+            mTimer.Start();
+        }
+        finally
+        {
+            mReaderWriterLock.ReleaseReaderLock();
+        }
+    }
+
+    public void Enqueque(MSWordQueueItem queueItem)
+    {
+        mReaderWriterLock.AcquireReaderLock(AcquireLockTimeout);
+        try
+        {
+            mQueue.Enqueue(queueItem);
+        }
+        finally
+        {
+            mReaderWriterLock.ReleaseReaderLock();
+        }
+    }
+
+    private void AssociateDocument(IEntityItem entityItem, string filename)
+    {
+        string[] filelst = new string[]{filename};
+        FolderShort folderShort = ServerProvider.Server.FolderDB.FolderRoot(new PELDEBEX.ServerCluster.Object.Entity(entityItem.EntityType, entityItem.Id));
+        AssociateEventArgs associateEventArgs = new AssociateEventArgs((object) filelst, entityItem, entityItem.Name, folderShort, (DevExpress.XtraTreeList.Nodes.TreeListNode) null);
+        associateEventArgs.IfSkipConfirm = false;
+        associateEventArgs.PreferCurrentFolder = true;
+        if (ModuleInfoCollection.InstanceOf()[l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(18300)].PrimaryModule == null)
+        {
+            CurrentContentArgs e1 = new CurrentContentArgs(ItemType.Module);
+            Actions.PerformAction(l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(18402), l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(18490), (object) this, (System.EventArgs) e1);
+        }
+        Actions.PerformAction(l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(18300), l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(18574), (object) this, (System.EventArgs) associateEventArgs);
+    }
+
+    private void AssociateProjectDocument(IEntityItem entityItem, ProjectItem project, string filename)
+    {
+        string[] filelst = new string[]{filename};
+        FolderShort folderShort = ServerProvider.Server.FolderDB.FolderRoot(new PELDEBEX.ServerCluster.Object.Entity(project.EntityType, project.Id));
+        AssociateEventArgs associateEventArgs = new AssociateEventArgs((object) filelst, (IEntityItem) project, project.Name, folderShort, (DevExpress.XtraTreeList.Nodes.TreeListNode) null);
+        associateEventArgs.IfSkipConfirm = false;
+        associateEventArgs.PreferCurrentFolder = true;
+        System.EventArgs selectArgs = new SelectItemsArgs(EntityType.Project, (IList<IEntityItem>) new IEntityItem[]{project});
+        Actions.PerformAction(l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(2746), l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(5296), (object) this, selectArgs);
+        if (ModuleInfoCollection.InstanceOf()[l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(18300)].PrimaryModule == null)
+        {
+            CurrentContentArgs e1 = new CurrentContentArgs(ItemType.Module);
+            Actions.PerformAction(l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(18402), l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(18490), (object) this, (System.EventArgs) e1);
+        }
+        Actions.PerformAction(l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(18300), l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(18574), (object) this, (System.EventArgs) associateEventArgs);
+    }
+}

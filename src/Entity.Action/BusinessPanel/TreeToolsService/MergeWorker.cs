@@ -1,0 +1,55 @@
+using PELDEBEX.Client.Access.Cache.Shared;
+using PELDEBEX.Client.Access.Proxy;
+using PELDEBEX.Client.Framework.Business;
+using PELDEBEX.Client.Framework.Main.BusinessPanel;
+using PELDEBEX.ServerCluster.Client;
+using PELDEBEX.Library.FormLibrary;
+using PELDEBEX.ServerCluster.Object;
+
+namespace PELDEBEX.Client.Entity;
+
+public class MergeWorker : PELDEBEX.Library.FormLibrary.AsyncWorker<System.Tuple<PELDEBEX.Client.Framework.Business.IEntityItem, System.Collections.Generic.IList<PELDEBEX.Client.Framework.Business.IEntityItem>>, bool>
+{
+    private readonly IClientImpl mIBaseServer;
+
+    protected override bool _Run(System.Tuple<PELDEBEX.Client.Framework.Business.IEntityItem, System.Collections.Generic.IList<PELDEBEX.Client.Framework.Business.IEntityItem>> data)
+    {
+        IEntityItem itemToBeMergeInto = data.Item1;
+        System.Collections.Generic.IList<IEntityItem> itemsToBeMerged = data.Item2;
+        System.Guid guid = System.Guid.Empty;
+        if (itemToBeMergeInto.EntityType == EntityType.Contact)
+            guid = mIBaseServer.ContactDB.MergeContacts(itemToBeMergeInto.Id, (System.Collections.Generic.IList<System.Guid>) System.Linq.Enumerable.ToList<System.Guid>(System.Linq.Enumerable.Select<IEntityItem, System.Guid>((System.Collections.Generic.IEnumerable<IEntityItem>) itemsToBeMerged, (System.Func<IEntityItem, System.Guid>) (e => e.Id))));
+        else if (itemToBeMergeInto.EntityType == EntityType.Company)
+            guid = mIBaseServer.CompanyDB.MergeCompanies(itemToBeMergeInto.Id, (System.Collections.Generic.IList<System.Guid>) System.Linq.Enumerable.ToList<System.Guid>(System.Linq.Enumerable.Select<IEntityItem, System.Guid>((System.Collections.Generic.IEnumerable<IEntityItem>) itemsToBeMerged, (System.Func<IEntityItem, System.Guid>) (e => e.Id))));
+        int waitSeconds = 0;
+        while (!(itemToBeMergeInto.EntityType == EntityType.Contact ? mIBaseServer.ContactDB.IsMergeContactsDone(guid) : itemToBeMergeInto.EntityType == EntityType.Company && mIBaseServer.CompanyDB.IsMergeCompaniesDone(guid)))
+        {
+            if (this.IfCancel)
+                return false;
+            if (waitSeconds < 5)
+                ++waitSeconds;
+            System.Threading.Thread.Sleep(System.TimeSpan.FromSeconds((double)waitSeconds));
+        }
+        if (itemToBeMergeInto.EntityType == EntityType.Contact)
+        {
+            ContactLong contactLong = mIBaseServer.ContactDB.Read(itemToBeMergeInto.Id);
+            ContactDB.UpdateCache((object) this, contactLong);
+        }
+        else if (itemToBeMergeInto.EntityType == EntityType.Company)
+        {
+            CompanyLong companyLong = mIBaseServer.CompanyDB.Read(itemToBeMergeInto.Id);
+            CompanyDB.UpdateCache((object) this, companyLong);
+        }
+        foreach (IEntityItem iEntityItem in (System.Collections.Generic.IEnumerable<IEntityItem>) itemsToBeMerged)
+        {
+            if (iEntityItem.EntityType == EntityType.Contact)
+                ContactDB.DeleteCache((object) this, iEntityItem.Id);
+            else if (iEntityItem.EntityType == EntityType.Company)
+                CompanyDB.DeleteCache((object) this, iEntityItem.Id);
+        }
+        return true;
+    }
+
+    public MergeWorker()
+        => mIBaseServer = ServerProvider.Server;
+}
