@@ -1,0 +1,10 @@
+namespace PELDEBEX.Client.Access.Proxy;
+
+/// <summary>
+/// The PELDEBEX server as the client sees it: one interface a table.
+/// </summary>
+public interface IClientImpl
+{
+    IContactDB ContactDB { get; }
+    ICompanyDB CompanyDB { get; }
+}

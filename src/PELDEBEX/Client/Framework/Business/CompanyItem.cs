@@ -1,0 +1,28 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using PELDEBEX.ServerCluster.Object;
+using PELDEBEX.ServerCluster.Property;
+
+namespace PELDEBEX.Client.Framework.Business;
+
+public class CompanyItem : EntityItem
+{
+    public CompanyItem(Guid id) : base(EntityType.Company, id)
+    {
+    }
+
+    public CompanyItem(CompanyLong companyLong) : this(companyLong.Company.Id)
+    {
+        Company company = companyLong.Company;
+        Name = company.Name;
+        OwnerId = company.OwnerId;
+        IfSystem = company.IfSystem;
+        DateAdded = company.DateAdded;
+        EmailAddresses = companyLong.EmailAddresses;
+        EmailAddress = EmailAddresses.FirstOrDefault(m => m.IsDefault)?.Email ?? EmailAddresses.FirstOrDefault()?.Email;
+    }
+
+    public string CompanyName => Name;
+    public IList<EmailAddress> EmailAddresses { get; set; } = new List<EmailAddress>();
+}

@@ -1,0 +1,27 @@
+using System;
+using PELDEBEX.ServerCluster.Object;
+
+namespace PELDEBEX.Client.Framework.Business;
+
+/// <summary>
+/// What every business item shares: its entity, owner and name.
+/// </summary>
+public abstract class EntityItem : IEntityItem, IOwnerBase
+{
+    protected EntityItem(EntityType entityType, Guid id)
+    {
+        EntityType = entityType;
+        Id = id;
+    }
+
+    public Guid Id { get; }
+    public EntityType EntityType { get; }
+    public virtual string Name { get; set; }
+    public bool IfSystem { get; set; }
+    public string EmailAddress { get; set; }
+    public Guid OwnerId { get; set; }
+    public DateTime DateAdded { get; set; }
+    public ServerCluster.Object.Entity Entity => new ServerCluster.Object.Entity(EntityType, Id);
+
+    public override string ToString() => Name;
+}

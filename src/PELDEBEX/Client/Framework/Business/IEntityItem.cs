@@ -1,0 +1,17 @@
+using System;
+using PELDEBEX.ServerCluster.Object;
+
+namespace PELDEBEX.Client.Framework.Business;
+
+/// <summary>
+/// An item the business panel lists: a contact, company, project, category...
+/// </summary>
+public interface IEntityItem
+{
+    Guid Id { get; }
+    EntityType EntityType { get; }
+    string Name { get; }
+    bool IfSystem { get; }
+    string EmailAddress { get; }
+    ServerCluster.Object.Entity Entity { get; }
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace PELDEBEX.Client.Framework.Business;
+
+public interface IOwnerBase
+{
+    Guid OwnerId { get; }
+}

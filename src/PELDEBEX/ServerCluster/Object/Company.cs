@@ -1,0 +1,13 @@
+using System;
+
+namespace PELDEBEX.ServerCluster.Object;
+
+[Serializable]
+public class Company
+{
+    public Guid Id { get; set; }
+    public Guid OwnerId { get; set; }
+    public bool IfSystem { get; set; }
+    public string Name { get; set; }
+    public DateTime DateAdded { get; set; }
+}

@@ -1,0 +1,12 @@
+using System;
+using System.Collections.Generic;
+using PELDEBEX.ServerCluster.Property;
+
+namespace PELDEBEX.ServerCluster.Object;
+
+[Serializable]
+public class CompanyLong
+{
+    public Company Company { get; set; } = new Company();
+    public List<EmailAddress> EmailAddresses { get; set; } = new List<EmailAddress>();
+}

@@ -1,0 +1,17 @@
+using System;
+
+namespace PELDEBEX.ServerCluster.Object;
+
+[Serializable]
+public class Contact
+{
+    public Guid Id { get; set; }
+    public Guid OwnerId { get; set; }
+    public bool IfSystem { get; set; }
+    public string Prefix { get; set; }
+    public string FirstName { get; set; }
+    public string MiddleName { get; set; }
+    public string LastName { get; set; }
+    public string JobTitle { get; set; }
+    public DateTime DateAdded { get; set; }
+}

@@ -1,0 +1,13 @@
+// Stand-in for the PELDEBEX server (not the real server): the data it starts from, read from Seed.xml.
+using System.Collections.Generic;
+using PELDEBEX.Client.Framework.Business;
+using PELDEBEX.ServerCluster.Object;
+
+namespace PELDEBEX.Stubs.Server;
+
+public class Seed
+{
+    public List<ContactLong> Contacts { get; set; } = new List<ContactLong>();
+    public List<CompanyLong> Companies { get; set; } = new List<CompanyLong>();
+    public List<EntityRelationItem> Relations { get; set; } = new List<EntityRelationItem>();
+}

@@ -1,0 +1,29 @@
+// Stand-in for the PELDEBEX server: the contact and company tables.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using PELDEBEX.Client.Access.Proxy;
+using PELDEBEX.ServerCluster.Object;
+
+namespace PELDEBEX.Stubs.Server;
+
+public partial class ServerStub : IContactDB, ICompanyDB
+{
+    ContactLong IContactDB.Read(Guid contactId) => Data.Contacts.FirstOrDefault(m => m.Contact.Id == contactId);
+
+    IList<ContactLong> IContactDB.LoadAll() => Data.Contacts.ToList();
+
+    Guid IContactDB.MergeContacts(Guid mergeToId, IList<Guid> mergeIds) =>
+        Merge(EntityType.Contact, mergeToId, mergeIds, id => Data.Contacts.RemoveAll(m => m.Contact.Id == id));
+
+    bool IContactDB.IsMergeContactsDone(Guid mergeId) => m_doneMerges.Contains(mergeId);
+
+    CompanyLong ICompanyDB.Read(Guid companyId) => Data.Companies.FirstOrDefault(m => m.Company.Id == companyId);
+
+    IList<CompanyLong> ICompanyDB.LoadAll() => Data.Companies.ToList();
+
+    Guid ICompanyDB.MergeCompanies(Guid mergeToId, IList<Guid> mergeIds) =>
+        Merge(EntityType.Company, mergeToId, mergeIds, id => Data.Companies.RemoveAll(m => m.Company.Id == id));
+
+    bool ICompanyDB.IsMergeCompaniesDone(Guid mergeId) => m_doneMerges.Contains(mergeId);
+}
