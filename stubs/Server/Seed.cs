@@ -7,6 +7,8 @@ namespace PELDEBEX.Stubs.Server;
 
 public class Seed
 {
+    public List<User> Users { get; set; } = new List<User>();
+    public List<Permission> Permissions { get; set; } = new List<Permission>();
     public List<ContactLong> Contacts { get; set; } = new List<ContactLong>();
     public List<CompanyLong> Companies { get; set; } = new List<CompanyLong>();
     public List<EntityRelationItem> Relations { get; set; } = new List<EntityRelationItem>();

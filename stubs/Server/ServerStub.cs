@@ -24,6 +24,8 @@ public partial class ServerStub : IClientImpl
 
     public IContactDB ContactDB => this;
     public ICompanyDB CompanyDB => this;
+    public IUserDB UserDB => this;
+    public IPermissionDB PermissionDB => this;
 
     /// <summary>Loads Seed.xml from beside the assembly.</summary>
     public static ServerStub FromSeedFile(string path = null)

@@ -54,7 +54,7 @@ public class DuplicateServiceTests
         await service.MergeDuplicateItems(kept, group.EntityItems);
 
         Assert.Empty(await service.FindDuplicateItems());
-        Assert.Single(server.Data.Companies, m => m.Company.Name.Equals("acme ltd", StringComparison.OrdinalIgnoreCase));
+        Assert.Single(server.Data.Companies, m => m.Company.CompanyName.Equals("acme ltd", StringComparison.OrdinalIgnoreCase));
         Assert.Contains(server.Data.Relations, m => m.RightId == kept.Id && m.RelationType == EntityRelationType.Work);
     }
 }

@@ -8,6 +8,6 @@ public class Company
     public Guid Id { get; set; }
     public Guid OwnerId { get; set; }
     public bool IfSystem { get; set; }
-    public string Name { get; set; }
+    public string CompanyName { get; set; }
     public DateTime DateAdded { get; set; }
 }

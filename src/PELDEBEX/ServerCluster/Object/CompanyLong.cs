@@ -9,4 +9,6 @@ public class CompanyLong
 {
     public Company Company { get; set; } = new Company();
     public List<EmailAddress> EmailAddresses { get; set; } = new List<EmailAddress>();
+    public List<PostAddress> PostAddresses { get; set; } = new List<PostAddress>();
+    public List<PhoneNumber> PhoneNumbers { get; set; } = new List<PhoneNumber>();
 }

@@ -9,4 +9,6 @@ public class ContactLong
 {
     public Contact Contact { get; set; } = new Contact();
     public List<EmailAddress> EmailAddresses { get; set; } = new List<EmailAddress>();
+    public List<PostAddress> PostAddresses { get; set; } = new List<PostAddress>();
+    public List<PhoneNumber> PhoneNumbers { get; set; } = new List<PhoneNumber>();
 }

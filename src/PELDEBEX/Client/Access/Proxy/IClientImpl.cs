@@ -7,4 +7,6 @@ public interface IClientImpl
 {
     IContactDB ContactDB { get; }
     ICompanyDB CompanyDB { get; }
+    IUserDB UserDB { get; }
+    IPermissionDB PermissionDB { get; }
 }

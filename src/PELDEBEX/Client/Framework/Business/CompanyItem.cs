@@ -15,7 +15,7 @@ public class CompanyItem : EntityItem
     public CompanyItem(CompanyLong companyLong) : this(companyLong.Company.Id)
     {
         Company company = companyLong.Company;
-        Name = company.Name;
+        Name = company.CompanyName;
         OwnerId = company.OwnerId;
         IfSystem = company.IfSystem;
         DateAdded = company.DateAdded;

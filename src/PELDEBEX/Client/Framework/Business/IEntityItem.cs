@@ -6,7 +6,7 @@ namespace PELDEBEX.Client.Framework.Business;
 /// <summary>
 /// An item the business panel lists: a contact, company, project, category...
 /// </summary>
-public interface IEntityItem
+public interface IEntityItem : IOwnerBase
 {
     Guid Id { get; }
     EntityType EntityType { get; }

@@ -1,0 +1,33 @@
+using System.Collections.Generic;
+
+namespace PELDEBEX.Client.Framework;
+
+/// <summary>
+/// The modules loaded in the client, by key.
+/// </summary>
+public class ModuleInfoCollection
+{
+    private static readonly ModuleInfoCollection m_instance = new ModuleInfoCollection();
+    private readonly Dictionary<string, ModuleInfo> m_modules = new Dictionary<string, ModuleInfo>();
+
+    public static ModuleInfoCollection InstanceOf() => m_instance;
+
+    /// <summary>The module loaded under the key, or null.</summary>
+    public ModuleInfo this[string key]
+    {
+        get
+        {
+            lock (m_modules) return m_modules.TryGetValue(key, out ModuleInfo info) ? info : null;
+        }
+    }
+
+    public void Register(string key, IModule module)
+    {
+        lock (m_modules) m_modules[key] = new ModuleInfo(key, module);
+    }
+
+    public void Unregister(string key)
+    {
+        lock (m_modules) m_modules.Remove(key);
+    }
+}

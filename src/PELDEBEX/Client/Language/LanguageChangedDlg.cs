@@ -1,0 +1,3 @@
+namespace PELDEBEX.Client.Language;
+
+public delegate void LanguageChangedDlg(object sender, string language);

@@ -1,0 +1,8 @@
+namespace PELDEBEX.Library.FormLibrary;
+
+public enum AsyncRequestStatus
+{
+    Status,
+    Completed,
+    Canceled
+}

@@ -1,0 +1,7 @@
+namespace PELDEBEX.ServerCluster.License;
+
+public enum ClientFeatureType
+{
+    CustomizeFunction,
+    WordTemplate
+}
