@@ -27,12 +27,13 @@ public abstract class AsyncWorker<TIn, TOut>
     /// <summary>The work itself; runs on a worker thread.</summary>
     protected abstract TOut _Run(TIn param);
 
-    /// <summary>Runs the work and waits for its result, with a progress dialog when <paramref name="showProgress"/>.</summary>
+    /// <summary>Runs the work and waits for its result, off the UI thread behind a progress dialog when <paramref name="showProgress"/>.</summary>
     public TOut Run(TIn param, bool showProgress, bool canCancel, IWin32Window owner)
     {
         m_cancellation = new CancellationTokenSource();
+        if (!showProgress) return _Run(param);
         Task<TOut> task = Task.Run(() => _Run(param));
-        if (showProgress && !(owner is Control control && control.InvokeRequired))
+        if (!(owner is Control control && control.InvokeRequired))
         {
             using (m_frmProgress = new FrmProgress(m_cancellation, canCancel))
             {

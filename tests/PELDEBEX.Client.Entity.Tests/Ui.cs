@@ -1,0 +1,67 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using PELDEBEX.Client.Access.Proxy;
+using PELDEBEX.Stubs.Server;
+using Xunit;
+
+namespace PELDEBEX.Client.Entity.Tests;
+
+/// <summary>
+/// Drives modal dialogs the way a user would: each queued answer is given, in order, to the next
+/// dialog of its type that opens on this thread (from a timer running inside the dialog's own loop).
+/// </summary>
+public sealed class Ui : IDisposable
+{
+    private readonly Timer m_timer = new Timer { Interval = 50 };
+    private readonly Queue<(Type FormType, Action<Form> Answer)> m_answers = new Queue<(Type, Action<Form>)>();
+    private readonly HashSet<Form> m_answered = new HashSet<Form>();
+
+    public Ui()
+    {
+        m_timer.Tick += OnTick;
+        m_timer.Start();
+    }
+
+    /// <summary>The texts of the dialogs answered so far.</summary>
+    public List<string> Seen { get; } = new List<string>();
+
+    /// <summary>Connects the server stand-in, loaded from its seed file, and logs in as its first user.</summary>
+    public static ServerStub Login()
+    {
+        ServerStub server = ServerStub.FromSeedFile();
+        ServerProvider.Connect(server);
+        Global.Global.LoginUserId = server.Data.Users[0].Id;
+        Global.Global.LoginContactId = server.Data.Users[0].ContactId;
+        return server;
+    }
+
+    /// <summary>Answers the next dialog of type T by calling <paramref name="answer"/> on it.</summary>
+    public Ui Then<T>(Action<T> answer) where T : Form
+    {
+        m_answers.Enqueue((typeof(T), form => answer((T)form)));
+        return this;
+    }
+
+    /// <summary>Answers the next message box with the button of the result.</summary>
+    public Ui Answer(DialogResult result) => Then<Library.FormLibrary.FrmMessageBox>(form => Click(form, "btn" + result));
+
+    public static void Click(Control parent, string name) => ((Button)parent.Controls.Find(name, true).Single()).PerformClick();
+
+    private void OnTick(object sender, EventArgs e)
+    {
+        if (m_answers.Count == 0) return;
+        Form form = Application.OpenForms.Cast<Form>().LastOrDefault(m => m.Modal && m.Visible && !m_answered.Contains(m));
+        if (form == null || !m_answers.Peek().FormType.IsInstanceOfType(form)) return;
+        m_answered.Add(form);
+        Seen.Add(string.Join(" | ", form.Controls.OfType<Label>().Select(m => m.Text).Prepend(form.Text)));
+        m_answers.Dequeue().Answer(form);
+    }
+
+    public void Dispose()
+    {
+        m_timer.Dispose();
+        Assert.Empty(m_answers);
+    }
+}
