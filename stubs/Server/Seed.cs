@@ -1,6 +1,7 @@
 // Stand-in for the PELDEBEX server (not the real server): the data it starts from, read from Seed.xml.
 using System.Collections.Generic;
 using PELDEBEX.Client.Framework.Business;
+using PELDEBEX.ServerCluster.Client;
 using PELDEBEX.ServerCluster.Object;
 
 namespace PELDEBEX.Stubs.Server;
@@ -11,5 +12,6 @@ public class Seed
     public List<Permission> Permissions { get; set; } = new List<Permission>();
     public List<ContactLong> Contacts { get; set; } = new List<ContactLong>();
     public List<CompanyLong> Companies { get; set; } = new List<CompanyLong>();
+    public List<ProjectLong> Projects { get; set; } = new List<ProjectLong>();
     public List<EntityRelationItem> Relations { get; set; } = new List<EntityRelationItem>();
 }

@@ -26,6 +26,7 @@ public partial class ServerStub : IClientImpl
     public ICompanyDB CompanyDB => this;
     public IUserDB UserDB => this;
     public IPermissionDB PermissionDB => this;
+    public IProjectDB ProjectDB => this;
 
     /// <summary>Loads Seed.xml from beside the assembly.</summary>
     public static ServerStub FromSeedFile(string path = null)

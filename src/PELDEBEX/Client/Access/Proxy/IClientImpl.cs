@@ -9,4 +9,5 @@ public interface IClientImpl
     ICompanyDB CompanyDB { get; }
     IUserDB UserDB { get; }
     IPermissionDB PermissionDB { get; }
+    IProjectDB ProjectDB { get; }
 }

@@ -1,0 +1,5 @@
+namespace PELDEBEX.Client.Access.Proxy;
+
+public interface IProjectDB
+{
+}

@@ -1,0 +1,13 @@
+// Stand-in for the PELDEBEX server: projects and their participants.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using PELDEBEX.Client.Access.Proxy;
+using PELDEBEX.ServerCluster.Client;
+using PELDEBEX.ServerCluster.Object;
+
+namespace PELDEBEX.Stubs.Server;
+
+public partial class ServerStub : IProjectDB
+{
+}
