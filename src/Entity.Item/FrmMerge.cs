@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using PELDEBEX.Client.Framework.Business;
 using PELDEBEX.Client.Access.Cache.Shared;
-using PELDEBEX.Client.Item;
 using PELDEBEX.Client.Language;
 using PELDEBEX.Library.FormLibrary;
 using Microsoft.Extensions.Logging;

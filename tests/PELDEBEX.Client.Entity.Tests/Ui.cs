@@ -15,8 +15,9 @@ namespace PELDEBEX.Client.Entity.Tests;
 public sealed class Ui : IDisposable
 {
     private readonly Timer m_timer = new Timer { Interval = 50 };
-    private readonly Queue<(Type FormType, Action<Form> Answer)> m_answers = new Queue<(Type, Action<Form>)>();
-    private readonly HashSet<Form> m_answered = new HashSet<Form>();
+    private readonly Queue<(Type FormType, Func<Form, bool> Ready, Action<Form> Answer)> m_answers = new Queue<(Type, Func<Form, bool>, Action<Form>)>();
+    private bool m_pending;
+    private Exception m_error;
 
     public Ui()
     {
@@ -37,10 +38,10 @@ public sealed class Ui : IDisposable
         return server;
     }
 
-    /// <summary>Answers the next dialog of type T by calling <paramref name="answer"/> on it.</summary>
-    public Ui Then<T>(Action<T> answer) where T : Form
+    /// <summary>Answers the next dialog of type T, once <paramref name="ready"/>, by calling <paramref name="answer"/> on it.</summary>
+    public Ui Then<T>(Action<T> answer, Func<T, bool> ready = null) where T : Form
     {
-        m_answers.Enqueue((typeof(T), form => answer((T)form)));
+        m_answers.Enqueue((typeof(T), form => ready == null || ready((T)form), form => answer((T)form)));
         return this;
     }
 
@@ -51,17 +52,30 @@ public sealed class Ui : IDisposable
 
     private void OnTick(object sender, EventArgs e)
     {
-        if (m_answers.Count == 0) return;
-        Form form = Application.OpenForms.Cast<Form>().LastOrDefault(m => m.Modal && m.Visible && !m_answered.Contains(m));
-        if (form == null || !m_answers.Peek().FormType.IsInstanceOfType(form)) return;
-        m_answered.Add(form);
+        if (m_answers.Count == 0 || m_pending) return;
+        Form form = Application.OpenForms.Cast<Form>().LastOrDefault(m => m.Modal && m.Visible);
+        if (form == null || !m_answers.Peek().FormType.IsInstanceOfType(form) || !m_answers.Peek().Ready(form)) return;
+        m_pending = true;
         Seen.Add(string.Join(" | ", form.Controls.OfType<Label>().Select(m => m.Text).Prepend(form.Text)));
-        m_answers.Dequeue().Answer(form);
+        Action<Form> answer = m_answers.Dequeue().Answer;
+        form.BeginInvoke(new Action(() =>
+        {
+            m_pending = false;
+            try
+            {
+                answer(form);
+            }
+            catch (Exception ex)
+            {
+                m_error ??= ex;
+            }
+        }));
     }
 
     public void Dispose()
     {
         m_timer.Dispose();
+        if (m_error != null) throw new InvalidOperationException("A dialog answer failed.", m_error);
         Assert.Empty(m_answers);
     }
 }
