@@ -4,12 +4,13 @@ using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraTreeList.Nodes;
 using l2vD8Fitdl8qSVEp19;
+using PELDEBEX.Client.Framework.Interface;
 using PELDEBEX.ServerCluster.Object;
 
 using Xar = PELDEBEX.Client.Access.Cache.Shared;
 using XCE = PELDEBEX.Client.Entity.EntityRelation;
 using XConfig = PELDEBEX.Client.Config;
-using XCT = PELDEBEX.Client.Library.ClientLibrary;
+using XCT = PELDEBEX.Library.ClientLibrary;
 using XF = PELDEBEX.Client.Framework;
 using XFB = PELDEBEX.Client.Framework.Business;
 using XFM = PELDEBEX.Client.Framework.Main.BusinessPanel;

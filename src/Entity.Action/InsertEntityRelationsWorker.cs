@@ -1,4 +1,5 @@
 using PELDEBEX.Client.Access.Cache;
+using Shared = PELDEBEX.Client.Access.Cache.Shared;
 using PELDEBEX.Client.Framework.Business;
 using PELDEBEX.Client.Language;
 using PELDEBEX.Library.FormLibrary;

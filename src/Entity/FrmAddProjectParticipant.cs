@@ -11,19 +11,21 @@ using PELDEBEX.Client.Framework.Business;
 using PELDEBEX.Client.Framework.Data;
 using PELDEBEX.Client.Access.Proxy;
 using PELDEBEX.Client.Access.Cache;
+using Shared = PELDEBEX.Client.Access.Cache.Shared;
 using PELDEBEX.Client.Framework;
 using PELDEBEX.Client.Framework.Main.BusinessPanel.EventArgs;
 using PELDEBEX.Client.Framework.Main.BusinessPanel.Enums;
 
 using log4net;
 
-using PELDEBEX.Client.Log;
+using PELDEBEX.Utils.Common;
 using PELDEBEX.Client.Icon;
 using PELDEBEX.Client.Language;
 using PELDEBEX.Library.Config;
 using PELDEBEX.ServerCluster.Common;
 using PELDEBEX.ServerCluster.License;
-using PELDEBEX.Client.Property.Interface;
+using PELDEBEX.ServerCluster.Object;
+using PELDEBEX.ServerCluster.Property;
 using PELDEBEX.Client.Framework.Sys;
 using Global = PELDEBEX.Client.Global.Global;
 using DevExpress.XtraTreeList;
@@ -87,7 +89,7 @@ namespace PELDEBEX.Client.Entity
 			this.SuspendLayout();
 			m_lvwParticipants.SelectImageList = ControlIconList.ImageList;
 			m_modBusinessPanel = ModuleInfoCollection.InstanceOf()["Main.BusinessPanel.Modules.ctrlBusinessPanel"].CreateModule(
-							new LoadOptionsArgs(true, true, true, Global.IsEnabled(ClientFeatureType.CustomizeFunction), false), false);
+							new LoadOptionsArgs(true, true, true, Global.Global.IsEnabled(ClientFeatureType.CustomizeFunction), false), false);
 
 			m_modBusinessPanel.ShowUI(false, m_pnlBusinessPanel);
 

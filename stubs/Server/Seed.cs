@@ -2,6 +2,7 @@
 using System.Collections.Generic;
 using PELDEBEX.Client.Framework.Business;
 using PELDEBEX.ServerCluster.Client;
+using PELDEBEX.ServerCluster.Common;
 using PELDEBEX.ServerCluster.Object;
 
 namespace PELDEBEX.Stubs.Server;
@@ -14,4 +15,6 @@ public class Seed
     public List<CompanyLong> Companies { get; set; } = new List<CompanyLong>();
     public List<ProjectLong> Projects { get; set; } = new List<ProjectLong>();
     public List<EntityRelationItem> Relations { get; set; } = new List<EntityRelationItem>();
+    public List<CategoryLong> Categories { get; set; } = new List<CategoryLong>();
+    public List<AdministrationSetting> Settings { get; set; } = new List<AdministrationSetting>();
 }

@@ -3,11 +3,51 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using PELDEBEX.Client.Access.Proxy;
+using PELDEBEX.Client.Framework.Business;
 using PELDEBEX.ServerCluster.Client;
 using PELDEBEX.ServerCluster.Object;
 
 namespace PELDEBEX.Stubs.Server;
 
+// Participants are Project -> Contact|Company `Relation`s (see ServerStub.Relations.cs); the stand-in sends no notification mails.
 public partial class ServerStub : IProjectDB
 {
+    IList<ProjectLong> IProjectDB.LoadProjects(IList<Guid> projectIds)
+    {
+        lock (Data) return Data.Projects.Where(m => projectIds.Contains(m.Project.Id)).ToList();
+    }
+
+    Guid[] IProjectDB.FindProjectParticipants(Guid projectId, EntityType entityType) =>
+        Related(EntityType.Project, projectId, entityType, EntityRelationType.Relation).ToArray();
+
+    void IProjectDB.InsertProjectParticipants(Guid projectId, IList<Entity> participants, bool sendNotifyEmail)
+    {
+        foreach (Entity participant in participants) Link(Participant(projectId, participant));
+    }
+
+    void IProjectDB.MoveProject(Guid projectId, Entity from, Entity to, bool sendNotifyEmail)
+    {
+        Unlink(Participant(projectId, from));
+        Link(Participant(projectId, to));
+    }
+
+    void IProjectDB.MoveProjectParticipant(Guid fromProjectId, Guid toProjectId, Entity participant, bool sendNotifyEmail)
+    {
+        Unlink(Participant(fromProjectId, participant));
+        Link(Participant(toProjectId, participant));
+    }
+
+    void IProjectDB.MoveParticipantFromProject(Guid projectId, Entity participant, Entity to, bool sendNotifyEmail)
+    {
+        Unlink(Participant(projectId, participant));
+        Link(new EntityRelationItem(to.EntityType, to.Id, participant.EntityType, participant.Id, EntityRelationType.Link));
+    }
+
+    bool IProjectDB.GetSendNotifyEmail()
+    {
+        lock (Data) return Data.Settings.Any(m => m.Name == "SendNotifyEmail" && m.IsAllowed);
+    }
+
+    private static EntityRelationItem Participant(Guid projectId, Entity participant) =>
+        new EntityRelationItem(EntityType.Project, projectId, participant.EntityType, participant.Id, EntityRelationType.Relation);
 }

@@ -27,6 +27,9 @@ public partial class ServerStub : IClientImpl
     public IUserDB UserDB => this;
     public IPermissionDB PermissionDB => this;
     public IProjectDB ProjectDB => this;
+    public IEntityRelationDB EntityRelationDB => this;
+    public ICategoryDB CategoryDB => this;
+    public IAdministrationDB AdministrationDB => this;
 
     /// <summary>Loads Seed.xml from beside the assembly.</summary>
     public static ServerStub FromSeedFile(string path = null)

@@ -27,13 +27,14 @@ public sealed class Ui : IDisposable
     /// <summary>The texts of the dialogs answered so far.</summary>
     public List<string> Seen { get; } = new List<string>();
 
-    /// <summary>Connects the server stand-in, loaded from its seed file, and logs in as its first user.</summary>
+    /// <summary>Connects the server stand-in, loaded from its seed file, logs in as its first user and registers the business panel module.</summary>
     public static ServerStub Login()
     {
         ServerStub server = ServerStub.FromSeedFile();
         ServerProvider.Connect(server);
         Global.Global.LoginUserId = server.Data.Users[0].Id;
         Global.Global.LoginContactId = server.Data.Users[0].ContactId;
+        Framework.Main.BusinessPanel.BusinessPanelModule.Register();
         return server;
     }
 

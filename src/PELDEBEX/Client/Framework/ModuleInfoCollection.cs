@@ -21,9 +21,10 @@ public class ModuleInfoCollection
         }
     }
 
-    public void Register(string key, IModule module)
+    /// <summary>Loads the module under the key; <paramref name="create"/> makes more modules of its kind.</summary>
+    public void Register(string key, IModule module, System.Func<System.EventArgs, IModule> create = null)
     {
-        lock (m_modules) m_modules[key] = new ModuleInfo(key, module);
+        lock (m_modules) m_modules[key] = new ModuleInfo(key, module, create);
     }
 
     public void Unregister(string key)

@@ -58,10 +58,10 @@ public class FrmMessageBox : Form
         set => m_chkOption.Checked = value;
     }
 
-    /// <summary>Asks about one of <paramref name="count"/> items; "for all" applies the answer to the rest.</summary>
+    /// <summary>Asks about one item while <paramref name="count"/> more wait; "for all" applies the answer to them.</summary>
     public static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, int count, ref bool forAll)
     {
-        string checkText = count > 1 ? LanguageService.GetString("Common.ForAll", count) : null;
+        string checkText = count > 0 ? LanguageService.GetString("Common.ForAll", count) : null;
         return Show(owner, text, caption, buttons, icon, checkText, ref forAll);
     }
 

@@ -10,4 +10,7 @@ public interface IClientImpl
     IUserDB UserDB { get; }
     IPermissionDB PermissionDB { get; }
     IProjectDB ProjectDB { get; }
+    IEntityRelationDB EntityRelationDB { get; }
+    ICategoryDB CategoryDB { get; }
+    IAdministrationDB AdministrationDB { get; }
 }

@@ -1,5 +1,24 @@
+using System;
+using System.Collections.Generic;
+using PELDEBEX.ServerCluster.Client;
+using PELDEBEX.ServerCluster.Object;
+
 namespace PELDEBEX.Client.Access.Proxy;
 
 public interface IProjectDB
 {
+    IList<ProjectLong> LoadProjects(IList<Guid> projectIds);
+    Guid[] FindProjectParticipants(Guid projectId, EntityType entityType);
+    void InsertProjectParticipants(Guid projectId, IList<ServerCluster.Object.Entity> participants, bool sendNotifyEmail);
+
+    /// <summary>The project's participant <paramref name="from"/> gives way to <paramref name="to"/>.</summary>
+    void MoveProject(Guid projectId, ServerCluster.Object.Entity from, ServerCluster.Object.Entity to, bool sendNotifyEmail);
+
+    void MoveProjectParticipant(Guid fromProjectId, Guid toProjectId, ServerCluster.Object.Entity participant, bool sendNotifyEmail);
+
+    /// <summary>The participant leaves the project and is linked to <paramref name="to"/> instead.</summary>
+    void MoveParticipantFromProject(Guid projectId, ServerCluster.Object.Entity participant, ServerCluster.Object.Entity to, bool sendNotifyEmail);
+
+    /// <summary>Whether participants are mailed when they are added to or moved between projects.</summary>
+    bool GetSendNotifyEmail();
 }

@@ -7,6 +7,7 @@ using Microsoft.Extensions.Logging;
 using PELDEBEX.Client.Access.Cache.Shared;
 using PELDEBEX.Client.Config;
 using PELDEBEX.Client.Framework.Business;
+using PELDEBEX.Client.Framework.Interface;
 using PELDEBEX.Client.Global;
 using PELDEBEX.Client.Language;
 using PELDEBEX.Library.ClientLibrary;

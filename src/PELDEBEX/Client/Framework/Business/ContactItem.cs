@@ -19,6 +19,7 @@ public class ContactItem : EntityItem
         LastName = contact.LastName;
         OwnerId = contact.OwnerId;
         IfSystem = contact.IfSystem;
+        SystemId = contact.IfSystem ? contact.Id : Guid.Empty;
         DateAdded = contact.DateAdded;
         EmailAddresses = contactLong.EmailAddresses;
         EmailAddress = EmailAddresses.FirstOrDefault(m => m.IsDefault)?.Email ?? EmailAddresses.FirstOrDefault()?.Email;

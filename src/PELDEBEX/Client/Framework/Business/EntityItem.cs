@@ -22,6 +22,9 @@ public abstract class EntityItem : IEntityItem, IOwnerBase
     public Guid OwnerId { get; set; }
     public DateTime DateAdded { get; set; }
     public ServerCluster.Object.Entity Entity => new ServerCluster.Object.Entity(EntityType, Id);
+    public Guid SystemId { get; set; }
+
+    public IEntityItem Clone() => (IEntityItem)MemberwiseClone();
 
     public override string ToString() => Name;
 }

@@ -14,4 +14,9 @@ public interface IEntityItem : IOwnerBase
     bool IfSystem { get; }
     string EmailAddress { get; }
     ServerCluster.Object.Entity Entity { get; }
+
+    /// <summary>The contact that stands for a system item (a user or a user's own contact).</summary>
+    Guid SystemId { get; }
+
+    IEntityItem Clone();
 }

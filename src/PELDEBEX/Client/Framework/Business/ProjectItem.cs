@@ -19,4 +19,5 @@ public class ProjectItem : EntityItem
 
     public string ProjectName => Name;
     public bool AllowEditAll { get; set; }
+    public Guid ProjectId => Id;
 }

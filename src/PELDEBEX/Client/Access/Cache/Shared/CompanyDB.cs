@@ -27,6 +27,8 @@ public static class CompanyDB
 
     public static CompanyLong Read(Guid companyId) => ServerProvider.Server.CompanyDB.Read(companyId);
 
+    public static CompanyItem CompanyFromCompanyId(Guid companyId) => Read(companyId) is CompanyLong companyLong ? new CompanyItem(companyLong) : null;
+
     public static void UpdateCache(object sender, CompanyLong companyLong)
     {
         lock (m_items) m_items[companyLong.Company.Id] = new CompanyItem(companyLong);

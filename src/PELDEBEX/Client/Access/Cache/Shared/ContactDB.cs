@@ -27,6 +27,8 @@ public static class ContactDB
 
     public static ContactLong Read(Guid contactId) => ServerProvider.Server.ContactDB.Read(contactId);
 
+    public static ContactItem ContactFromContactId(Guid contactId) => Read(contactId) is ContactLong contactLong ? new ContactItem(contactLong) : null;
+
     public static void UpdateCache(object sender, ContactLong contactLong)
     {
         lock (m_items) m_items[contactLong.Contact.Id] = new ContactItem(contactLong);

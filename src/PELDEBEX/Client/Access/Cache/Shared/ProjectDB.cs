@@ -1,4 +1,10 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using PELDEBEX.Client.Access.Proxy;
+using PELDEBEX.Client.Framework.Business;
+using PELDEBEX.Client.Framework.Data;
+using PELDEBEX.ServerCluster.Object;
 
 namespace PELDEBEX.Client.Access.Cache.Shared;
 
@@ -7,4 +13,30 @@ namespace PELDEBEX.Client.Access.Cache.Shared;
 /// </summary>
 public static class ProjectDB
 {
+    public static IList<ProjectItem> ProjectsFromProjectIds(IList<Guid> projectIds) =>
+        ServerProvider.Server.ProjectDB.LoadProjects(projectIds).Select(m => new ProjectItem(m)).ToList();
+
+    public static IEntityItem[] FindProjectParticipants(Guid projectId, EntityType entityType) =>
+        EntityItems.Read(entityType, ServerProvider.Server.ProjectDB.FindProjectParticipants(projectId, entityType)).ToArray();
+
+    public static void InsertProjectParticipant(ProjectItem project, IEntityItem participant, bool sendNotifyEmail) =>
+        InsertProjectParticipants(project, new[] { participant }, sendNotifyEmail);
+
+    public static void InsertProjectParticipants(ProjectItem project, IList<IEntityItem> participants, bool sendNotifyEmail) =>
+        ServerProvider.Server.ProjectDB.InsertProjectParticipants(project.Id, participants.Select(m => m.Entity).ToList(), sendNotifyEmail);
+
+    public static void MoveProject(ProjectItem project, IEntityItem from, IEntityItem to, bool sendNotifyEmail) =>
+        ServerProvider.Server.ProjectDB.MoveProject(project.Id, from.Entity, to.Entity, sendNotifyEmail);
+
+    public static void MoveProjectParticipant(ProjectItem fromProject, ProjectItem toProject, IEntityItem participant, bool sendNotifyEmail) =>
+        ServerProvider.Server.ProjectDB.MoveProjectParticipant(fromProject.Id, toProject.Id, participant.Entity, sendNotifyEmail);
+
+    /// <summary>Adds an item dragged from under another entity to the project; it stays where it came from.</summary>
+    public static void MoveParticipantFromEntity(object sender, ProjectItem project, IEntityItem participant, IEntityItem fromEntity, bool sendNotifyEmail) =>
+        InsertProjectParticipant(project, participant, sendNotifyEmail);
+
+    public static void MoveParticipantFromProject(object sender, ProjectItem fromProject, IEntityItem participant, IEntityItem to, bool sendNotifyEmail) =>
+        ServerProvider.Server.ProjectDB.MoveParticipantFromProject(fromProject.Id, participant.Entity, to.Entity, sendNotifyEmail);
+
+    public static bool GetSendNotifyEmail() => ServerProvider.Server.ProjectDB.GetSendNotifyEmail();
 }
