@@ -11,6 +11,7 @@ using PELDEBEX.ServerCluster.Entity;
 using PELDEBEX.ServerCluster.Object;
 using ObjectEntity = PELDEBEX.ServerCluster.Object.Entity;
 using EntityNames = PELDEBEX.Library.ClientLibrary.Entity;
+using Shared = PELDEBEX.Client.Access.Cache.Shared;
 
 namespace PELDEBEX.Client.Entity;
 

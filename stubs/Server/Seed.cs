@@ -14,4 +14,5 @@ public class Seed
     public List<CompanyLong> Companies { get; set; } = new List<CompanyLong>();
     public List<ProjectLong> Projects { get; set; } = new List<ProjectLong>();
     public List<EntityRelationItem> Relations { get; set; } = new List<EntityRelationItem>();
+    public List<CategoryLong> Categories { get; set; } = new List<CategoryLong>();
 }

@@ -27,6 +27,8 @@ public partial class ServerStub : IClientImpl
     public IUserDB UserDB => this;
     public IPermissionDB PermissionDB => this;
     public IProjectDB ProjectDB => this;
+    public ICategoryDB CategoryDB => this;
+    public IEntityRelationDB EntityRelationDB => this;
 
     /// <summary>Loads Seed.xml from beside the assembly.</summary>
     public static ServerStub FromSeedFile(string path = null)

@@ -12,6 +12,7 @@ namespace PELDEBEX.Client.Entity
     using PELDEBEX.ServerCluster.Client;
     using PELDEBEX.ServerCluster.Common;
     using PELDEBEX.ServerCluster.Entity;
+    using EntityType = PELDEBEX.ServerCluster.Object.EntityType;
 
     public class frmEditStatus : XtraForm
     {

@@ -12,7 +12,12 @@ public static class ControlIconList
     public const int Contact = 1;
     public const int Company = 2;
     public const int FindEntity = 3;
-    private const int Count = 4;
+
+    /// <summary>How many status icons a project status can choose from.</summary>
+    public const int ProjectCategoryIconCount = 8;
+
+    private const int FirstStatusIcon = 4;
+    private const int Count = FirstStatusIcon + ProjectCategoryIconCount;
 
     private static ImageList m_imageList;
 
@@ -28,4 +33,7 @@ public static class ControlIconList
             return m_imageList;
         }
     }
+
+    /// <summary>The index in the image list of a project status's icon.</summary>
+    public static int GetStatusIconIndex(int iconIndex) => FirstStatusIcon + iconIndex % ProjectCategoryIconCount;
 }

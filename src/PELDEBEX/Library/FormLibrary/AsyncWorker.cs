@@ -55,8 +55,8 @@ public abstract class AsyncWorker<TIn, TOut>
     }
 
     /// <summary>Reports how far the work has come.</summary>
-    protected void OnWorkerProgress(int done, int total, string text)
+    protected void OnWorkerProgress(long done, long total, string text)
     {
-        m_frmProgress?.Report(new AsyncRequestProgress(AsyncRequestStatus.Status, done, total, text));
+        m_frmProgress?.Report(new AsyncRequestProgress(AsyncRequestStatus.Status, (int)done, (int)total, text));
     }
 }

@@ -10,4 +10,6 @@ public class Company
     public bool IfSystem { get; set; }
     public string CompanyName { get; set; }
     public DateTime DateAdded { get; set; }
+    public string Homepage { get; set; }
+    public string Comment { get; set; }
 }

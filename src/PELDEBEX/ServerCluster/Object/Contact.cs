@@ -14,4 +14,6 @@ public class Contact
     public string LastName { get; set; }
     public string JobTitle { get; set; }
     public DateTime DateAdded { get; set; }
+    public string Homepage { get; set; }
+    public string Comment { get; set; }
 }

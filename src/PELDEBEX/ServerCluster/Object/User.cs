@@ -10,4 +10,7 @@ public class User
 
     /// <summary>The user's own (system) contact.</summary>
     public Guid ContactId { get; set; }
+
+    /// <summary>Whether the user wants participants told by email when he adds them to a project.</summary>
+    public bool SendNotifyEmail { get; set; }
 }

@@ -8,5 +8,7 @@ public class PhoneNumber
     public Guid Id { get; set; }
     public string Label { get; set; }
     public bool IsDefault { get; set; }
+    public string CountryCode { get; set; }
     public string Number { get; set; }
+    public string Extension { get; set; }
 }

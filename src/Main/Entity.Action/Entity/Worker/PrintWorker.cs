@@ -21,6 +21,7 @@ using System.Data.SqlTypes;
 using PELDEBEX.Library.ClientLibrary;
 using PELDEBEX.Library.FormLibrary;
 using Shared = PELDEBEX.Client.Access.Cache.Shared;
+using PhoneNumber = PELDEBEX.ServerCluster.Property.PhoneNumber;
 
 namespace PELDEBEX.Client.Entity
 {

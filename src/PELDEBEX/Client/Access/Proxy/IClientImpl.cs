@@ -10,4 +10,6 @@ public interface IClientImpl
     IUserDB UserDB { get; }
     IPermissionDB PermissionDB { get; }
     IProjectDB ProjectDB { get; }
+    ICategoryDB CategoryDB { get; }
+    IEntityRelationDB EntityRelationDB { get; }
 }

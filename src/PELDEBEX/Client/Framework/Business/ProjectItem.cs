@@ -1,5 +1,6 @@
 using System;
 using PELDEBEX.ServerCluster.Client;
+using PELDEBEX.ServerCluster.Entity;
 using PELDEBEX.ServerCluster.Object;
 
 namespace PELDEBEX.Client.Framework.Business;
@@ -10,13 +11,28 @@ public class ProjectItem : EntityItem
     {
     }
 
-    public ProjectItem(ProjectLong projectLong) : this(projectLong.Project.Id)
+    public ProjectItem(ProjectShort project) : this(project.Id)
     {
-        Name = projectLong.Project.Name;
-        OwnerId = projectLong.Project.OwnerId;
-        AllowEditAll = projectLong.Project.AllowEditAll;
+        Name = project.Name;
+        OwnerId = project.OwnerId;
+        AllowEditAll = project.AllowEditAll;
+    }
+
+    public ProjectItem(ProjectLong projectLong) : this(new ProjectShort(projectLong.Project))
+    {
+        Project project = projectLong.Project;
+        Status = project.Status;
+        Priority = project.Priority;
+        StartDate = project.StartDate;
+        DueDate = project.DueDate;
+        PercentComplete = project.PercentComplete;
     }
 
     public string ProjectName => Name;
     public bool AllowEditAll { get; set; }
+    public Guid Status { get; set; }
+    public Guid Priority { get; set; }
+    public DateTime StartDate { get; set; }
+    public DateTime DueDate { get; set; }
+    public float PercentComplete { get; set; }
 }

@@ -17,6 +17,7 @@ using PELDEBEX.Client.Icon;
 using PELDEBEX.Client.Language;
 using PELDEBEX.ServerCluster.Common;
 using PELDEBEX.ServerCluster.Entity;
+using EntityType = PELDEBEX.ServerCluster.Object.EntityType;
 
 namespace PELDEBEX.Library.FormLibrary
 {

@@ -27,6 +27,15 @@ public static class CompanyDB
 
     public static CompanyLong Read(Guid companyId) => ServerProvider.Server.CompanyDB.Read(companyId);
 
+    public static CompanyItem CompanyFromCompanyId(Guid companyId)
+    {
+        lock (m_items)
+        {
+            if (!m_items.TryGetValue(companyId, out CompanyItem item)) m_items[companyId] = item = new CompanyItem(Read(companyId));
+            return item;
+        }
+    }
+
     public static void UpdateCache(object sender, CompanyLong companyLong)
     {
         lock (m_items) m_items[companyLong.Company.Id] = new CompanyItem(companyLong);

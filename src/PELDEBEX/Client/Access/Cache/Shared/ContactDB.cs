@@ -27,6 +27,10 @@ public static class ContactDB
 
     public static ContactLong Read(Guid contactId) => ServerProvider.Server.ContactDB.Read(contactId);
 
+    /// <summary>The contacts related to the entity by the relation.</summary>
+    public static ContactItem[] ContactsFromEntity(IEntityItem entity, EntityRelationType relationType) =>
+        EntityRelationDB.ListAllIds(entity.EntityType, entity.Id, EntityType.Contact, relationType).Select(m => new ContactItem(Read(m))).ToArray();
+
     public static void UpdateCache(object sender, ContactLong contactLong)
     {
         lock (m_items) m_items[contactLong.Contact.Id] = new ContactItem(contactLong);

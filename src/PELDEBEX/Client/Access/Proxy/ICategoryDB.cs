@@ -1,0 +1,9 @@
+using System;
+using PELDEBEX.ServerCluster.Client;
+
+namespace PELDEBEX.Client.Access.Proxy;
+
+public interface ICategoryDB
+{
+    CategoryLong Read(Guid categoryId);
+}

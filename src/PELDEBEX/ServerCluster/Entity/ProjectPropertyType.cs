@@ -1,0 +1,7 @@
+namespace PELDEBEX.ServerCluster.Entity;
+
+public enum ProjectPropertyType
+{
+    Status,
+    Priority
+}

@@ -1,0 +1,9 @@
+using System;
+using PELDEBEX.Client.Property;
+
+namespace PELDEBEX.ServerCluster.MetaData;
+
+[Serializable]
+public class ProjectMeta : EntityMeta
+{
+}
