@@ -5,6 +5,7 @@ using System.Linq;
 using PELDEBEX.Client.Access.Proxy;
 using PELDEBEX.Client.Framework.Business;
 using PELDEBEX.ServerCluster.Client;
+using PELDEBEX.ServerCluster.Entity;
 using PELDEBEX.ServerCluster.Object;
 
 namespace PELDEBEX.Stubs.Server;
@@ -43,11 +44,24 @@ public partial class ServerStub : IProjectDB
         Link(new EntityRelationItem(to.EntityType, to.Id, participant.EntityType, participant.Id, EntityRelationType.Link));
     }
 
-    bool IProjectDB.GetSendNotifyEmail()
-    {
-        lock (Data) return Data.Settings.Any(m => m.Name == "SendNotifyEmail" && m.IsAllowed);
-    }
-
     private static EntityRelationItem Participant(Guid projectId, Entity participant) =>
         new EntityRelationItem(EntityType.Project, projectId, participant.EntityType, participant.Id, EntityRelationType.Relation);
+    ProjectLong IProjectDB.Read(Guid projectId) => Data.Projects.FirstOrDefault(m => m.Project.Id == projectId);
+
+    ProjectLong IProjectDB.Insert(ProjectLong projectLong)
+    {
+        lock (Data)
+        {
+            projectLong.Project.Id = Guid.NewGuid();
+            Data.Projects.Add(projectLong);
+            return projectLong;
+        }
+    }
+
+    IList<ProjectShort> IProjectDB.LoadAllProjectsByUserId(Guid userId) =>
+        Data.Projects.Select(m => m.Project)
+            .Where(m => !m.IsRemoved && (m.OwnerId == userId || Data.Permissions.Any(p => p.EntityType == EntityType.Project && p.EntityId == m.Id && p.UserId == userId)))
+            .Select(m => new ProjectShort(m)).ToList();
+
+    bool IProjectDB.GetSendNotifyEmail(Guid userId) => Data.Users.FirstOrDefault(m => m.Id == userId)?.SendNotifyEmail ?? false;
 }

@@ -5,8 +5,8 @@ namespace PELDEBEX.Library.ClientLibrary;
 
 public static class Entity
 {
-    /// <summary>The name of the entity type as the user reads it: "Contact", "contacts"...</summary>
-    public static string GetEntityName(EntityType entityType, bool singular = true, bool lowerCase = false)
+    /// <summary>The name the user gives the entity type, singular or plural, capitalised or in lower case.</summary>
+    public static string GetEntityName(EntityType entityType, bool singular = true, bool capital = true)
     {
         string key = entityType switch
         {
@@ -16,9 +16,11 @@ public static class Entity
             EntityType.Category => "Category",
             EntityType.MyDesk => "MyDesk",
             EntityType.User => "User",
-            _ => "Entity"
+            _ => "Item"
         };
         string name = LanguageService.GetString("EntityName." + key + (singular ? "" : ".Plural"));
-        return lowerCase ? name.ToLower() : name;
+        return capital ? name : name.ToLower();
     }
+
+    public static string GetCurrentEntityName(EntityType entityType, bool singular, bool capital) => GetEntityName(entityType, singular, capital);
 }

@@ -7,7 +7,7 @@ namespace PELDEBEX.ServerCluster.Client;
 [Serializable]
 public class CategoryLong
 {
-    public Category Category { get; set; } = new Category();
+    public Category.Category Category { get; set; } = new Category.Category();
 
     /// <summary>The users, besides the owner, the category is shared with.</summary>
     public List<Guid> SharedToUsers { get; set; } = new List<Guid>();

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using PELDEBEX.ServerCluster.Client;
 using PELDEBEX.ServerCluster.Object;
+using PELDEBEX.ServerCluster.Entity;
 
 namespace PELDEBEX.Client.Access.Proxy;
 
@@ -19,6 +20,15 @@ public interface IProjectDB
     /// <summary>The participant leaves the project and is linked to <paramref name="to"/> instead.</summary>
     void MoveParticipantFromProject(Guid projectId, ServerCluster.Object.Entity participant, ServerCluster.Object.Entity to, bool sendNotifyEmail);
 
-    /// <summary>Whether participants are mailed when they are added to or moved between projects.</summary>
-    bool GetSendNotifyEmail();
+
+    ProjectLong Read(Guid projectId);
+
+    /// <summary>Creates the project; returns it with its new id.</summary>
+    ProjectLong Insert(ProjectLong projectLong);
+
+    /// <summary>The projects the user owns or is granted rights on.</summary>
+    IList<ProjectShort> LoadAllProjectsByUserId(Guid userId);
+
+    /// <summary>Whether the user wants participants told by email when they are added.</summary>
+    bool GetSendNotifyEmail(Guid userId);
 }

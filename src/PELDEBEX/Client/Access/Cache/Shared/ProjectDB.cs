@@ -5,6 +5,7 @@ using PELDEBEX.Client.Access.Proxy;
 using PELDEBEX.Client.Framework.Business;
 using PELDEBEX.Client.Framework.Data;
 using PELDEBEX.ServerCluster.Object;
+using PELDEBEX.ServerCluster.Client;
 
 namespace PELDEBEX.Client.Access.Cache.Shared;
 
@@ -38,5 +39,10 @@ public static class ProjectDB
     public static void MoveParticipantFromProject(object sender, ProjectItem fromProject, IEntityItem participant, IEntityItem to, bool sendNotifyEmail) =>
         ServerProvider.Server.ProjectDB.MoveParticipantFromProject(fromProject.Id, participant.Entity, to.Entity, sendNotifyEmail);
 
-    public static bool GetSendNotifyEmail() => ServerProvider.Server.ProjectDB.GetSendNotifyEmail();
+
+    public static ProjectLong Read(Guid projectId) => ServerProvider.Server.ProjectDB.Read(projectId);
+
+    public static ProjectLong Insert(object sender, ProjectLong projectLong) => ServerProvider.Server.ProjectDB.Insert(projectLong);
+
+    public static bool GetSendNotifyEmail() => ServerProvider.Server.ProjectDB.GetSendNotifyEmail(Global.Global.LoginUserId);
 }
