@@ -1,6 +1,8 @@
 // Stand-in for the PELDEBEX server (not the real server): the data it starts from, read from Seed.xml.
 using System.Collections.Generic;
 using PELDEBEX.Client.Framework.Business;
+using PELDEBEX.Client.Framework.Interface;
+using PELDEBEX.ServerCluster.Common;
 using PELDEBEX.ServerCluster.Client;
 using PELDEBEX.ServerCluster.Object;
 
@@ -14,4 +16,6 @@ public class Seed
     public List<CompanyLong> Companies { get; set; } = new List<CompanyLong>();
     public List<ProjectLong> Projects { get; set; } = new List<ProjectLong>();
     public List<EntityRelationItem> Relations { get; set; } = new List<EntityRelationItem>();
+    public List<MSWordTemplateLong> Templates { get; set; } = new List<MSWordTemplateLong>();
+    public List<MSWordField> MSWordFields { get; set; } = new List<MSWordField>();
 }

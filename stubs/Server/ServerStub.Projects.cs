@@ -10,4 +10,5 @@ namespace PELDEBEX.Stubs.Server;
 
 public partial class ServerStub : IProjectDB
 {
+    ProjectLong IProjectDB.Read(Guid projectId) => Data.Projects.FirstOrDefault(m => m.Project.Id == projectId);
 }

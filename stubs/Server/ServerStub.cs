@@ -27,6 +27,9 @@ public partial class ServerStub : IClientImpl
     public IUserDB UserDB => this;
     public IPermissionDB PermissionDB => this;
     public IProjectDB ProjectDB => this;
+    public IMSWordTemplateDB MSWordTemplateDB => this;
+    public IMSWordFieldDB MSWordFieldDB => this;
+    public IFolderDB FolderDB => this;
 
     /// <summary>Loads Seed.xml from beside the assembly.</summary>
     public static ServerStub FromSeedFile(string path = null)

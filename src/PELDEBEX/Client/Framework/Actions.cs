@@ -14,7 +14,7 @@ public static class Actions
     public static object PerformAction(string moduleKey, string actionKey, object sender, EventArgs args)
     {
         ModuleInfo module = ModuleInfoCollection.InstanceOf()[moduleKey];
-        if (module == null)
+        if (module.PrimaryModule == null)
         {
             m_logger.LogWarning("No module is loaded under {0}; action {1} not performed.", moduleKey, actionKey);
             return null;

@@ -12,12 +12,12 @@ public class ModuleInfoCollection
 
     public static ModuleInfoCollection InstanceOf() => m_instance;
 
-    /// <summary>The module loaded under the key, or null.</summary>
+    /// <summary>The module under the key; where none is loaded, an entry without a primary module.</summary>
     public ModuleInfo this[string key]
     {
         get
         {
-            lock (m_modules) return m_modules.TryGetValue(key, out ModuleInfo info) ? info : null;
+            lock (m_modules) return m_modules.TryGetValue(key, out ModuleInfo info) ? info : new ModuleInfo(key, null);
         }
     }
 

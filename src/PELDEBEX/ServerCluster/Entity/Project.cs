@@ -9,4 +9,6 @@ public class Project
     public Guid OwnerId { get; set; }
     public string Name { get; set; }
     public bool AllowEditAll { get; set; }
+    public DateTime StartDate { get; set; }
+    public DateTime DueDate { get; set; }
 }

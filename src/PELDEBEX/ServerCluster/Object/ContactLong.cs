@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using PELDEBEX.Client.Framework.Container;
+using PELDEBEX.ServerCluster.MetaData;
 using PELDEBEX.ServerCluster.Property;
 
 namespace PELDEBEX.ServerCluster.Object;
@@ -11,4 +13,6 @@ public class ContactLong
     public List<EmailAddress> EmailAddresses { get; set; } = new List<EmailAddress>();
     public List<PostAddress> PostAddresses { get; set; } = new List<PostAddress>();
     public List<PhoneNumber> PhoneNumbers { get; set; } = new List<PhoneNumber>();
+    public List<ContactMeta> ContactMetas { get; set; } = new List<ContactMeta>();
+    public EntityExtension Extension { get; set; } = new EntityExtension();
 }

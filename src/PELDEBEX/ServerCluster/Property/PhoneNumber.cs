@@ -9,4 +9,6 @@ public class PhoneNumber
     public string Label { get; set; }
     public bool IsDefault { get; set; }
     public string Number { get; set; }
+
+    public override string ToString() => Number;
 }

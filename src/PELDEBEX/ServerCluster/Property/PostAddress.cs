@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 
 namespace PELDEBEX.ServerCluster.Property;
 
@@ -16,4 +17,8 @@ public class PostAddress
     public string City { get; set; }
     public string Region { get; set; }
     public string Country { get; set; }
+
+    /// <summary>The address on one line: streets, zip and city, region, country.</summary>
+    public override string ToString() => string.Join(", ", new[] { Street1, Street2, Street3, Street4, $"{Zip} {City}".Trim(), Region, Country }
+        .Where(m => !string.IsNullOrWhiteSpace(m)));
 }

@@ -10,4 +10,7 @@ public interface IClientImpl
     IUserDB UserDB { get; }
     IPermissionDB PermissionDB { get; }
     IProjectDB ProjectDB { get; }
+    IMSWordTemplateDB MSWordTemplateDB { get; }
+    IMSWordFieldDB MSWordFieldDB { get; }
+    IFolderDB FolderDB { get; }
 }

@@ -12,4 +12,7 @@ public interface ICompanyDB
     /// <summary>Starts merging the companies into the kept one; the id reports when it is done.</summary>
     Guid MergeCompanies(Guid mergeToId, IList<Guid> mergeIds);
     bool IsMergeCompaniesDone(Guid mergeId);
+
+    /// <summary>The companies related to the entity by the relation.</summary>
+    IList<CompanyLong> CompaniesFromEntity(ServerCluster.Object.Entity entity, EntityRelationType relationType);
 }

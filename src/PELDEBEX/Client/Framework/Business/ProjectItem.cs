@@ -15,8 +15,12 @@ public class ProjectItem : EntityItem
         Name = projectLong.Project.Name;
         OwnerId = projectLong.Project.OwnerId;
         AllowEditAll = projectLong.Project.AllowEditAll;
+        StartDate = projectLong.Project.StartDate;
+        DueDate = projectLong.Project.DueDate;
     }
 
     public string ProjectName => Name;
     public bool AllowEditAll { get; set; }
+    public DateTime StartDate { get; set; }
+    public DateTime DueDate { get; set; }
 }

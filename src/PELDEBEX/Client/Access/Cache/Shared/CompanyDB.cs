@@ -27,6 +27,10 @@ public static class CompanyDB
 
     public static CompanyLong Read(Guid companyId) => ServerProvider.Server.CompanyDB.Read(companyId);
 
+    /// <summary>The companies related to the item by the relation.</summary>
+    public static CompanyItem[] CompaniesFromEntity(IEntityItem item, EntityRelationType relationType) =>
+        ServerProvider.Server.CompanyDB.CompaniesFromEntity(item.Entity, relationType).Select(m => new CompanyItem(m)).ToArray();
+
     public static void UpdateCache(object sender, CompanyLong companyLong)
     {
         lock (m_items) m_items[companyLong.Company.Id] = new CompanyItem(companyLong);

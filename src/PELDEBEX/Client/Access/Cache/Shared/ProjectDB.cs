@@ -1,4 +1,6 @@
+using System;
 using PELDEBEX.Client.Access.Proxy;
+using PELDEBEX.ServerCluster.Client;
 
 namespace PELDEBEX.Client.Access.Cache.Shared;
 
@@ -7,4 +9,5 @@ namespace PELDEBEX.Client.Access.Cache.Shared;
 /// </summary>
 public static class ProjectDB
 {
+    public static ProjectLong Read(Guid projectId) => ServerProvider.Server.ProjectDB.Read(projectId);
 }

@@ -1,0 +1,6 @@
+namespace PELDEBEX.Client.Config;
+
+public enum MSWordTemplateType
+{
+    Letter
+}
