@@ -1,6 +1,8 @@
 // Stand-in for the PELDEBEX server (not the real server): the data it starts from, read from Seed.xml.
 using System.Collections.Generic;
 using PELDEBEX.Client.Framework.Business;
+using PELDEBEX.Client.Framework.Interface;
+using PELDEBEX.ServerCluster.Common;
 using PELDEBEX.ServerCluster.Client;
 using PELDEBEX.ServerCluster.Common;
 using PELDEBEX.ServerCluster.Object;
@@ -17,4 +19,6 @@ public class Seed
     public List<EntityRelationItem> Relations { get; set; } = new List<EntityRelationItem>();
     public List<CategoryLong> Categories { get; set; } = new List<CategoryLong>();
     public List<AdministrationSetting> Settings { get; set; } = new List<AdministrationSetting>();
+    public List<MSWordTemplateLong> Templates { get; set; } = new List<MSWordTemplateLong>();
+    public List<MSWordField> MSWordFields { get; set; } = new List<MSWordField>();
 }

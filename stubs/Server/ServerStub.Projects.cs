@@ -46,6 +46,7 @@ public partial class ServerStub : IProjectDB
 
     private static EntityRelationItem Participant(Guid projectId, Entity participant) =>
         new EntityRelationItem(EntityType.Project, projectId, participant.EntityType, participant.Id, EntityRelationType.Relation);
+
     ProjectLong IProjectDB.Read(Guid projectId) => Data.Projects.FirstOrDefault(m => m.Project.Id == projectId);
 
     ProjectLong IProjectDB.Insert(ProjectLong projectLong)

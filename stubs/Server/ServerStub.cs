@@ -30,6 +30,9 @@ public partial class ServerStub : IClientImpl
     public IEntityRelationDB EntityRelationDB => this;
     public ICategoryDB CategoryDB => this;
     public IAdministrationDB AdministrationDB => this;
+    public IMSWordTemplateDB MSWordTemplateDB => this;
+    public IMSWordFieldDB MSWordFieldDB => this;
+    public IFolderDB FolderDB => this;
 
     /// <summary>Loads Seed.xml from beside the assembly.</summary>
     public static ServerStub FromSeedFile(string path = null)

@@ -1,7 +1,9 @@
+using PELDEBEX.Client.Framework.Container;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
+using PELDEBEX.ServerCluster.MetaData;
 using PELDEBEX.ServerCluster.Entity;
 using PELDEBEX.ServerCluster.Extension;
 using PELDEBEX.ServerCluster.MetaData;
@@ -28,6 +30,6 @@ public class ProjectLong
         set => Properties = value.ToDictionary(m => m.Id);
     }
 
-    public ExtensionData Extension { get; set; }
+    public ExtensionData Extension { get; set; } = new ExtensionData();
     public List<ProjectMeta> ProjectMetas { get; set; } = new List<ProjectMeta>();
 }

@@ -1,3 +1,4 @@
+using PELDEBEX.Client.Framework.Container;
 using System;
 using System.Collections.Generic;
 using PELDEBEX.ServerCluster.Extension;
@@ -13,6 +14,6 @@ public class CompanyLong
     public List<EmailAddress> EmailAddresses { get; set; } = new List<EmailAddress>();
     public List<PostAddress> PostAddresses { get; set; } = new List<PostAddress>();
     public List<PhoneNumber> PhoneNumbers { get; set; } = new List<PhoneNumber>();
-    public ExtensionData Extension { get; set; }
+    public ExtensionData Extension { get; set; } = new ExtensionData();
     public List<CompanyMeta> CompanyMetas { get; set; } = new List<CompanyMeta>();
 }

@@ -11,4 +11,6 @@ public class PhoneNumber
     public string CountryCode { get; set; }
     public string Number { get; set; }
     public string Extension { get; set; }
+
+    public override string ToString() => Number;
 }

@@ -13,4 +13,7 @@ public interface IClientImpl
     IEntityRelationDB EntityRelationDB { get; }
     ICategoryDB CategoryDB { get; }
     IAdministrationDB AdministrationDB { get; }
+    IMSWordTemplateDB MSWordTemplateDB { get; }
+    IMSWordFieldDB MSWordFieldDB { get; }
+    IFolderDB FolderDB { get; }
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using PELDEBEX.ServerCluster.Client;
 using PELDEBEX.ServerCluster.Object;
 using PELDEBEX.ServerCluster.Entity;
+using PELDEBEX.ServerCluster.Client;
 
 namespace PELDEBEX.Client.Access.Proxy;
 

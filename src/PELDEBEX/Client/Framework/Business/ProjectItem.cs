@@ -26,6 +26,11 @@ public class ProjectItem : EntityItem
         StartDate = project.StartDate;
         DueDate = project.DueDate;
         PercentComplete = project.PercentComplete;
+        Name = projectLong.Project.Name;
+        OwnerId = projectLong.Project.OwnerId;
+        AllowEditAll = projectLong.Project.AllowEditAll;
+        StartDate = projectLong.Project.StartDate;
+        DueDate = projectLong.Project.DueDate;
     }
 
     public string ProjectName => Name;

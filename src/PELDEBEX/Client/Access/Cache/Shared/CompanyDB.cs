@@ -35,6 +35,9 @@ public static class CompanyDB
             return item;
         }
     }
+    /// <summary>The companies related to the item by the relation.</summary>
+    public static CompanyItem[] CompaniesFromEntity(IEntityItem item, EntityRelationType relationType) =>
+        ServerProvider.Server.CompanyDB.CompaniesFromEntity(item.Entity, relationType).Select(m => new CompanyItem(m)).ToArray();
 
     public static void UpdateCache(object sender, CompanyLong companyLong)
     {

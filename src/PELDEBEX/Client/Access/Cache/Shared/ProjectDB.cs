@@ -5,6 +5,7 @@ using PELDEBEX.Client.Access.Proxy;
 using PELDEBEX.Client.Framework.Business;
 using PELDEBEX.Client.Framework.Data;
 using PELDEBEX.ServerCluster.Object;
+using PELDEBEX.Client.Access.Proxy;
 using PELDEBEX.ServerCluster.Client;
 
 namespace PELDEBEX.Client.Access.Cache.Shared;

@@ -1,10 +1,11 @@
+using PELDEBEX.Client.Framework.Container;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
 using PELDEBEX.ServerCluster.Util;
 
-namespace PELDEBEX.ServerCluster.Extension;
+namespace PELDEBEX.Client.Framework.Container;
 
 /// <summary>
 /// An item's custom field values, by field name.

@@ -4,7 +4,7 @@ using PELDEBEX.Client.Language;
 using PELDEBEX.ServerCluster.MetaData;
 using PELDEBEX.ServerCluster.Organization;
 
-namespace PELDEBEX.Library.ClientLibrary;
+namespace PELDEBEX.ServerCluster.Extension;
 
 public static class CustomField
 {
