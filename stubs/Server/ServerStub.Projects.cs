@@ -49,6 +49,15 @@ public partial class ServerStub : IProjectDB
 
     ProjectLong IProjectDB.Read(Guid projectId) => Data.Projects.FirstOrDefault(m => m.Project.Id == projectId);
 
+    void IProjectDB.Update(ProjectLong projectLong)
+    {
+        lock (Data)
+        {
+            int index = Data.Projects.FindIndex(m => m.Project.Id == projectLong.Project.Id);
+            if (index >= 0) Data.Projects[index] = projectLong;
+        }
+    }
+
     ProjectLong IProjectDB.Insert(ProjectLong projectLong)
     {
         lock (Data)

@@ -27,6 +27,9 @@ public interface IProjectDB
     /// <summary>Creates the project; returns it with its new id.</summary>
     ProjectLong Insert(ProjectLong projectLong);
 
+    /// <summary>Saves the project's changed fields.</summary>
+    void Update(ProjectLong projectLong);
+
     /// <summary>The projects the user owns or is granted rights on.</summary>
     IList<ProjectShort> LoadAllProjectsByUserId(Guid userId);
 

@@ -45,5 +45,7 @@ public static class ProjectDB
 
     public static ProjectLong Insert(object sender, ProjectLong projectLong) => ServerProvider.Server.ProjectDB.Insert(projectLong);
 
+    public static void Update(object sender, ProjectLong projectLong) => ServerProvider.Server.ProjectDB.Update(projectLong);
+
     public static bool GetSendNotifyEmail() => ServerProvider.Server.ProjectDB.GetSendNotifyEmail(Global.Global.LoginUserId);
 }
