@@ -7,6 +7,8 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using PELDEBEX.Client.Access.Cache.Shared;
+using PELDEBEX.Client.Access.Proxy;
+using PELDEBEX.Client.Config;
 using PELDEBEX.Client.Entity;
 using PELDEBEX.Client.Framework;
 using PELDEBEX.Client.Framework.Business;
@@ -100,12 +102,49 @@ public class FrmMain : Form, IModule
             item.Name = key;
             menu.Opening += (sender, e) => item.Enabled = enabled == null || enabled(panel);
         }
-        Add("Main.Menu.AddToProject", AddToProject, m => m.SelectedEntities.Count > 0);
-        Add("Main.Menu.Print", Print, m => m.SelectedEntities.Count > 0);
+        Add("Main.Menu.AddToProject", AddToProject, Any);
+        Add("Main.Menu.Print", Print, Any);
         Add("Main.Menu.ProjectStatus", EditStatus, IsProject);
         Add("Main.Menu.ProjectPercent", EditPercent, IsProject);
         Add("Main.Menu.ContactDuplicates", m => ShowDuplicates(typeof(ContactItem)));
         Add("Main.Menu.CompanyDuplicates", m => ShowDuplicates(typeof(CompanyItem)));
+        Add("Main.Menu.AddItem", m => ItemAction.AddItem(m));
+        Add("Main.Menu.EditItem", m => ItemAction.EditItem(m), One);
+        Add("Main.Menu.DeleteItem", m => ItemAction.DeleteItem(m), Any);
+        Add("Main.Menu.AddContactsToProject", m => ItemAction.AddEntityToProject(m, EntityType.Contact), IsProject);
+        Add("Main.Menu.AddCompaniesToProject", m => ItemAction.AddEntityToProject(m, EntityType.Company), IsProject);
+        Add("Main.Menu.NewLetter", m => ItemAction.NewLetter(m), One);
+        Add("Main.Menu.NewLetterOther", m => ItemAction.NewLetterOther(m), One);
+        Add("Main.Menu.NewLetterToProject", m => ItemAction.NewLetterToProject(m, ServerProvider.Server.MSWordTemplateDB.ReadDefault(MSWordTemplateType.Letter)), IsProject);
+        Add("Main.Menu.NewLetterToProjectMember", m => ItemAction.NewLetterToProjectMember(m, ServerProvider.Server.MSWordTemplateDB.ReadDefault(MSWordTemplateType.Letter)), Any);
+        Add("Main.Menu.NewEmail", m => ItemAction.NewEmail(m), Any);
+        Add("Main.Menu.NewEmailOthers", m => ItemAction.NewEmailOthers(m), One);
+        Add("Main.Menu.NewEmailToProject", m => ItemAction.NewEmailToProject(m, m.SelectedEntities[0]), IsProject);
+        Add("Main.Menu.NewBulkEmail", m => ItemAction.NewBulkEmail(m), Any);
+        Add("Main.Menu.NewSMS", m => ItemAction.NewSMS(m), Any);
+        Add("Main.Menu.NewBulkSMS", m => ItemAction.NewBulkSMS(m), Any);
+        Add("Main.Menu.NewPhoneCall", m => ItemAction.NewPhoneCall(m), One);
+        Add("Main.Menu.NewAppointment", m => ItemAction.NewAppointment(m), Any);
+        Add("Main.Menu.NewSharedAppointment", m => ItemAction.NewSharedAppointment(m, Global.Global.LoginUserId), Any);
+        Add("Main.Menu.NewNote", m => ItemAction.NewNote(m), Any);
+        Add("Main.Menu.NewRoster", m => ItemAction.NewRoster(m), Any);
+        Add("Main.Menu.AddRosterMember", m => ItemAction.AddRosterMember(m), Any);
+        Add("Main.Menu.NewOpportunity", m => ItemAction.NewOpportunity(m), Any);
+        Add("Main.Menu.NewTask", m => ItemAction.NewTask(m), Any);
+        Add("Main.Menu.TaskTemplate", m => ItemAction.TaskTemplate(m), Any);
+        Add("Main.Menu.NewEstimate", m => ItemAction.NewEstimate(m), Any);
+        Add("Main.Menu.NewInvoice", m => ItemAction.NewInvoice(m), Any);
+        Add("Main.Menu.NewWaybill", m => ItemAction.NewWaybill(m), Any);
+        Add("Main.Menu.NewTicket", m => ItemAction.NewTicket(m), Any);
+        Add("Main.Menu.ShowSummary", m => ItemAction.ShowSummary(m), One);
+        Add("Main.Menu.Facebook", m => ItemAction.Facebook(m), One);
+        Add("Main.Menu.Twitter", m => ItemAction.Twitter(m), One);
+        Add("Main.Menu.LinkedIn", m => ItemAction.LinkedIn(m), One);
+        Add("Main.Menu.ShowWebsite", m => ItemAction.ShowWebsite(m), One);
+        Add("Main.Menu.ShowMap", m => ItemAction.ShowMap(m), Any);
+        Add("Main.Menu.CopyEmailAddress", m => ItemAction.CopyEmailAddress(m), Any);
+        Add("Main.Menu.Disable", m => ItemAction.EnableDisable(m, true), Any);
+        Add("Main.Menu.Enable", m => ItemAction.EnableDisable(m, false), Any);
         panel.ContextMenuStrip = menu;
 
         ListView list = panel.Controls.OfType<ListView>().Single();
@@ -117,6 +156,10 @@ public class FrmMain : Form, IModule
             if (e.Data.GetData(typeof(ctrlBusinessPanel)) is ctrlBusinessPanel source && source != panel && ItemAt(list, e) is IEntityItem target) Drop(source, panel, target);
         };
     }
+
+    private static bool Any(ctrlBusinessPanel panel) => panel.SelectedEntities.Count > 0;
+
+    private static bool One(ctrlBusinessPanel panel) => panel.SelectedEntities.Count == 1;
 
     private static bool IsProject(ctrlBusinessPanel panel) => panel.SelectedEntities.Count == 1 && panel.SelectedEntities[0] is ProjectItem;
 

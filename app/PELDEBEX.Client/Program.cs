@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using PELDEBEX.Client.Access.Proxy;
 using PELDEBEX.Client.Framework.Main.BusinessPanel;
 using PELDEBEX.Client.Language;
+using PELDEBEX.Stubs.Maps;
 using PELDEBEX.Stubs.Server;
 
 namespace PELDEBEX.Client;
@@ -20,6 +21,7 @@ public static class Program
         Global.Global.LoginUserId = server.Data.Users[0].Id;
         Global.Global.LoginContactId = server.Data.Users[0].ContactId;
         BusinessPanelModule.Register();
+        MapsModule.Register();
         using var frmMain = new FrmMain();
         Global.Global.FrmMain = frmMain;
         Application.Run(frmMain);

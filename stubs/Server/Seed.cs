@@ -21,4 +21,6 @@ public class Seed
     public List<AdministrationSetting> Settings { get; set; } = new List<AdministrationSetting>();
     public List<MSWordTemplateLong> Templates { get; set; } = new List<MSWordTemplateLong>();
     public List<MSWordField> MSWordFields { get; set; } = new List<MSWordField>();
+    public List<TaskTemplate> TaskTemplates { get; set; } = new List<TaskTemplate>();
+    public List<ServerTask> Tasks { get; set; } = new List<ServerTask>();
 }

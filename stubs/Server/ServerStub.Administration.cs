@@ -19,4 +19,9 @@ public partial class ServerStub : IAdministrationDB, ICategoryDB
     {
         lock (Data) return Data.Categories.FirstOrDefault(m => m.Category.Id == categoryId);
     }
+
+    Guid ICategoryDB.GetRootCategoryId()
+    {
+        lock (Data) return Data.Categories.First(m => m.Category.ParentId == Guid.Empty).Category.Id;
+    }
 }

@@ -5,11 +5,19 @@ using System.Linq;
 using PELDEBEX.Client.Access.Proxy;
 using PELDEBEX.Client.Global;
 using PELDEBEX.ServerCluster.Object;
+using PELDEBEX.ServerCluster.Property;
 
 namespace PELDEBEX.Stubs.Server;
 
-public partial class ServerStub : IContactDB, ICompanyDB
+public partial class ServerStub : IContactDB, ICompanyDB, IPhoneNumberDB
 {
+    IList<PhoneNumber> IPhoneNumberDB.ReadAll(Entity entity)
+    {
+        lock (Data)
+            return entity.EntityType == EntityType.Contact ? Data.Contacts.FirstOrDefault(m => m.Contact.Id == entity.Id)?.PhoneNumbers.ToList() ?? new List<PhoneNumber>()
+                : Data.Companies.FirstOrDefault(m => m.Company.Id == entity.Id)?.PhoneNumbers.ToList() ?? new List<PhoneNumber>();
+    }
+
     ContactLong IContactDB.Read(Guid contactId) => Data.Contacts.FirstOrDefault(m => m.Contact.Id == contactId);
 
     IList<ContactLong> IContactDB.LoadAll() => Data.Contacts.ToList();

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using PELDEBEX.Client.Access.Cache;
 using PELDEBEX.Client.Access.Proxy;
 using PELDEBEX.Client.Framework.Business;
 using PELDEBEX.ServerCluster.Client;
@@ -42,6 +43,21 @@ public partial class ServerStub : IProjectDB
     {
         Unlink(Participant(projectId, participant));
         Link(new EntityRelationItem(to.EntityType, to.Id, participant.EntityType, participant.Id, EntityRelationType.Link));
+    }
+
+    /// <summary>Refuses to take the last participant or the contact of the project's manager (its owner) away.</summary>
+    void IProjectDB.RemoveProjectParticipant(Guid projectId, Entity participant)
+    {
+        lock (Data)
+        {
+            if (!IsRelated(Participant(projectId, participant))) return;
+            if (Related(EntityType.Project, projectId, EntityType.Contact, EntityRelationType.Relation).Count + Related(EntityType.Project, projectId, EntityType.Company, EntityRelationType.Relation).Count == 1)
+                throw new AccessCacheException(AccessCacheExceptionType.ProjectContainsOnlyOneProjectParticpantException);
+            Guid managerId = Data.Projects.First(m => m.Project.Id == projectId).Project.OwnerId;
+            if (participant.EntityType == EntityType.Contact && Data.Users.Any(m => m.Id == managerId && m.ContactId == participant.Id))
+                throw new AccessCacheException(AccessCacheExceptionType.AssignedProjectParticipantExistsException);
+            Unlink(Participant(projectId, participant));
+        }
     }
 
     private static EntityRelationItem Participant(Guid projectId, Entity participant) =>

@@ -28,6 +28,8 @@ public partial class ServerStub : IEntityRelationDB
     {
         lock (Data)
         {
+            if (Data.Contacts.Any(m => m.Contact.Id == entityId && m.Contact.IfSystem) || Data.Companies.Any(m => m.Company.Id == entityId && m.Company.IfSystem))
+                throw new InvalidOperationException("A user's own contact or company can't be deleted.");
             Data.Relations.RemoveAll(m => m.LeftType == entityType && m.LeftId == entityId || m.RightType == entityType && m.RightId == entityId);
             if (entityType == EntityType.Contact) Data.Contacts.RemoveAll(m => m.Contact.Id == entityId);
             if (entityType == EntityType.Company) Data.Companies.RemoveAll(m => m.Company.Id == entityId);

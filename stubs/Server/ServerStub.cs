@@ -33,6 +33,8 @@ public partial class ServerStub : IClientImpl
     public IMSWordTemplateDB MSWordTemplateDB => this;
     public IMSWordFieldDB MSWordFieldDB => this;
     public IFolderDB FolderDB => this;
+    public IPhoneNumberDB PhoneNumberDB => this;
+    public ITaskTemplateListBuildDB TaskTemplateListBuildDB => this;
 
     /// <summary>Loads Seed.xml from beside the assembly.</summary>
     public static ServerStub FromSeedFile(string path = null)

@@ -11,5 +11,8 @@ public class Company
     public string CompanyName { get; set; }
     public DateTime DateAdded { get; set; }
     public string Homepage { get; set; }
+    public string Facebook { get; set; }
+    public string Twitter { get; set; }
+    public string LinkedIn { get; set; }
     public string Comment { get; set; }
 }

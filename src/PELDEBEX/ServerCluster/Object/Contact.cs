@@ -15,5 +15,8 @@ public class Contact
     public string JobTitle { get; set; }
     public DateTime DateAdded { get; set; }
     public string Homepage { get; set; }
+    public string Facebook { get; set; }
+    public string Twitter { get; set; }
+    public string LinkedIn { get; set; }
     public string Comment { get; set; }
 }

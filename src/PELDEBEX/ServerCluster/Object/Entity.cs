@@ -21,6 +21,8 @@ public class Entity
     public EntityType EntityType { get; set; }
     public Guid Id { get; set; }
 
+    public Entity Clone() => new Entity(EntityType, Id);
+
     public override bool Equals(object obj) => obj is Entity other && other.EntityType == EntityType && other.Id == Id;
 
     public override int GetHashCode() => Id.GetHashCode() ^ (int)EntityType;

@@ -18,6 +18,8 @@ public class PostAddress
     public string Region { get; set; }
     public string Country { get; set; }
 
+    public PostAddress Clone() => (PostAddress)MemberwiseClone();
+
     /// <summary>The address on one line: streets, zip and city, region, country.</summary>
     public override string ToString() => string.Join(", ", new[] { Street1, Street2, Street3, Street4, $"{Zip} {City}".Trim(), Region, Country }
         .Where(m => !string.IsNullOrWhiteSpace(m)));

@@ -22,6 +22,7 @@ using PELDEBEX.Library.ClientLibrary;
 using PELDEBEX.Library.FormLibrary;
 using Shared = PELDEBEX.Client.Access.Cache.Shared;
 using PhoneNumber = PELDEBEX.ServerCluster.Property.PhoneNumber;
+using EmailAddress = PELDEBEX.ServerCluster.Property.EmailAddress;
 
 namespace PELDEBEX.Client.Entity
 {

@@ -16,4 +16,6 @@ public interface IClientImpl
     IMSWordTemplateDB MSWordTemplateDB { get; }
     IMSWordFieldDB MSWordFieldDB { get; }
     IFolderDB FolderDB { get; }
+    IPhoneNumberDB PhoneNumberDB { get; }
+    ITaskTemplateListBuildDB TaskTemplateListBuildDB { get; }
 }

@@ -21,6 +21,9 @@ public interface IProjectDB
     /// <summary>The participant leaves the project and is linked to <paramref name="to"/> instead.</summary>
     void MoveParticipantFromProject(Guid projectId, ServerCluster.Object.Entity participant, ServerCluster.Object.Entity to, bool sendNotifyEmail);
 
+    /// <summary>The participant leaves the project; refused (<see cref="Cache.AccessCacheException"/>) for its last participant or its manager's contact.</summary>
+    void RemoveProjectParticipant(Guid projectId, ServerCluster.Object.Entity participant);
+
 
     ProjectLong Read(Guid projectId);
 

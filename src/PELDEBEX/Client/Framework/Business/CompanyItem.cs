@@ -21,6 +21,11 @@ public class CompanyItem : EntityItem
         DateAdded = company.DateAdded;
         EmailAddresses = companyLong.EmailAddresses;
         EmailAddress = EmailAddresses.FirstOrDefault(m => m.IsDefault)?.Email ?? EmailAddresses.FirstOrDefault()?.Email;
+        PostAddress = companyLong.PostAddresses.FirstOrDefault(m => m.IsDefault) ?? companyLong.PostAddresses.FirstOrDefault() ?? PostAddress;
+        Website = company.Homepage;
+        Facebook = company.Facebook;
+        Twitter = company.Twitter;
+        LinkedIn = company.LinkedIn;
     }
 
     public string CompanyName => Name;

@@ -23,6 +23,11 @@ public class ContactItem : EntityItem
         DateAdded = contact.DateAdded;
         EmailAddresses = contactLong.EmailAddresses;
         EmailAddress = EmailAddresses.FirstOrDefault(m => m.IsDefault)?.Email ?? EmailAddresses.FirstOrDefault()?.Email;
+        PostAddress = contactLong.PostAddresses.FirstOrDefault(m => m.IsDefault) ?? contactLong.PostAddresses.FirstOrDefault() ?? PostAddress;
+        Website = contact.Homepage;
+        Facebook = contact.Facebook;
+        Twitter = contact.Twitter;
+        LinkedIn = contact.LinkedIn;
     }
 
     public string FirstName { get; set; }

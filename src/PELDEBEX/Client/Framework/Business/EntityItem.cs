@@ -1,5 +1,6 @@
 using System;
 using PELDEBEX.ServerCluster.Object;
+using PELDEBEX.ServerCluster.Property;
 
 namespace PELDEBEX.Client.Framework.Business;
 
@@ -23,6 +24,11 @@ public abstract class EntityItem : IEntityItem, IOwnerBase
     public DateTime DateAdded { get; set; }
     public ServerCluster.Object.Entity Entity => new ServerCluster.Object.Entity(EntityType, Id);
     public Guid SystemId { get; set; }
+    public string Website { get; set; }
+    public string Facebook { get; set; }
+    public string Twitter { get; set; }
+    public string LinkedIn { get; set; }
+    public PostAddress PostAddress { get; set; } = new PostAddress();
 
     public IEntityItem Clone() => (IEntityItem)MemberwiseClone();
 

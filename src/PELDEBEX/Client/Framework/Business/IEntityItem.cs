@@ -1,5 +1,6 @@
 using System;
 using PELDEBEX.ServerCluster.Object;
+using PELDEBEX.ServerCluster.Property;
 
 namespace PELDEBEX.Client.Framework.Business;
 
@@ -17,6 +18,15 @@ public interface IEntityItem : IOwnerBase
 
     /// <summary>The contact that stands for a system item (a user or a user's own contact).</summary>
     Guid SystemId { get; }
+
+    /// <summary>The web addresses the item gives, as entered.</summary>
+    string Website { get; }
+    string Facebook { get; }
+    string Twitter { get; }
+    string LinkedIn { get; }
+
+    /// <summary>The item's default post address; empty for none.</summary>
+    PostAddress PostAddress { get; }
 
     IEntityItem Clone();
 }

@@ -19,6 +19,7 @@ using PELDEBEX.Client.Framework.Comment.EventArgs;
 using PELDEBEX.Client.Framework.Common;
 using PELDEBEX.Client.Framework.Email.Editor.EventArgs;
 using PELDEBEX.Client.Framework.Entity.EntityDetail.EventArgs;
+using PELDEBEX.Client.Framework.Interface;
 using PELDEBEX.Client.Framework.Main.BusinessPanel.EventArgs;
 using PELDEBEX.Client.Framework.Main.Shell.EventArgs;
 using PELDEBEX.Client.Framework.Main.Shell.Types;
@@ -42,6 +43,7 @@ using PELDEBEX.ServerCluster.Property;
 using PELDEBEX.Utils.Common;
 using PELDEBEX.Utils.Mail;
 using LanguageService = PELDEBEX.Client.Language.LanguageService;
+using PhoneNumber = PELDEBEX.ServerCluster.Property.PhoneNumber;
 
 namespace PELDEBEX.Client.Entity      
 {

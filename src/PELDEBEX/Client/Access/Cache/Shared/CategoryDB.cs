@@ -20,4 +20,9 @@ public static class CategoryDB
         Guid parentId = categoryLong.Category.ParentId;
         return new CategoryItem(categoryLong, parentId == Guid.Empty ? null : CategoryFromCategoryId(parentId));
     }
+
+    /// <summary>The id of "All categories", the root every category hangs under.</summary>
+    public static Guid GetRootCategoryId() => ServerProvider.Server.CategoryDB.GetRootCategoryId();
+
+    public static CategoryItem GetCategoryRoot() => CategoryFromCategoryId(GetRootCategoryId());
 }

@@ -20,6 +20,10 @@ public static class EntityRelationDB
 
     public static void DeleteRemove(object sender, EntityRelationItem relation) => ServerProvider.Server.EntityRelationDB.Delete(relation);
 
+    /// <summary>Takes the entity away from the parent: the relation between them goes, the entity stays.</summary>
+    public static void DeleteRemove(object sender, EntityType entityType, Guid entityId, EntityType parentType, Guid parentId, EntityRelationType relationType) =>
+        DeleteRemove(sender, new EntityRelationItem(parentType, parentId, entityType, entityId, relationType));
+
     public static void MoveLink(object sender, EntityRelationItem oldRelation, EntityRelationItem newRelation)
     {
         ServerProvider.Server.EntityRelationDB.Delete(oldRelation);

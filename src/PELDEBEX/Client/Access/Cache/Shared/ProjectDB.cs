@@ -40,6 +40,10 @@ public static class ProjectDB
     public static void MoveParticipantFromProject(object sender, ProjectItem fromProject, IEntityItem participant, IEntityItem to, bool sendNotifyEmail) =>
         ServerProvider.Server.ProjectDB.MoveParticipantFromProject(fromProject.Id, participant.Entity, to.Entity, sendNotifyEmail);
 
+    /// <summary>The participant leaves the project; the server refuses by its rules with an <see cref="AccessCacheException"/>.</summary>
+    public static void RemoveProjectParticipant(ProjectItem project, IEntityItem participant) =>
+        ServerProvider.Server.ProjectDB.RemoveProjectParticipant(project.Id, participant.Entity);
+
 
     public static ProjectLong Read(Guid projectId) => ServerProvider.Server.ProjectDB.Read(projectId);
 

@@ -1,0 +1,7 @@
+namespace PELDEBEX.Client.Framework.Accounting;
+
+public enum InvoiceType
+{
+    Estimate,
+    Invoice
+}

@@ -1,0 +1,7 @@
+namespace PELDEBEX.Client.Framework.Email.Editor.EventArgs;
+
+public enum ComposeNewEmailType
+{
+    New,
+    SendToProject
+}
