@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using PELDEBEX.Client.Framework.Business;
@@ -272,9 +273,17 @@ public class ItemActionTests : IDisposable
         Trace.Listeners.Add(listener);
         try
         {
-            Task map = ItemAction.ShowMap(Panel(EntityType.Contact, selected: new[] { "Ben Cole", "Dora Eck" }));
-            while (!map.IsCompleted) Application.DoEvents();
-            map.GetAwaiter().GetResult();
+            ISinglePanel panel = Panel(EntityType.Contact, selected: new[] { "Ben Cole", "Dora Eck" });
+            SynchronizationContext context = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(null);
+            try
+            {
+                Assert.True(ItemAction.ShowMap(panel).Wait(TimeSpan.FromSeconds(30)));
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(context);
+            }
         }
         finally
         {

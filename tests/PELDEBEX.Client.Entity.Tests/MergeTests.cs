@@ -39,7 +39,7 @@ public class MergeTests
     {
         var server = Ui.Login();
         using (var ui = new Ui().Then<FrmContactDuplicateManager>(m => Button(m, "Merge").PerformClick(), Loaded).Answer(DialogResult.OK))
-            new FrmDuplicateManagerFactory().CreateFrmDuplicateManager(typeof(ContactItem)).ShowDialog();
+            Ui.Run(new FrmDuplicateManagerFactory().CreateFrmDuplicateManager(typeof(ContactItem)));
 
         Assert.Single(server.Data.Contacts, m => m.Contact.FirstName == "Anna");
         Assert.Equal(Eva, Assert.Single(server.Data.Contacts, m => m.Contact.FirstName == "Ben").Contact.OwnerId);
@@ -54,7 +54,7 @@ public class MergeTests
         using (var ui = new Ui().Then<FrmContactDuplicateManager>(m => Button(m, "Merge").PerformClick(), Loaded).Answer(DialogResult.OK).Answer(DialogResult.OK)
                    .Then<FrmContactDuplicateManager>(m => m.Close()))
         {
-            new FrmDuplicateManagerFactory().CreateFrmDuplicateManager(typeof(ContactItem)).ShowDialog();
+            Ui.Run(new FrmDuplicateManagerFactory().CreateFrmDuplicateManager(typeof(ContactItem)));
             Assert.Contains("You are not allowed to delete this item.", ui.Seen[2]);
         }
         Assert.Equal(3, server.Data.Contacts.Count(m => m.Contact.FirstName == "Ben"));

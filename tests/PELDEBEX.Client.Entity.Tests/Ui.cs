@@ -31,6 +31,8 @@ public sealed class Ui : IDisposable
     /// <summary>Connects the server stand-in, loaded from its seed file, logs in as its first user and registers the business panel module.</summary>
     public static ServerStub Login()
     {
+        // The forms' awaits come back to this thread's message loop, as in the program.
+        System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
         ServerStub server = ServerStub.FromSeedFile();
         ServerProvider.Connect(server);
         Global.Global.LoginUserId = server.Data.Users[0].Id;
@@ -49,12 +51,20 @@ public sealed class Ui : IDisposable
     /// <summary>Answers the next message box with the button of the result.</summary>
     public Ui Answer(DialogResult result) => Then<Library.FormLibrary.FrmMessageBox>(form => Click(form, "btn" + result));
 
+    /// <summary>Shows the form without a modal loop of its own and pumps messages until it closes (30 s at most).</summary>
+    public static void Run(Form form)
+    {
+        form.Show();
+        for (DateTime deadline = DateTime.Now.AddSeconds(30); form.Visible && DateTime.Now < deadline; System.Threading.Thread.Sleep(10)) Application.DoEvents();
+        Assert.False(form.Visible, "The form did not close.");
+    }
+
     public static void Click(Control parent, string name) => ((Button)parent.Controls.Find(name, true).Single()).PerformClick();
 
     private void OnTick(object sender, EventArgs e)
     {
         if (m_answers.Count == 0 || m_pending) return;
-        Form form = Application.OpenForms.Cast<Form>().LastOrDefault(m => m.Modal && m.Visible);
+        Form form = Application.OpenForms.Cast<Form>().LastOrDefault(m => m.Visible && (m.Modal || m_answers.Peek().FormType.IsInstanceOfType(m)));
         if (form == null || !m_answers.Peek().FormType.IsInstanceOfType(form) || !m_answers.Peek().Ready(form)) return;
         m_pending = true;
         Seen.Add(string.Join(" | ", form.Controls.OfType<Label>().Select(m => m.Text).Prepend(form.Text)));
