@@ -23,7 +23,7 @@ public class DuplicateServiceTests
 
     private static Guid Id(int id) => new Guid(id, 0, 0, new byte[8]);
 
-    [Fact]
+    [UiFact]
     public async Task ContactsSharingANameOrAnEmailFormOneGroup()
     {
         var seed = new Seed();
@@ -41,7 +41,7 @@ public class DuplicateServiceTests
         Assert.Equal("Anna", group.FirstName);
     }
 
-    [Fact]
+    [UiFact]
     public async Task MergingAGroupLeavesTheKeptCompanyWithTheRelations()
     {
         var server = ServerStub.FromSeedFile();

@@ -77,7 +77,7 @@ public class ItemActionTests : IDisposable
         m_forms.ForEach(m => m.Dispose());
     }
 
-    [Fact]
+    [UiFact]
     public void NewAndEditedItemsGoToTheItemFormsUnderTheComputedParentOrToTheProjectMembersDialog()
     {
         Ui.Login();
@@ -98,7 +98,7 @@ public class ItemActionTests : IDisposable
         }
     }
 
-    [Fact]
+    [UiFact]
     public void EmailsGoToTheComposerWithTheAddressesReReadForOthersItemsAndTheProjectsTicket()
     {
         var server = Ui.Login();
@@ -126,7 +126,7 @@ public class ItemActionTests : IDisposable
         }
     }
 
-    [Fact]
+    [UiFact]
     public void CommandsHandTheSelectedItemsToTheirModules()
     {
         Ui.Login();
@@ -154,7 +154,7 @@ public class ItemActionTests : IDisposable
         Assert.Equal("NewBulkSMSFromCategoryEventArgs 502", Sent(() => ItemAction.NewBulkSMS(Panel(EntityType.Category, selected: "Customers")), "SMSBulkSend"));
     }
 
-    [Fact]
+    [UiFact]
     public void ACalendarItemsActionGoesToItsModuleForItsContact()
     {
         Ui.Login();
@@ -169,7 +169,7 @@ public class ItemActionTests : IDisposable
             Assert.Equal(expected, Sent(() => ItemAction.DoAction(Id(103), action), key));
     }
 
-    [Fact]
+    [UiFact]
     public void RemovingParticipantsChangesTheServerAndShowsItsRefusals()
     {
         var server = Ui.Login();
@@ -191,7 +191,7 @@ public class ItemActionTests : IDisposable
         Assert.Equal(new[] { 106, 107 }, Participants(server, 302));
     }
 
-    [Fact]
+    [UiFact]
     public void DeletingDeletesOwnedItemsButNotSystemOnesAndUnlinksOthers()
     {
         var server = Ui.Login();
@@ -210,7 +210,7 @@ public class ItemActionTests : IDisposable
         Assert.DoesNotContain(server.Data.Relations, m => m.LeftId == Id(108) && m.RightId == Id(201));
     }
 
-    [Fact]
+    [UiFact]
     public void LettersGoToTheDepotFromTheDefaultTemplateOrTheOneChosenAsTheLicenceAllows()
     {
         var server = Ui.Login();
@@ -238,7 +238,7 @@ public class ItemActionTests : IDisposable
         }
     }
 
-    [Fact]
+    [UiFact]
     public void CopyPutsTheItemsAddressesOnTheClipboardAndDisablingGreysThemOut()
     {
         Ui.Login();
@@ -253,7 +253,7 @@ public class ItemActionTests : IDisposable
         Assert.DoesNotContain(items, m => m.ForeColor == System.Drawing.SystemColors.GrayText);
     }
 
-    [Fact]
+    [UiFact]
     public void AnAddressThatIsNoWebAddressIsRefused()
     {
         var server = Ui.Login();
@@ -263,7 +263,7 @@ public class ItemActionTests : IDisposable
         Assert.Equal("Warning | This is no web address that can be opened.", ui.Seen.Single());
     }
 
-    [Fact]
+    [UiFact]
     public void TheMapIsAskedToLocateTheItemsWithAnAddressFromTheUsersAddress()
     {
         Ui.Login();
@@ -293,7 +293,7 @@ public class ItemActionTests : IDisposable
         Assert.Contains("Map from Lindenallee 12, 10115 Berlin, Germany: Ben Cole at Hafenstr. 5, 20457 Hamburg, Germany" + Environment.NewLine, log.ToString());
     }
 
-    [Fact]
+    [UiFact]
     public void TaskTemplatesCreateTheirTasksOnTheServerForUpToTheAllowedNumberOfItems()
     {
         var server = Ui.Login();

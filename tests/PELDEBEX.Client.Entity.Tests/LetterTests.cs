@@ -38,7 +38,7 @@ public class LetterTests
         return fields;
     }
 
-    [Fact]
+    [UiFact]
     public void ContactLetterHoldsTheContactsAndTheUsersDataAndGoesToTheContactsFolder()
     {
         var server = Ui.Login();
@@ -62,7 +62,7 @@ public class LetterTests
         Assert.Equal(new ServerCluster.Object.Entity(EntityType.Contact, Ben), associate.Folder.Entity);
     }
 
-    [Fact]
+    [UiFact]
     public void CompanyLetterHoldsItsBillingAndShippingAddressesAndGoesToTheCompanysFolder()
     {
         var server = Ui.Login();
@@ -78,7 +78,7 @@ public class LetterTests
         Assert.Equal(new ServerCluster.Object.Entity(EntityType.Company, Acme), depot.Wait<AssociateEventArgs>().Folder.Entity);
     }
 
-    [Fact]
+    [UiFact]
     public void ProjectLetterGoesToTheClientCompanyWithTheProjectDatesAndToTheProjectsFolder()
     {
         Ui.Login();
@@ -98,7 +98,7 @@ public class LetterTests
         Assert.Equal(Relaunch, Assert.Single(modules.Wait<SelectItemsArgs>().Items).Id);
     }
 
-    [Fact]
+    [UiFact]
     public void ProjectMemberLetterHoldsTheMembersDataAndGoesToTheProjectsFolder()
     {
         var server = Ui.Login();
@@ -112,7 +112,7 @@ public class LetterTests
         Assert.Equal(new ServerCluster.Object.Entity(EntityType.Project, Relaunch), associate.Folder.Entity);
     }
 
-    [Fact]
+    [UiFact]
     public void NoLetterForAProjectWithoutClientAndNoDepotEntryWhenTheSettingSaysSo()
     {
         Ui.Login();
@@ -132,7 +132,7 @@ public class LetterTests
         }
     }
 
-    [Fact]
+    [UiFact]
     public void WithoutADepotLoadedTheContentPanelIsAskedToShowModules()
     {
         Ui.Login();

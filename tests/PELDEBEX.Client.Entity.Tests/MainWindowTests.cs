@@ -24,7 +24,7 @@ public class MainWindowTests
         return frmMain;
     }
 
-    [Fact]
+    [UiFact]
     public void PercentCompleteFromTheProjectsMenuIsSavedOnTheServer()
     {
         var server = Ui.Login();
@@ -39,7 +39,7 @@ public class MainWindowTests
         Assert.Equal(75f, server.Data.Projects.Single(m => m.Project.Id == Id(301)).Project.PercentComplete);
     }
 
-    [Fact]
+    [UiFact]
     public void DroppingAParticipantOntoAnotherProjectMovesItThere()
     {
         var server = Ui.Login();

@@ -34,7 +34,7 @@ public class MergeTests
         Ui.Click(form, "m_OKButton");
     }
 
-    [Fact]
+    [UiFact]
     public void DuplicateManagerMergesEveryGroupIntoOneItem()
     {
         var server = Ui.Login();
@@ -45,7 +45,7 @@ public class MergeTests
         Assert.Equal(Eva, Assert.Single(server.Data.Contacts, m => m.Contact.FirstName == "Ben").Contact.OwnerId);
     }
 
-    [Fact]
+    [UiFact]
     public void DuplicateManagerRefusesItemsTheUserMayNotDelete()
     {
         var server = Ui.Login();
@@ -60,7 +60,7 @@ public class MergeTests
         Assert.Equal(3, server.Data.Contacts.Count(m => m.Contact.FirstName == "Ben"));
     }
 
-    [Fact]
+    [UiFact]
     public void FrmMergeKeepsTheCheckedItem()
     {
         var server = Ui.Login();
@@ -72,7 +72,7 @@ public class MergeTests
         Assert.Contains(server.Data.Relations, m => m.LeftId == kept && m.RelationType == EntityRelationType.Work);
     }
 
-    [Fact]
+    [UiFact]
     public void FrmMergeRefusesNoChoiceSystemItemsAndItemsWithoutFullControl()
     {
         var server = Ui.Login();
@@ -92,7 +92,7 @@ public class MergeTests
         Assert.Equal(3, server.Data.Contacts.Count(m => m.Contact.Id == anna || m.Contact.Id == carl || m.Contact.Id == ben));
     }
 
-    [Fact]
+    [UiFact]
     public void BatchMergeMovesOwnSameNameContactsIntoTheOneAnotherUserOwns()
     {
         var server = Ui.Login();

@@ -47,7 +47,7 @@ public class ProjectMemberTests
         Ui.Click(form, "btnYes");
     };
 
-    [Fact]
+    [UiFact]
     public void AddsSelectedContactsAndACompanySharingTheCompanysContactsAsTheSettingsAllow()
     {
         var server = Ui.Login();
@@ -72,7 +72,7 @@ public class ProjectMemberTests
         Assert.Equal(new[] { 101, 103, 104, 105, 108, 201 }, Participants(server, 301));
     }
 
-    [Fact]
+    [UiFact]
     public void SharingAContactsCompaniesFollowsTheLinkingSetting()
     {
         var server = Ui.Login();
@@ -83,7 +83,7 @@ public class ProjectMemberTests
         Assert.Equal(new[] { 101, 103, 104, 203 }, Participants(server, 301));
     }
 
-    [Fact]
+    [UiFact]
     public void RefusesAnItemAlreadyListedOrTakingPartAndRemovesOnRequest()
     {
         var server = Ui.Login();
@@ -106,7 +106,7 @@ public class ProjectMemberTests
         Assert.Equal("Anna Berg", Assert.Single(participants.Items.Cast<ListViewItem>()).Text);
     }
 
-    [Fact]
+    [UiFact]
     public void OlderParticipantFormLinksTheItemsToThePanelsProject()
     {
         var server = Ui.Login();
@@ -125,7 +125,7 @@ public class ProjectMemberTests
         Assert.Equal(new[] { 101, 103, 104, 203 }, Participants(server, 301));
     }
 
-    [Fact]
+    [UiFact]
     public void LinkingItemsDroppedOntoAnItemAsksTheRelationTypeOnceAndLinksTheRestAtOnce()
     {
         var server = Ui.Login();
@@ -141,7 +141,7 @@ public class ProjectMemberTests
         Assert.Equal(2, server.Data.Relations.Count(m => m.LeftId == Id(203) && m.RelationType == EntityRelationType.Sibling));
     }
 
-    [Fact]
+    [UiFact]
     public void MovingAProjectToAnotherContactReplacesTheParticipantButNeverItsManager()
     {
         var server = Ui.Login();
@@ -158,7 +158,7 @@ public class ProjectMemberTests
         Assert.Equal(new[] { 104, 105 }, Participants(server, 301));
     }
 
-    [Fact]
+    [UiFact]
     public void MovingOwnContactsOntoAProjectAddsThemAndRefusesOthersContacts()
     {
         var server = Ui.Login();
@@ -170,7 +170,7 @@ public class ProjectMemberTests
         Assert.Equal(new[] { 101, 104, 105 }, Participants(server, 301));
     }
 
-    [Fact]
+    [UiFact]
     public void MovingParticipantsToAnotherProjectKeepsTheManagersContact()
     {
         var server = Ui.Login();
@@ -183,7 +183,7 @@ public class ProjectMemberTests
         Assert.Equal(new[] { 101, 106, 107 }, Participants(server, 302));
     }
 
-    [Fact]
+    [UiFact]
     public void SelectItemsActionSelectsInThePrimaryPanelAndRaisesTheSelection()
     {
         Ui.Login();
@@ -207,7 +207,7 @@ public class ProjectMemberTests
         Assert.Equal(Id(203), Assert.Single(raised).Id);
     }
 
-    [Fact]
+    [UiFact]
     public void ACategoryMovesOnlyWhereEveryoneWhoSeesItStillDoes()
     {
         Ui.Login();

@@ -28,7 +28,7 @@ public class ProjectTests
         }
     }
 
-    [Fact]
+    [UiFact]
     public void ANewProjectNamedInTheDialogIsCreatedWithTheItemsButNotTheSystemOnesAsParticipants()
     {
         var server = Ui.Login();
@@ -44,7 +44,7 @@ public class ProjectTests
         Assert.Equal(new[] { Id(101), Id(201) }, Participants(server, created.Project.Id));
     }
 
-    [Fact]
+    [UiFact]
     public void AnExistingNameAddsToThatProjectOnceConfirmedAndATaskBringsItsRelatedContacts()
     {
         var server = Ui.Login();
@@ -66,7 +66,7 @@ public class ProjectTests
         Assert.Superset(new HashSet<Guid> { Id(401), Id(105) }, new HashSet<Guid>(Participants(server, Id(301))));
     }
 
-    [Fact]
+    [UiFact]
     public void AnEmptyNameOrNoProjectChosenIsRefused()
     {
         Ui.Login();
@@ -81,7 +81,7 @@ public class ProjectTests
         Assert.Equal(new[] { "Error | Please enter a name for the new project.", "Error | Please select a project from the list." }, ui.Seen);
     }
 
-    [Fact]
+    [UiFact]
     public void WithoutTheRightToCreateProjectsOnlyTheUsersEditableProjectsAreOffered()
     {
         var server = Ui.Login();
@@ -104,7 +104,7 @@ public class ProjectTests
         Assert.Equal(Id(302), form.ProjectId);
     }
 
-    [Fact]
+    [UiFact]
     public void TheOlderAddToProjectDialogAddsToAProjectChosenFromTheList()
     {
         Ui.Login();
@@ -121,7 +121,7 @@ public class ProjectTests
         Assert.Equal("Trade Fair 2027", form.ProjectName);
     }
 
-    [Fact]
+    [UiFact]
     public void EditStatusOffersTheStatusesAndOkSetsTheChosenOne()
     {
         Ui.Login();
@@ -141,7 +141,7 @@ public class ProjectTests
         Assert.Equal(Id(313), project.Project.Status);
     }
 
-    [Fact]
+    [UiFact]
     public void TheOlderEditStatusDialogCanClearTheStatus()
     {
         Ui.Login();
@@ -158,7 +158,7 @@ public class ProjectTests
         Assert.Equal(Guid.Empty, project.Project.Status);
     }
 
-    [Fact]
+    [UiFact]
     public void EditPercentSetsThePercentComplete()
     {
         Ui.Login();
@@ -174,7 +174,7 @@ public class ProjectTests
         Assert.Equal(75f, project.Project.PercentComplete);
     }
 
-    [Fact]
+    [UiFact]
     public void PrintHoldsTheValuesOfAContactACompanyAndAProjectEncoded()
     {
         Ui.Login();

@@ -31,8 +31,6 @@ public sealed class Ui : IDisposable
     /// <summary>Connects the server stand-in, loaded from its seed file, logs in as its first user and registers the business panel module.</summary>
     public static ServerStub Login()
     {
-        // No context: the forms' awaits go on on the thread pool and marshal to the UI where the code asks (mono posts a WinForms context to its first UI thread only).
-        System.Threading.SynchronizationContext.SetSynchronizationContext(null);
         ServerStub server = ServerStub.FromSeedFile();
         ServerProvider.Connect(server);
         Global.Global.LoginUserId = server.Data.Users[0].Id;
