@@ -46,6 +46,21 @@ public class MergeTests
     }
 
     [UiFact]
+    public void CompanyDuplicateManagerListsEachGroupUnderItsCompanyName()
+    {
+        Ui.Login();
+        var names = new List<object>();
+        using (var ui = new Ui().Then<FrmCompanyDuplicateManager>(m =>
+               {
+                   names.AddRange(AllControls(m).OfType<DataGridView>().Single().Rows.Cast<DataGridViewRow>().SelectMany(r => r.Cells.Cast<DataGridViewCell>()).Select(c => c.Value));
+                   m.Close();
+               }, Loaded))
+            Ui.Run(new FrmDuplicateManagerFactory().CreateFrmDuplicateManager(typeof(CompanyItem)));
+
+        Assert.Contains("Acme Ltd", names);
+    }
+
+    [UiFact]
     public void DuplicateManagerRefusesItemsTheUserMayNotDelete()
     {
         var server = Ui.Login();

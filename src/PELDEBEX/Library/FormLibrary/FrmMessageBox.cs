@@ -20,9 +20,10 @@ public class FrmMessageBox : Form
         FormBorderStyle = FormBorderStyle.FixedDialog;
         StartPosition = FormStartPosition.CenterParent;
         MinimizeBox = MaximizeBox = ShowInTaskbar = false;
-        var label = new Label { Text = text, AutoSize = true, MaximumSize = new Size(420, 0), Location = new Point(16, 16) };
+        var label = new Label { Text = text, Location = new Point(16, 16) };
+        label.Size = TextRenderer.MeasureText(text, label.Font, new Size(420, 0), TextFormatFlags.WordBreak);
         Controls.Add(label);
-        int y = Math.Max(label.PreferredSize.Height, 16) + 28;
+        int y = Math.Max(label.Height, 16) + 28;
         if (checkText != null)
         {
             m_chkOption.Text = checkText;
@@ -49,7 +50,7 @@ public class FrmMessageBox : Form
         }
         AcceptButton = (IButtonControl)Controls[Controls.Count - results.Length];
         CancelButton = (IButtonControl)Controls.OfType<Button>().LastOrDefault(m => m.DialogResult is DialogResult.Cancel or DialogResult.No or DialogResult.OK);
-        ClientSize = new Size(Math.Max(Math.Max(label.PreferredSize.Width, x) + 16, 280), y + 40);
+        ClientSize = new Size(Math.Max(Math.Max(label.Width, x) + 16, 280), y + 40);
     }
 
     public bool OptionChecked

@@ -46,7 +46,7 @@ namespace PELDEBEX.Client.Entity
 
         private void InitializeLayout()
         {
-            m_colName.FieldName = "Icon";
+            m_colName.FieldName = "CompanyName";
             m_colHeaderName.FieldName = "HeaderName";
         }
 
