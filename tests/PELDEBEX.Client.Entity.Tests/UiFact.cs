@@ -30,6 +30,7 @@ public sealed class UiFactDiscoverer : FactDiscoverer
 
 public sealed class UiTestCase : XunitTestCase
 {
+    // Started by the first run, not at discovery (a thread holding X11 there kept the discovery domain from unloading).
     private static readonly Lazy<BlockingCollection<Action>> s_work = new Lazy<BlockingCollection<Action>>(StartUiThread);
     private static SynchronizationContext s_context;
 
