@@ -108,11 +108,11 @@ public class FrmMain : Form, IModule
         Add("Main.Menu.ProjectPercent", EditPercent, IsProject);
         Add("Main.Menu.ContactDuplicates", m => ShowDuplicates(typeof(ContactItem)));
         Add("Main.Menu.CompanyDuplicates", m => ShowDuplicates(typeof(CompanyItem)));
-        Add("Main.Menu.AddItem", m => ItemAction.AddItem(m));
+        Add("Main.Menu.AddItem", m => { ItemAction.AddItem(m); Refresh(m); });
         Add("Main.Menu.EditItem", m => ItemAction.EditItem(m), One);
         Add("Main.Menu.DeleteItem", m => ItemAction.DeleteItem(m), Any);
-        Add("Main.Menu.AddContactsToProject", m => ItemAction.AddEntityToProject(m, EntityType.Contact), IsProject);
-        Add("Main.Menu.AddCompaniesToProject", m => ItemAction.AddEntityToProject(m, EntityType.Company), IsProject);
+        Add("Main.Menu.AddContactsToProject", m => { ItemAction.AddEntityToProject(m, EntityType.Contact); Refresh(BottomPanel); }, IsProject);
+        Add("Main.Menu.AddCompaniesToProject", m => { ItemAction.AddEntityToProject(m, EntityType.Company); Refresh(BottomPanel); }, IsProject);
         Add("Main.Menu.NewLetter", m => ItemAction.NewLetter(m), One);
         Add("Main.Menu.NewLetterOther", m => ItemAction.NewLetterOther(m), One);
         Add("Main.Menu.NewLetterToProject", m => ItemAction.NewLetterToProject(m, ServerProvider.Server.MSWordTemplateDB.ReadDefault(MSWordTemplateType.Letter)), IsProject);

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using PELDEBEX.Client.Access.Proxy;
 using PELDEBEX.Client.Framework.Main.BusinessPanel;
 using PELDEBEX.Client.Language;
+using PELDEBEX.Library.FormLibrary;
 using PELDEBEX.Stubs.Maps;
 using PELDEBEX.Stubs.Server;
 
@@ -15,6 +16,7 @@ public static class Program
     public static void Main()
     {
         Application.EnableVisualStyles();
+        Application.ThreadException += (sender, e) => PELDEBEXMessageBox.Show(Global.Global.FrmMain, e.Exception.Message, LanguageService.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
         LanguageService.Load("English");
         ServerStub server = ServerStub.FromSeedFile();
         ServerProvider.Connect(server);

@@ -18,7 +18,7 @@ public class MergeTests
 
     private static IEnumerable<Control> AllControls(Control parent) => parent.Controls.Cast<Control>().SelectMany(m => AllControls(m).Prepend(m));
 
-    private static bool Loaded(Form form) => AllControls(form).OfType<DataGridView>().Single().RowCount > 0;
+    private static bool Loaded(Form form) => AllControls(form).OfType<DataGridView>().Any(m => m.RowCount > 0);
 
     private static FrmMerge MergeForm(params Guid[] contactIds)
     {
@@ -46,18 +46,21 @@ public class MergeTests
     }
 
     [UiFact]
-    public void CompanyDuplicateManagerListsEachGroupUnderItsCompanyName()
+    public void DuplicateManagersListEachGroupUnderItsName()
     {
         Ui.Login();
         var names = new List<object>();
-        using (var ui = new Ui().Then<FrmCompanyDuplicateManager>(m =>
-               {
-                   names.AddRange(AllControls(m).OfType<DataGridView>().Single().Rows.Cast<DataGridViewRow>().SelectMany(r => r.Cells.Cast<DataGridViewCell>()).Select(c => c.Value));
-                   m.Close();
-               }, Loaded))
-            Ui.Run(new FrmDuplicateManagerFactory().CreateFrmDuplicateManager(typeof(CompanyItem)));
+        foreach (Type itemType in new[] { typeof(CompanyItem), typeof(ContactItem) })
+            using (var ui = new Ui().Then<Form>(m =>
+                   {
+                       names.AddRange(AllControls(m).OfType<DataGridView>().Single().Rows.Cast<DataGridViewRow>().SelectMany(r => r.Cells.Cast<DataGridViewCell>()).Select(c => c.Value));
+                       m.Close();
+                   }, Loaded))
+                Ui.Run(new FrmDuplicateManagerFactory().CreateFrmDuplicateManager(itemType));
 
         Assert.Contains("Acme Ltd", names);
+        Assert.Contains("Anna Berg", names);
+        Assert.Contains("Ben Cole", names);
     }
 
     [UiFact]

@@ -11,6 +11,7 @@ namespace PELDEBEX.Client.Entity.Model
         private string lastName;
         public string FirstName { get => firstName; set => firstName = value; }
         public string LastName { get => lastName; set => lastName = value; }
+        public string FullName { get => (FirstName + " " + LastName).Trim(); }
         #endregion
     }
 }

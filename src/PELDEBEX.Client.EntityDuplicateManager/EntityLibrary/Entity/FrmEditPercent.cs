@@ -75,7 +75,7 @@ namespace PELDEBEX.Client.Entity
         private void LanguageInit()
         {
             this.Text = LanguageService.GetString("$Client.EntityDuplicateManager.Entity.FrmEditPercent.Exceptional.Caption.ModifyProjectCompletePercien");
-            this.labNamg.Text = string.Format("$ProjectManager.Entity.FrmEditPercent.Exceptional.Label.Complete", ProjectFieldsConfig.InstanceOf().CompleteField);
+            this.labNamg.Text = string.Format(LanguageService.GetString("$ProjectManager.Entity.FrmEditPercent.Exceptional.Label.Complete"), ProjectFieldsConfig.InstanceOf().CompleteField);
             this.BtnOK.Text = LanguageService.GetString("$Framework.Interface.Entity.ButtonText.OK");
             this.BtnCancel.Text = LanguageService.GetString("$Framework.Interface.Entity.ButtonText.Cancel");
         }

@@ -47,7 +47,7 @@ namespace PELDEBEX.Client.Entity
 
         private void InitializeLayout()
         {
-            m_colName.FieldName = "Icon";
+            m_colName.FieldName = "FullName";
             m_colCompanyName.FieldName = "CompanyName";
             m_colHeaderName.FieldName = "HeaderName";
         }
