@@ -133,6 +133,22 @@ public class LetterTests
     }
 
     [UiFact]
+    public void ALetterWhoseDepotEntryFailsDoesNotStopTheLettersAfterIt()
+    {
+        Ui.Login();
+        using (var failing = new RecordingModule(Depot) { Failures = 1 })
+        {
+            File.Delete(new MSWordDocument().Populate(Template(), new CompanyItem(Acme)));
+            Assert.NotNull(failing.Wait<AssociateEventArgs>());
+        }
+        using var depot = new RecordingModule(Depot);
+
+        File.Delete(new MSWordDocument().Populate(Template(), new ContactItem(Ben)));
+
+        Assert.Equal(Ben, depot.Wait<AssociateEventArgs>().EntityItem.Id);
+    }
+
+    [UiFact]
     public void WithoutADepotLoadedTheContentPanelIsAskedToShowModules()
     {
         Ui.Login();

@@ -139,6 +139,18 @@ public class ProjectMemberTests
             EntityRelation.InsertEntityLinks(panel, new[] { Company(201), Company(202) }, Company(203));
 
         Assert.Equal(2, server.Data.Relations.Count(m => m.LeftId == Id(203) && m.RelationType == EntityRelationType.Sibling));
+
+        // A contact and a project dropped onto a contact, yes for all: the contact is linked, the project takes the contact in.
+        var contacts = new ctrlBusinessPanel();
+        contacts.LoadPanel(new LoadOptionsArgs(false, false, true, false, false));
+        using (var ui = new Ui().Then(YesForAll).Answer(DialogResult.OK))
+        {
+            EntityRelation.InsertEntityLinks(contacts, new[] { Contact(108), Project(server, 302) }, Contact(105));
+            Assert.Contains(105, Participants(server, 302));
+            Assert.Contains(server.Data.Relations, m => m.LeftId == Id(105) && m.RightId == Id(108));
+            EntityRelation.InsertEntityLinks(contacts, new IEntityItem[] { Project(server, 302) }, Contact(105));
+            Assert.Contains("already takes part", ui.Seen[1]);
+        }
     }
 
     [UiFact]
@@ -146,10 +158,14 @@ public class ProjectMemberTests
     {
         var server = Ui.Login();
         ProjectItem project = Project(server, 301);
-        using (var ui = new Ui().Answer(DialogResult.OK))
+        var onContact = new ctrlBusinessPanel();
+        onContact.LoadPanel(new LoadOptionsArgs(true, false, false, false, false, Contact(105), EntityRelationType.Relation, null, null, null));
+        using (var ui = new Ui().Answer(DialogResult.OK).Answer(DialogResult.OK))
         {
             EntityRelation.MoveProjectToEntity(null, new IEntityItem[] { project }, Contact(104), Contact(105), EntityRelationType.Relation);
-            Assert.Contains("manager", ui.Seen.Single());
+            // Without a destination item, the panel's parent is the destination.
+            EntityRelation.MoveProjectToEntity(onContact, new IEntityItem[] { project }, Contact(104), null, EntityRelationType.Relation);
+            Assert.All(ui.Seen, m => Assert.Contains("manager", m));
         }
         Assert.Equal(new[] { 101, 104 }, Participants(server, 301));
 

@@ -107,7 +107,7 @@ public class ProjectTests
     [UiFact]
     public void TheOlderAddToProjectDialogAddsToAProjectChosenFromTheList()
     {
-        Ui.Login();
+        var server = Ui.Login();
         using var form = new Library.FormLibrary.FrmAddToProject("Expo 2027");
         using (new Ui().Then<Library.FormLibrary.FrmAddToProject>(f =>
                {
@@ -119,6 +119,17 @@ public class ProjectTests
 
         Assert.Equal(Id(302), form.ProjectId);
         Assert.Equal("Trade Fair 2027", form.ProjectName);
+
+        server.Data.Permissions.RemoveAll(m => m.EntityId == Global.Global.LoginUserId);
+        using var limited = new Library.FormLibrary.FrmAddToProject("Expo 2027");
+        bool listEnabled = false;
+        using (new Ui().Then<Library.FormLibrary.FrmAddToProject>(f =>
+               {
+                   listEnabled = Find<ImageComboBoxEdit>(f, "cbo_Project").Enabled;
+                   Ui.Click(f, "btnCancel");
+               }))
+            limited.ShowDialog();
+        Assert.True(listEnabled);
     }
 
     [UiFact]

@@ -28,9 +28,13 @@ public sealed class RecordingModule : IModule, IDisposable
     {
     }
 
+    /// <summary>How many of the next actions fail, as a module whose server call throws.</summary>
+    public int Failures { get; set; }
+
     public object PerformAction(string actionKey, object sender, EventArgs e)
     {
         lock (m_received) m_received.Add(e);
+        if (Failures-- > 0) throw new InvalidOperationException("The module failed.");
         return null;
     }
 

@@ -39,7 +39,7 @@ public class MSWordQueue
 
     private void OnTimedEvent(object sender, ElapsedEventArgs args)
     {
-        mReaderWriterLock.AcquireReaderLock(AcquireLockTimeout);
+        mReaderWriterLock.AcquireWriterLock(AcquireLockTimeout);
         try
         {
             mTimer.Stop();
@@ -57,25 +57,24 @@ public class MSWordQueue
                     }
                 }
             }
-
-            mTimer.Start();
         }
         finally
         {
-            mReaderWriterLock.ReleaseReaderLock();
+            mTimer.Start();
+            mReaderWriterLock.ReleaseWriterLock();
         }
     }
 
     public void Enqueque(MSWordQueueItem queueItem)
     {
-        mReaderWriterLock.AcquireReaderLock(AcquireLockTimeout);
+        mReaderWriterLock.AcquireWriterLock(AcquireLockTimeout);
         try
         {
             mQueue.Enqueue(queueItem);
         }
         finally
         {
-            mReaderWriterLock.ReleaseReaderLock();
+            mReaderWriterLock.ReleaseWriterLock();
         }
     }
 

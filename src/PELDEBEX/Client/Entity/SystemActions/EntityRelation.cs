@@ -36,6 +36,11 @@ namespace PELDEBEX.Client.Entity
                 {
                     entityCount--;
 
+                    if (destEntity == null)
+                    {
+                        destEntity = sender.ParentEntity;
+                    }
+
                     var projectUser = UserDB.UserFromUserId(((ProjectItem)currentEntity).OwnerId);
                     // Check if the project manager is the source entity and the source entity is a system contact
                     if (sourceEntity.IfSystem && sourceEntity.SystemId == projectUser.ContactId && !destEntity.IfSystem)
@@ -59,11 +64,6 @@ namespace PELDEBEX.Client.Entity
                         {
                             continue;
                         }
-                    }
-
-                    if (destEntity == null)
-                    {
-                        destEntity = sender.ParentEntity;
                     }
 
                     if (destEntity.EntityType == EntityType.Company || destEntity.EntityType == EntityType.Contact)
@@ -696,13 +696,13 @@ namespace PELDEBEX.Client.Entity
                                 }
                             }
 
-                            if (changeForAll && dr == DialogResult.Yes && showProjectParticipantsMsg)
+                            if (changeForAll && dr == DialogResult.Yes && showProjectParticipantsMsg && destEntityHere.EntityType == EntityType.Project)
                             {
                                 showOnlyInProjects.Add(currentEntity);
                                 continue;
                             }
 
-                            if (showProjectParticipantsMsg)
+                            if (showProjectParticipantsMsg && destEntityHere.EntityType == EntityType.Project)
                             {
                                 continue;
                             }

@@ -62,8 +62,8 @@ namespace PELDEBEX.Library.FormLibrary
 
 			this.projectName = prefilledName;
 			this.projectId = System.Guid.Empty ;
-			InitialForm();
 			RegisterEvents();
+			InitialForm();
 
         }
 
