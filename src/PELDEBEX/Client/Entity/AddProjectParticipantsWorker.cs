@@ -15,7 +15,7 @@ public class AddProjectParticipantsWorker : AsyncWorker<ProjectParticipantsArgs,
     protected override PELDEBEX.Client.Framework.Business.ProjectItem _Run(ProjectParticipantsArgs param)
     {
         int currentCount = 0;
-        OnWorkerProgress(currentCount, param.EntitiesToAdd.Length, LanguageService.GetString(l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(18672), (object) currentCount, (object) param.EntitiesToAdd.Length, param.EntitiesToAdd.Length == 1 ? (object) LanguageService.GetString(l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(18788)).ToLower() : (object) LanguageService.GetString(l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(18732)).ToLower()));
+        OnWorkerProgress(currentCount, param.EntitiesToAdd.Length, LanguageService.GetString(StringTable.Get(18672), (object) currentCount, (object) param.EntitiesToAdd.Length, param.EntitiesToAdd.Length == 1 ? (object) LanguageService.GetString(StringTable.Get(18788)).ToLower() : (object) LanguageService.GetString(StringTable.Get(18732)).ToLower()));
         this.mData = param;
         System.Collections.Generic.IList<IEntityItem> iEntityItemList = (System.Collections.Generic.IList<IEntityItem>) new System.Collections.Generic.List<IEntityItem>();
         for (int index = 0; index < param.EntitiesToAdd.Length; ++index)
@@ -26,7 +26,7 @@ public class AddProjectParticipantsWorker : AsyncWorker<ProjectParticipantsArgs,
             if (index % 500 == 499)
             {
                 ProjectDB.InsertProjectParticipants(this.mData.Project, iEntityItemList, this.mData.SendEmailNotification);
-                OnWorkerProgress(currentCount, param.EntitiesToAdd.Length, LanguageService.GetString(l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(18672), (object) currentCount, (object) param.EntitiesToAdd.Length, param.EntitiesToAdd.Length == 1 ? (object) LanguageService.GetString(l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(18788)).ToLower() : (object) LanguageService.GetString(l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(18732)).ToLower()));
+                OnWorkerProgress(currentCount, param.EntitiesToAdd.Length, LanguageService.GetString(StringTable.Get(18672), (object) currentCount, (object) param.EntitiesToAdd.Length, param.EntitiesToAdd.Length == 1 ? (object) LanguageService.GetString(StringTable.Get(18788)).ToLower() : (object) LanguageService.GetString(StringTable.Get(18732)).ToLower()));
                 ShareRelatedEntities(iEntityItemList);
                 iEntityItemList.Clear();
             }
@@ -34,7 +34,7 @@ public class AddProjectParticipantsWorker : AsyncWorker<ProjectParticipantsArgs,
         if (iEntityItemList.Count > 0)
         {
             ProjectDB.InsertProjectParticipants(this.mData.Project, iEntityItemList, this.mData.SendEmailNotification);
-            OnWorkerProgress(currentCount, param.EntitiesToAdd.Length, LanguageService.GetString(l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(18672), (object) currentCount, (object) param.EntitiesToAdd.Length, param.EntitiesToAdd.Length == 1 ? (object) LanguageService.GetString(l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(18788)).ToLower() : (object) LanguageService.GetString(l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(18732)).ToLower()));
+            OnWorkerProgress(currentCount, param.EntitiesToAdd.Length, LanguageService.GetString(StringTable.Get(18672), (object) currentCount, (object) param.EntitiesToAdd.Length, param.EntitiesToAdd.Length == 1 ? (object) LanguageService.GetString(StringTable.Get(18788)).ToLower() : (object) LanguageService.GetString(StringTable.Get(18732)).ToLower()));
             ShareRelatedEntities(iEntityItemList);
         }
         return this.mData.Project;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraTreeList.Nodes;
-using l2vD8Fitdl8qSVEp19;
 using PELDEBEX.Client.Framework.Interface;
 using PELDEBEX.ServerCluster.Object;
 
@@ -77,7 +76,7 @@ namespace PELDEBEX.Client.Entity
             bool showContacts = entityType == EntityType.Contact;
             bool showCompanies = entityType == EntityType.Company;
 
-            m_selectionModule = Framework.ModuleInfoCollection.InstanceOf()[mEqmoE9UxRmX9ogcto.qZdWvqGMnV(2746)].CreateModule(new XFMB.LoadOptionsArgs(false, showCompanies, showContacts, false, false, null, null, null, null, null), false);
+            m_selectionModule = Framework.ModuleInfoCollection.InstanceOf()[StringTable.Get(2746)].CreateModule(new XFMB.LoadOptionsArgs(false, showCompanies, showContacts, false, false, null, null, null, null, null), false);
             m_selectionModule.ShowUI(false, m_pnlBusinessPanel, true);
             btnAdd.Enabled = false;
             btnRemove.Enabled = false;
@@ -98,7 +97,7 @@ namespace PELDEBEX.Client.Entity
             btnOk.Click += new EventHandler(btnOk_Click);
             btnCancel.Click += new EventHandler(btnCancel_Click);
             m_lvwParticipants.SelectionChanged += new EventHandler(m_lvwParticipants_SelectionChanged);
-            m_selectionModule.AddSupportedEvent(mEqmoE9UxRmX9ogcto.qZdWvqGMnV(2838), new XF.EventModuleHandler(OnSelectionModuleEvent), false);
+            m_selectionModule.AddSupportedEvent(StringTable.Get(2838), new XF.EventModuleHandler(OnSelectionModuleEvent), false);
             XLAN.LanguageService.LanguageChanged += new XLAN.LanguageChangedDlg(LanguageService_LanguageChanged);
         }
 
@@ -161,7 +160,7 @@ namespace PELDEBEX.Client.Entity
             {
                 if (IsAlreadyMember(entity))
                 {
-                    XMB.Show(XG.FrmMain, XLAN.LanguageService.GetString(mEqmoE9UxRmX9ogcto.qZdWvqGMnV(672), entity.Name, m_projectItem.ProjectName), XLAN.LanguageService.GetString(mEqmoE9UxRmX9ogcto.qZdWvqGMnV(758)), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                    XMB.Show(XG.FrmMain, XLAN.LanguageService.GetString(StringTable.Get(672), entity.Name, m_projectItem.ProjectName), XLAN.LanguageService.GetString(StringTable.Get(758)), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     continue;
                 }
 
@@ -528,14 +527,14 @@ namespace PELDEBEX.Client.Entity
         /// </summary>
         private void setText()
         {
-            this.Text = XLAN.LanguageService.GetString(mEqmoE9UxRmX9ogcto.qZdWvqGMnV(3740), XConfig.EntityName.Project);
-            lblAvailable.Text = XLAN.LanguageService.GetString(mEqmoE9UxRmX9ogcto.qZdWvqGMnV(3804));
-            lblDescription.Text = XLAN.LanguageService.GetString(mEqmoE9UxRmX9ogcto.qZdWvqGMnV(3868));
-            lblParticipants.Text = XLAN.LanguageService.GetString(mEqmoE9UxRmX9ogcto.qZdWvqGMnV(3942));
-            btnOk.Text = XLAN.LanguageService.GetString(mEqmoE9UxRmX9ogcto.qZdWvqGMnV(3996));
-            btnCancel.Text = XLAN.LanguageService.GetString(mEqmoE9UxRmX9ogcto.qZdWvqGMnV(4032));
-            btnRemove.Text = XLAN.LanguageService.GetString(mEqmoE9UxRmX9ogcto.qZdWvqGMnV(4076));
-            colName.Caption = XLAN.LanguageService.GetString(mEqmoE9UxRmX9ogcto.qZdWvqGMnV(4120));
+            this.Text = XLAN.LanguageService.GetString(StringTable.Get(3740), XConfig.EntityName.Project);
+            lblAvailable.Text = XLAN.LanguageService.GetString(StringTable.Get(3804));
+            lblDescription.Text = XLAN.LanguageService.GetString(StringTable.Get(3868));
+            lblParticipants.Text = XLAN.LanguageService.GetString(StringTable.Get(3942));
+            btnOk.Text = XLAN.LanguageService.GetString(StringTable.Get(3996));
+            btnCancel.Text = XLAN.LanguageService.GetString(StringTable.Get(4032));
+            btnRemove.Text = XLAN.LanguageService.GetString(StringTable.Get(4076));
+            colName.Caption = XLAN.LanguageService.GetString(StringTable.Get(4120));
         }
         #endregion
     }

@@ -85,12 +85,12 @@ public class MSWordQueue
         AssociateEventArgs associateEventArgs = new AssociateEventArgs((object) filelst, entityItem, entityItem.Name, folderShort, (DevExpress.XtraTreeList.Nodes.TreeListNode) null);
         associateEventArgs.IfSkipConfirm = false;
         associateEventArgs.PreferCurrentFolder = true;
-        if (ModuleInfoCollection.InstanceOf()[l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(18300)].PrimaryModule == null)
+        if (ModuleInfoCollection.InstanceOf()[StringTable.Get(18300)].PrimaryModule == null)
         {
             CurrentContentArgs e1 = new CurrentContentArgs(ItemType.Module);
-            Actions.PerformAction(l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(18402), l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(18490), (object) this, (System.EventArgs) e1);
+            Actions.PerformAction(StringTable.Get(18402), StringTable.Get(18490), (object) this, (System.EventArgs) e1);
         }
-        Actions.PerformAction(l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(18300), l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(18574), (object) this, (System.EventArgs) associateEventArgs);
+        Actions.PerformAction(StringTable.Get(18300), StringTable.Get(18574), (object) this, (System.EventArgs) associateEventArgs);
     }
 
     private void AssociateProjectDocument(IEntityItem entityItem, ProjectItem project, string filename)
@@ -101,12 +101,12 @@ public class MSWordQueue
         associateEventArgs.IfSkipConfirm = false;
         associateEventArgs.PreferCurrentFolder = true;
         System.EventArgs selectArgs = new SelectItemsArgs(EntityType.Project, (IList<IEntityItem>) new IEntityItem[]{project});
-        Actions.PerformAction(l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(2746), l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(5296), (object) this, selectArgs);
-        if (ModuleInfoCollection.InstanceOf()[l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(18300)].PrimaryModule == null)
+        Actions.PerformAction(StringTable.Get(2746), StringTable.Get(5296), (object) this, selectArgs);
+        if (ModuleInfoCollection.InstanceOf()[StringTable.Get(18300)].PrimaryModule == null)
         {
             CurrentContentArgs e1 = new CurrentContentArgs(ItemType.Module);
-            Actions.PerformAction(l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(18402), l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(18490), (object) this, (System.EventArgs) e1);
+            Actions.PerformAction(StringTable.Get(18402), StringTable.Get(18490), (object) this, (System.EventArgs) e1);
         }
-        Actions.PerformAction(l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(18300), l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(18574), (object) this, (System.EventArgs) associateEventArgs);
+        Actions.PerformAction(StringTable.Get(18300), StringTable.Get(18574), (object) this, (System.EventArgs) associateEventArgs);
     }
 }

@@ -33,7 +33,7 @@ public class MergeBatchWorker : PELDEBEX.Library.FormLibrary.AsyncWorker<System.
                 string lastName = ((ContactItem) guidFieldEntity).LastName;
                 if (string.IsNullOrEmpty(firstName) || string.IsNullOrEmpty(lastName))
                     continue;
-                key = ((ContactItem) guidFieldEntity).FirstName + l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(14708) + ((ContactItem) guidFieldEntity).LastName;
+                key = ((ContactItem) guidFieldEntity).FirstName + StringTable.Get(14708) + ((ContactItem) guidFieldEntity).LastName;
             }
             else if (entityType == EntityType.Company)
             {
@@ -75,10 +75,10 @@ public class MergeBatchWorker : PELDEBEX.Library.FormLibrary.AsyncWorker<System.
         }
         if (mergeTargets.Count == 0)
         {
-            PELDEBEXMessageBox.Show(LanguageService.GetString(l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(18832)), LanguageService.GetString(l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(18928)), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+            PELDEBEXMessageBox.Show(LanguageService.GetString(StringTable.Get(18832)), LanguageService.GetString(StringTable.Get(18928)), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             return true;
         }
-        PELDEBEXMessageBox.Show(LanguageService.GetString(l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(19030), (object) mergeTargets.Count), LanguageService.GetString(l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(19130)), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+        PELDEBEXMessageBox.Show(LanguageService.GetString(StringTable.Get(19030), (object) mergeTargets.Count), LanguageService.GetString(StringTable.Get(19130)), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         foreach (System.Collections.Generic.KeyValuePair<IEntityItem, System.Collections.Generic.IList<IEntityItem>> keyValuePair in mergeTargets)
         {
             IEntityItem target = keyValuePair.Key;
@@ -86,15 +86,15 @@ public class MergeBatchWorker : PELDEBEX.Library.FormLibrary.AsyncWorker<System.
             System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
             foreach (IEntityItem guidFieldEntity in (System.Collections.Generic.IEnumerable<IEntityItem>) itemsToMerge)
             {
-                stringBuilder.AppendFormat(LanguageService.GetString(l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(19236)), (object) guidFieldEntity.Name, string.IsNullOrEmpty(guidFieldEntity.EmailAddress) ? (object) LanguageService.GetString(l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(19316)) : (object) guidFieldEntity.EmailAddress, (object) UserDB.UserFromUserId(((IOwnerBase) guidFieldEntity).OwnerId).Name);
+                stringBuilder.AppendFormat(LanguageService.GetString(StringTable.Get(19236)), (object) guidFieldEntity.Name, string.IsNullOrEmpty(guidFieldEntity.EmailAddress) ? (object) LanguageService.GetString(StringTable.Get(19316)) : (object) guidFieldEntity.EmailAddress, (object) UserDB.UserFromUserId(((IOwnerBase) guidFieldEntity).OwnerId).Name);
                 stringBuilder.AppendLine();
             }
             string mergedText = stringBuilder.ToString();
-            string targetText = LanguageService.GetString(l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(19236), (object) target.Name, (object) target.EmailAddress, (object) UserDB.UserFromUserId(((IOwnerBase) target).OwnerId).Name);
+            string targetText = LanguageService.GetString(StringTable.Get(19236), (object) target.Name, (object) target.EmailAddress, (object) UserDB.UserFromUserId(((IOwnerBase) target).OwnerId).Name);
             if (!confirmMerge)
             {
                 this.SelectEntity(target);
-                DialogResult answer = PELDEBEXMessageBox.Show(LanguageService.GetString(l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(19388), (object) mergedText, (object) targetText), LanguageService.GetString(l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(19480)), MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
+                DialogResult answer = PELDEBEXMessageBox.Show(LanguageService.GetString(StringTable.Get(19388), (object) mergedText, (object) targetText), LanguageService.GetString(StringTable.Get(19480)), MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
                 if (answer == DialogResult.No)
                     continue;
                 if (answer == DialogResult.Cancel)
@@ -106,8 +106,8 @@ public class MergeBatchWorker : PELDEBEX.Library.FormLibrary.AsyncWorker<System.
             }
             catch (System.Exception ex)
             {
-                m_logger.LogError(ex, l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(19578));
-                PELDEBEXMessageBox.Show(LanguageService.GetString(l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(7088)), LanguageService.GetString(l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(7176)), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                m_logger.LogError(ex, StringTable.Get(19578));
+                PELDEBEXMessageBox.Show(LanguageService.GetString(StringTable.Get(7088)), LanguageService.GetString(StringTable.Get(7176)), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
         }
         return true;
@@ -116,7 +116,7 @@ public class MergeBatchWorker : PELDEBEX.Library.FormLibrary.AsyncWorker<System.
     private void SelectEntity(IEntityItem entityItem)
     {
         SelectItemsArgs selectItemsArgs = new SelectItemsArgs(entityItem.EntityType, (System.Collections.Generic.IList<IEntityItem>) new IEntityItem[1]{entityItem});
-        Actions.PerformAction(l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(5158), l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(5214), (object) this, (System.EventArgs) new PELDEBEX.Client.Framework.Main.Shell.EventArgs.ShowNavBarItemArgs(PELDEBEX.Client.Framework.Main.Shell.Types.Utils.ConvertEntityType(entityItem.EntityType)));
-        Actions.PerformAction(l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(2746), l2vD8Fitdl8qSVEp19.mEqmoE9UxRmX9ogcto.qZdWvqGMnV(5296), (object) this, (System.EventArgs) selectItemsArgs);
+        Actions.PerformAction(StringTable.Get(5158), StringTable.Get(5214), (object) this, (System.EventArgs) new PELDEBEX.Client.Framework.Main.Shell.EventArgs.ShowNavBarItemArgs(PELDEBEX.Client.Framework.Main.Shell.Types.Utils.ConvertEntityType(entityItem.EntityType)));
+        Actions.PerformAction(StringTable.Get(2746), StringTable.Get(5296), (object) this, (System.EventArgs) selectItemsArgs);
     }
 }

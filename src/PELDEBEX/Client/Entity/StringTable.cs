@@ -1,11 +1,11 @@
 using System.Collections.Generic;
 
-namespace l2vD8Fitdl8qSVEp19;
+namespace PELDEBEX.Client.Entity;
 
 /// <summary>
 /// The module's string table: the string stored under each number (language keys unless said).
 /// </summary>
-public static class mEqmoE9UxRmX9ogcto
+public static class StringTable
 {
     private static readonly Dictionary<int, string> m_strings = new Dictionary<int, string>
     {
@@ -45,5 +45,5 @@ public static class mEqmoE9UxRmX9ogcto
         [19578] = "Merging the items failed."
     };
 
-    public static string qZdWvqGMnV(int id) => m_strings[id];
+    public static string Get(int id) => m_strings[id];
 }
