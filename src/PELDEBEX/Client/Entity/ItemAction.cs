@@ -82,7 +82,7 @@ namespace PELDEBEX.Client.Entity
       if (sender.PanelEntityType == EntityType.Category)
       {
         NewFormArgs newFormArgs = new NewFormArgs(EntityType.Category, Global.Global.LoginUserId, sender.SelectedEntities.Count == 0 ? (IEntityItem) CategoryDB.GetCategoryRoot() : (IEntityItem) (CategoryItem) sender.SelectedEntities[0], EntityRelationType.Belong);
-        Actions.PerformAction("ItemNewForm", "NewForm", (object) Global.Global.FrmMain, (EventArgs) newFormArgs);
+        Actions.PerformAction("ItemNewForm", "NewForm", Global.Global.FrmMain, newFormArgs);
       }
       else if (sender.ParentEntity.EntityType == EntityType.Project && sender.ParentRelation == EntityRelationType.Relation)
       {
@@ -91,17 +91,17 @@ namespace PELDEBEX.Client.Entity
         using (FrmAddProjectMember frmAddProjectMember = new FrmAddProjectMember(parentEntity, sender, panelEntityType))
         {
           Library.FormLibrary.Common.CenterFormStartPosition(frmAddProjectMember, Global.Global.FrmMain);
-          int num = (int) frmAddProjectMember.ShowDialog(Global.Global.FrmMain);
+          frmAddProjectMember.ShowDialog(Global.Global.FrmMain);
         }
       }
       else if (sender.ParentEntity.IfSystem && sender.PanelEntityType == EntityType.Project && sender.ParentRelation == EntityRelationType.Relation)
       {
-        PELDEBEXMessageBox.Show(LanguageService.GetString(LangKeys.CanNotAddItem, (object) sender.ParentEntity.Name, (object) ClientEntity.GetEntityName(EntityType.Project, true)), LanguageService.GetString(LangKeys.Error), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+        PELDEBEXMessageBox.Show(LanguageService.GetString(LangKeys.CanNotAddItem, sender.ParentEntity.Name, ClientEntity.GetEntityName(EntityType.Project, true)), LanguageService.GetString(LangKeys.Error), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
       }
       else
       {
         NewFormArgs e = new NewFormArgs(sender.PanelEntityType, Global.Global.LoginUserId, sender.ParentEntity, sender.ParentRelation);
-        Actions.PerformAction("ItemNewForm", "NewForm", (object) Global.Global.FrmMain, (EventArgs) e);
+        Actions.PerformAction("ItemNewForm", "NewForm", Global.Global.FrmMain, e);
       }
     }
 
@@ -114,8 +114,8 @@ namespace PELDEBEX.Client.Entity
     {
       if (sender.SelectedEntities.Count == 0)
       {
-        NewFormArgs e = new NewFormArgs(type, Global.Global.LoginUserId, (IEntityItem) UserDB.CurrentUser());
-        Actions.PerformAction("ItemNewForm", "NewForm", (object) Global.Global.FrmMain, (EventArgs) e);
+        NewFormArgs e = new NewFormArgs(type, Global.Global.LoginUserId, UserDB.CurrentUser());
+        Actions.PerformAction("ItemNewForm", "NewForm", Global.Global.FrmMain, e);
       }
       else
       {
@@ -123,21 +123,21 @@ namespace PELDEBEX.Client.Entity
         Guid rootCategoryId = CategoryDB.GetRootCategoryId();
         if (sender.PanelEntityType == EntityType.Category && selectedEntity.Id == rootCategoryId)
         {
-          NewFormArgs newFormArgs = new NewFormArgs(type, Global.Global.LoginUserId, (IEntityItem) UserDB.CurrentUser());
-          Actions.PerformAction("ItemNewForm", "NewForm", (object) Global.Global.FrmMain, (EventArgs) newFormArgs);
+          NewFormArgs newFormArgs = new NewFormArgs(type, Global.Global.LoginUserId, UserDB.CurrentUser());
+          Actions.PerformAction("ItemNewForm", "NewForm", Global.Global.FrmMain, newFormArgs);
         }
         else if (sender.PanelEntityType == EntityType.Project && (type == EntityType.Company || type == EntityType.Contact))
         {
           using (FrmAddProjectMember frmAddProjectMember = new FrmAddProjectMember((ProjectItem) selectedEntity, sender, type))
           {
             Library.FormLibrary.Common.CenterFormStartPosition(frmAddProjectMember, Global.Global.FrmMain);
-            int num = (int) frmAddProjectMember.ShowDialog(Global.Global.FrmMain);
+            frmAddProjectMember.ShowDialog(Global.Global.FrmMain);
           }
         }
         else
         {
           NewFormArgs e = new NewFormArgs(type, Global.Global.LoginUserId, selectedEntity, type == EntityType.Project && (sender.PanelEntityType == EntityType.Company || sender.PanelEntityType == EntityType.Contact) ? EntityRelationType.Relation : EntityRelationType.Belong);
-          Actions.PerformAction("ItemNewForm", "NewForm", (object) Global.Global.FrmMain, (EventArgs) e);
+          Actions.PerformAction("ItemNewForm", "NewForm", Global.Global.FrmMain, e);
         }
       }
     }
@@ -151,7 +151,7 @@ namespace PELDEBEX.Client.Entity
       foreach (IEntityItem selectedEntity in sender.SelectedEntities)
       {
         LoadFormArgs e = new LoadFormArgs(selectedEntity.Entity);
-        Actions.PerformAction("ItemNewForm", "LoadForm", (object) Global.Global.FrmMain, (EventArgs) e);
+        Actions.PerformAction("ItemNewForm", "LoadForm", Global.Global.FrmMain, e);
       }
     }
 
@@ -506,7 +506,7 @@ namespace PELDEBEX.Client.Entity
     {
       if (sender.SelectedEntities.Count == 0)
       {
-        Actions.PerformAction("MailMessageCompose", "MailMessageCompose", (object) Global.Global.FrmMain, (EventArgs) new ComposeNewEmailEventArgs());
+        Actions.PerformAction("MailMessageCompose", "MailMessageCompose", Global.Global.FrmMain, new ComposeNewEmailEventArgs());
       }
       else if (sender.SelectedEntities.Count == 1 && sender.SelectedEntities[0].EntityType == EntityType.Project)
       {
@@ -514,8 +514,8 @@ namespace PELDEBEX.Client.Entity
       }
       else
       {
-        IList<EmailRecipient> emailRecipients = (IList<EmailRecipient>) new List<EmailRecipient>();
-        foreach (IEntityItem selectedEntity in (IEnumerable<IEntityItem>) sender.SelectedEntities)
+        IList<EmailRecipient> emailRecipients = new List<EmailRecipient>();
+        foreach (IEntityItem selectedEntity in sender.SelectedEntities)
         {
           string emailAddress = selectedEntity.EmailAddress;
           if (selectedEntity.EntityType == EntityType.Company || selectedEntity.EntityType == EntityType.Contact)
@@ -535,12 +535,12 @@ namespace PELDEBEX.Client.Entity
                        
         if (sender.ParentEntity.GetType() != typeof (ProjectItem))
         {
-          Actions.PerformAction("MailMessageCompose", "MailMessageCompose", (object) Global.Global.FrmMain, (EventArgs) new ComposeNewEmailEventArgs(emailRecipients));
+          Actions.PerformAction("MailMessageCompose", "MailMessageCompose", Global.Global.FrmMain, new ComposeNewEmailEventArgs(emailRecipients));
         }
         else
         {
           string ticketId = ProjectDB.Read(sender.ParentEntity.Id).Project.TicketId;
-          Actions.PerformAction("MailMessageCompose", "MailMessageCompose", (object) Global.Global.FrmMain, (EventArgs) new ComposeNewEmailEventArgs(emailRecipients, ticketId, ComposeNewEmailType.SendToProject));
+          Actions.PerformAction("MailMessageCompose", "MailMessageCompose", Global.Global.FrmMain, new ComposeNewEmailEventArgs(emailRecipients, ticketId, ComposeNewEmailType.SendToProject));
         }
       }
     }
@@ -553,25 +553,25 @@ namespace PELDEBEX.Client.Entity
     {
       if (sender.SelectedEntities.Count == 0)
       {
-        Actions.PerformAction("SMSSend", "SMSSend", (object) Global.Global.FrmMain, (EventArgs) new NewSMSFromEmptyEventArgs());
+        Actions.PerformAction("SMSSend", "SMSSend", Global.Global.FrmMain, new NewSMSFromEmptyEventArgs());
       }
       else
       {
         IEntityItem selectedEntity = sender.SelectedEntities[0];
-        IList<PhoneNumber> phoneNumberList = (IList<PhoneNumber>) new List<PhoneNumber>();
+        IList<PhoneNumber> phoneNumberList = new List<PhoneNumber>();
         
         if (selectedEntity.EntityType == EntityType.Contact || selectedEntity.EntityType == EntityType.Company)
         {
           phoneNumberList = ServerProvider.Instance.Server.PhoneNumberDB.ReadAll(new Entity(selectedEntity.EntityType, selectedEntity.Id));
         }
-        Actions.PerformAction("SMSSend", "SMSSend", (object) Global.Global.FrmMain, (EventArgs) new NewSMSFromEntityItemEventArgs(selectedEntity, phoneNumberList));
+        Actions.PerformAction("SMSSend", "SMSSend", Global.Global.FrmMain, new NewSMSFromEntityItemEventArgs(selectedEntity, phoneNumberList));
       }
     }
 
     public static void NewEmailToProject(ISinglePanel sender, IEntityItem entityItem)
     {
       string ticketId = ProjectDB.Read(entityItem.Id).Project.TicketId;
-      Actions.PerformAction("MailMessageCompose", "MailMessageCompose", (object) Global.Global.FrmMain, (EventArgs) new ComposeNewEmailEventArgs((IList<EmailRecipient>) null, ticketId, ComposeNewEmailType.SendToProject));
+      Actions.PerformAction("MailMessageCompose", "MailMessageCompose", Global.Global.FrmMain, new ComposeNewEmailEventArgs(null, ticketId, ComposeNewEmailType.SendToProject));
     }
 
     /// <summary>
@@ -581,7 +581,7 @@ namespace PELDEBEX.Client.Entity
     public static void NewEmailOthers(ISinglePanel sender)
     {
       IEntityItem selectedEntity = sender.SelectedEntities[0];
-      IList<EmailAddress> emailAddressList = (IList<EmailAddress>) null;
+      IList<EmailAddress> emailAddressList = null;
       try
       {
         emailAddressList = EmailAddressDB.ReadAll(selectedEntity.Entity);
@@ -607,7 +607,7 @@ namespace PELDEBEX.Client.Entity
             return;
           }
 
-          IList<EmailRecipient> emailRecipients = (IList<EmailRecipient>) new List<EmailRecipient>();
+          IList<EmailRecipient> emailRecipients = new List<EmailRecipient>();
           foreach (EmailAddress emailAddress in frmChooseEmailAddress.EmailAddresses)
           {
             EmailRecipient emailRecipient = new EmailRecipient() { Name = selectedEntity.Name, Address = emailAddress.Email };
@@ -616,12 +616,12 @@ namespace PELDEBEX.Client.Entity
           
           if (sender.ParentEntity.GetType() != typeof (ProjectItem))
           {
-            Actions.PerformAction("MailMessageCompose", "MailMessageCompose", (object) Global.Global.FrmMain, (EventArgs) new ComposeNewEmailEventArgs(emailRecipients));
+            Actions.PerformAction("MailMessageCompose", "MailMessageCompose", Global.Global.FrmMain, new ComposeNewEmailEventArgs(emailRecipients));
           }
           else
           {
             string ticketId = ProjectDB.Read(sender.ParentEntity.Id).Project.TicketId;
-            Actions.PerformAction("MailMessageCompose", "MailMessageCompose", (object) Global.Global.FrmMain, (EventArgs) new ComposeNewEmailEventArgs(emailRecipients, ticketId, ComposeNewEmailType.SendToProject));
+            Actions.PerformAction("MailMessageCompose", "MailMessageCompose", Global.Global.FrmMain, new ComposeNewEmailEventArgs(emailRecipients, ticketId, ComposeNewEmailType.SendToProject));
           }
         }
       }
@@ -635,7 +635,7 @@ namespace PELDEBEX.Client.Entity
     public static void NewBulkEmail(ISinglePanel sender)
     {
       IList<IEntityItem> entityItemList = sender.SelectedEntities;
-      Actions.PerformAction("BulkMessageCompose", "BulkMessageCompose", (object) Global.Global.FrmMain, (EventArgs) new MultiEntityArgs(entityItemList));
+      Actions.PerformAction("BulkMessageCompose", "BulkMessageCompose", Global.Global.FrmMain, new MultiEntityArgs(entityItemList));
     }
 
     #endregion
@@ -643,19 +643,19 @@ namespace PELDEBEX.Client.Entity
 
     public static void NewBulkSMS(ISinglePanel sender)
     {
-      List<IEntityItem> list = sender.SelectedEntities.Where<IEntityItem>((m => m.EntityType == EntityType.Contact)).ToList<IEntityItem>();
+      List<IEntityItem> list = sender.SelectedEntities.Where(m => m.EntityType == EntityType.Contact).ToList();
       if (list.Count == 0)
-        list = sender.SelectedEntities.Where<IEntityItem>((m => m.EntityType == EntityType.Company)).ToList<IEntityItem>();
+        list = sender.SelectedEntities.Where(m => m.EntityType == EntityType.Company).ToList();
       if (list.Count != 0)
       {
-        Actions.PerformAction("SMSBulkSend", "SMSBulkSend", (object) Global.Global.FrmMain, (EventArgs) new NewBulkSMSEventArgs((IList<IEntityItem>) list));
+        Actions.PerformAction("SMSBulkSend", "SMSBulkSend", Global.Global.FrmMain, new NewBulkSMSEventArgs(list));
       }
       else
       {
-        list = sender.SelectedEntities.Where<IEntityItem>((m => m.EntityType == EntityType.Category)).ToList<IEntityItem>();
+        list = sender.SelectedEntities.Where(m => m.EntityType == EntityType.Category).ToList();
         if (list.Count == 0)
           return;
-        Actions.PerformAction("SMSBulkSend", "SMSBulkSend", (object) Global.Global.FrmMain, (EventArgs) new NewBulkSMSFromCategoryEventArgs((IList<IEntityItem>) list));
+        Actions.PerformAction("SMSBulkSend", "SMSBulkSend", Global.Global.FrmMain, new NewBulkSMSFromCategoryEventArgs(list));
       }
     }
     #endregion
@@ -666,12 +666,12 @@ namespace PELDEBEX.Client.Entity
     {
       if (sender.SelectedEntities.Count == 0)
       {
-        Actions.PerformAction("DialerLoad", "DialerLoad", (object) Global.Global.FrmMain, (EventArgs) null);
+        Actions.PerformAction("DialerLoad", "DialerLoad", Global.Global.FrmMain, null);
       }
       else
       {
         IEntityItem selectedEntity = sender.SelectedEntities[0];
-        Actions.PerformAction("DialerLoad", "DialerLoad", (object) Global.Global.FrmMain, (EventArgs) new DialerLoadArgs(selectedEntity));
+        Actions.PerformAction("DialerLoad", "DialerLoad", Global.Global.FrmMain, new DialerLoadArgs(selectedEntity));
       }
     }
 
@@ -706,15 +706,15 @@ namespace PELDEBEX.Client.Entity
     {
       if (sender.SelectedEntities.Count == 0)
       {
-        Actions.PerformAction("NewCalendarAppointment", "NewCalendarAppointment", (object) Global.Global.FrmMain, (EventArgs) new ComposeNewAppointmentArgs(string.Empty, (IList<Entity>) new List<Entity>()));
+        Actions.PerformAction("NewCalendarAppointment", "NewCalendarAppointment", Global.Global.FrmMain, new ComposeNewAppointmentArgs(string.Empty, new List<Entity>()));
       }
       else
       {
-        IList<IEntityItem> selectedEntity1 = sender.SelectedEntities;
+        IList<IEntityItem> selectedEntities = sender.SelectedEntities;
         // 如果是虚拟的用户公司或者联系人合并为虚拟项目联系人公司，需要根据selectedEntities获取真实实体类型
-        List<Entity> entityList = GetEntityList(sender, selectedEntity1);
-        string str = LanguageService.GetString(LangKeys.Appointment) + Lb.Colon + selectedEntity1[0].Name;
-        Actions.PerformAction("NewCalendarAppointment", "NewCalendarAppointment", (object) Global.Global.FrmMain, (EventArgs) new ComposeNewAppointmentArgs(str, (IList<Entity>) entityList));
+        List<Entity> entityList = GetEntityList(sender, selectedEntities);
+        string subject = LanguageService.GetString(LangKeys.Appointment) + Lb.Colon + selectedEntities[0].Name;
+        Actions.PerformAction("NewCalendarAppointment", "NewCalendarAppointment", Global.Global.FrmMain, new ComposeNewAppointmentArgs(subject, entityList));
       }
     }
 
@@ -722,14 +722,14 @@ namespace PELDEBEX.Client.Entity
     {
       if (sender.SelectedEntities.Count == 0)
       {
-        Actions.PerformAction("NewCalendarAppointment", "NewCalendarAppointment", (object) Global.Global.FrmMain, (EventArgs) new ComposeNewSharedAppointmentArgs(string.Empty, (IList<Entity>) new List<Entity>(), userId));
+        Actions.PerformAction("NewCalendarAppointment", "NewCalendarAppointment", Global.Global.FrmMain, new ComposeNewSharedAppointmentArgs(string.Empty, new List<Entity>(), userId));
       }
       else
       {
-        IList<IEntityItem> selectedEntity1 = sender.SelectedEntities;
-        List<Entity> entityList = GetEntityList(sender, selectedEntity1);
-        string str = LanguageService.GetString(LangKeys.Appointment) + Lb.Colon + selectedEntity1[0].Name;
-        Actions.PerformAction("NewCalendarAppointment", "NewCalendarAppointment", (object) Global.Global.FrmMain, (EventArgs) new ComposeNewSharedAppointmentArgs(str, (IList<Entity>) entityList, userId));
+        IList<IEntityItem> selectedEntities = sender.SelectedEntities;
+        List<Entity> entityList = GetEntityList(sender, selectedEntities);
+        string subject = LanguageService.GetString(LangKeys.Appointment) + Lb.Colon + selectedEntities[0].Name;
+        Actions.PerformAction("NewCalendarAppointment", "NewCalendarAppointment", Global.Global.FrmMain, new ComposeNewSharedAppointmentArgs(subject, entityList, userId));
       }
     }
 
@@ -745,12 +745,12 @@ namespace PELDEBEX.Client.Entity
     {
       if (sender.SelectedEntities.Count == 0)
       {
-        Actions.PerformAction("CreateEntityAction", "CreateEntityAction", (object) Global.Global.FrmMain, (EventArgs) new CreateEntityEventArgs());
+        Actions.PerformAction("CreateEntityAction", "CreateEntityAction", Global.Global.FrmMain, new CreateEntityEventArgs());
       }
       else
       {
-        IList<Entity> list = (IList<Entity>) sender.SelectedEntities.Select<IEntityItem, Entity>((Func<IEntityItem, Entity>) (e => e.Entity)).ToList<Entity>();
-        Actions.PerformAction("CreateEntityAction", "CreateEntityAction", (object) Global.Global.FrmMain, (EventArgs) new CreateEntityEventArgs(sender.SelectedEntities[0].Name + Lb.Colon + LanguageService.GetString(LangKeys.Note), list));
+        IList<Entity> list = sender.SelectedEntities.Select(e => e.Entity).ToList();
+        Actions.PerformAction("CreateEntityAction", "CreateEntityAction", Global.Global.FrmMain, new CreateEntityEventArgs(sender.SelectedEntities[0].Name + Lb.Colon + LanguageService.GetString(LangKeys.Note), list));
       }
     }
 
@@ -760,10 +760,10 @@ namespace PELDEBEX.Client.Entity
 
     public static void NewRoster(ISinglePanel sender)
     {
-      IList<IEntityItem> selectedEntity1 = sender.SelectedEntities;
+      IList<IEntityItem> selectedEntities = sender.SelectedEntities;
       // 如果是虚拟的用户公司或者联系人合并为虚拟项目联系人公司，需要根据selectedEntities获取真实实体类型
-      List<Entity> entityList = GetEntityList(sender, selectedEntity1);
-      Actions.PerformAction("RosterDaySchedule", "RosterDaySchedule", (object) Global.Global.FrmMain, (EventArgs) new ComposeNewRosterArgs((IList<Entity>) entityList));
+      List<Entity> entityList = GetEntityList(sender, selectedEntities);
+      Actions.PerformAction("RosterDaySchedule", "RosterDaySchedule", Global.Global.FrmMain, new ComposeNewRosterArgs(entityList));
     }
 
     public static void AddRosterMember(ISinglePanel sender)
@@ -773,10 +773,10 @@ namespace PELDEBEX.Client.Entity
         return;
       }
 
-      IList<IEntityItem> selectedEntity1 = sender.SelectedEntities;
+      IList<IEntityItem> selectedEntities = sender.SelectedEntities;
       // 如果是虚拟的用户公司或者联系人合并为虚拟项目联系人公司，需要根据selectedEntities获取真实实体类型
-      List<Entity> entityList = GetEntityList(sender, selectedEntity1);
-      Actions.PerformAction("RosterAddMember", "RosterAddMember", (object) Global.Global.FrmMain, (EventArgs) new AddRosterMemberArgs((IList<Entity>) entityList));
+      List<Entity> entityList = GetEntityList(sender, selectedEntities);
+      Actions.PerformAction("RosterAddMember", "RosterAddMember", Global.Global.FrmMain, new AddRosterMemberArgs(entityList));
     }
 
     #endregion
@@ -787,7 +787,7 @@ namespace PELDEBEX.Client.Entity
     {
       if (sender.SelectedEntities.Count == 0)
       {
-        Actions.PerformAction("OppoNewForm", "NewForm", (object) Global.Global.FrmMain, (EventArgs) new CreateOpportunityEventArgs());
+        Actions.PerformAction("OppoNewForm", "NewForm", Global.Global.FrmMain, new CreateOpportunityEventArgs());
       }
       else
       {
@@ -796,8 +796,8 @@ namespace PELDEBEX.Client.Entity
         {
           projectEntity = sender.ParentEntity.Entity;
         }
-        IList<Entity> list = (IList<Entity>) new List<Entity>();
-        foreach (IEntityItem selectedEntity in (IEnumerable<IEntityItem>) sender.SelectedEntities)
+        IList<Entity> list = new List<Entity>();
+        foreach (IEntityItem selectedEntity in sender.SelectedEntities)
         {
           Entity itemEntity;
           // 如果是虚拟的用户公司或者联系人合并为虚拟项目联系人公司，需要根据selectedEntities获取真实实体类型
@@ -812,7 +812,7 @@ namespace PELDEBEX.Client.Entity
           list.Add(itemEntity);
         }
 
-        Actions.PerformAction("OppoNewForm", "NewForm", (object) Global.Global.FrmMain, (EventArgs) new CreateOpportunityEventArgs(string.Format("{0}{1}", (object) sender.SelectedEntities[0], (object) ItemName.Opportunity), list));
+        Actions.PerformAction("OppoNewForm", "NewForm", Global.Global.FrmMain, new CreateOpportunityEventArgs(string.Format("{0}{1}", sender.SelectedEntities[0], ItemName.Opportunity), list));
       }
     }
 
@@ -824,12 +824,12 @@ namespace PELDEBEX.Client.Entity
     {
       if (sender.SelectedEntities.Count == 0)
       {
-        Actions.PerformAction("TaskNewForm", "NewForm", (object) Global.Global.FrmMain, (EventArgs) new CreateTaskEventArgs());
+        Actions.PerformAction("TaskNewForm", "NewForm", Global.Global.FrmMain, new CreateTaskEventArgs());
       }
       else
       {
-        IList<Entity> list = (IList<Entity>) sender.SelectedEntities.Select<IEntityItem, Entity>((Func<IEntityItem, Entity>) (e => e.Entity)).ToList<Entity>();
-        Actions.PerformAction("TaskNewForm", "NewForm", (object) Global.Global.FrmMain, (EventArgs) new CreateTaskEventArgs(sender.SelectedEntities[0].Name + Lb.Colon + ItemName.Task, list));
+        IList<Entity> list = sender.SelectedEntities.Select(e => e.Entity).ToList();
+        Actions.PerformAction("TaskNewForm", "NewForm", Global.Global.FrmMain, new CreateTaskEventArgs(sender.SelectedEntities[0].Name + Lb.Colon + ItemName.Task, list));
       }
     }
 
@@ -848,7 +848,7 @@ namespace PELDEBEX.Client.Entity
         return;
       }
       IEntityItem selectedEntity = sender.SelectedEntities[0];
-      Actions.PerformAction("InvoiceBaseArgs", "InvoiceBaseForm", (object) Global.Global.FrmMain, (EventArgs) new CreateInvoiceBaseEventArgs(selectedEntity.Entity, InvoiceType.Estimate, new Guid()));
+      Actions.PerformAction("InvoiceBaseArgs", "InvoiceBaseForm", Global.Global.FrmMain, new CreateInvoiceBaseEventArgs(selectedEntity.Entity, InvoiceType.Estimate, new Guid()));
     }
 
     /// <summary>
@@ -862,7 +862,7 @@ namespace PELDEBEX.Client.Entity
         return;
       }
       IEntityItem selectedEntity = sender.SelectedEntities[0];
-      Actions.PerformAction("InvoiceBaseArgs", "InvoiceBaseForm", (object) Global.Global.FrmMain, (EventArgs) new CreateInvoiceBaseEventArgs(selectedEntity.Entity, InvoiceType.Invoice, new Guid()));
+      Actions.PerformAction("InvoiceBaseArgs", "InvoiceBaseForm", Global.Global.FrmMain, new CreateInvoiceBaseEventArgs(selectedEntity.Entity, InvoiceType.Invoice, new Guid()));
     }
 
     #endregion
@@ -871,8 +871,8 @@ namespace PELDEBEX.Client.Entity
 
     public static void NewWaybill(ISinglePanel sender)
     {
-      IList<Entity> list = (IList<Entity>) sender.SelectedEntities.Select<IEntityItem, Entity>((Func<IEntityItem, Entity>) (e => e.Entity)).ToList<Entity>();
-      Actions.PerformAction("WaybillNewForm", "NewForm", (object) Global.Global.FrmMain, (EventArgs) new CreateWaybillEventArgs((string) null, list));
+      IList<Entity> list = sender.SelectedEntities.Select(e => e.Entity).ToList();
+      Actions.PerformAction("WaybillNewForm", "NewForm", Global.Global.FrmMain, new CreateWaybillEventArgs(null, list));
     }
 
     #endregion
@@ -880,8 +880,8 @@ namespace PELDEBEX.Client.Entity
 
     public static void NewTicket(ISinglePanel sender)
     {
-      IList<Entity> list = (IList<Entity>) sender.SelectedEntities.Select<IEntityItem, Entity>((Func<IEntityItem, Entity>) (e => e.Entity)).ToList<Entity>();
-      Actions.PerformAction("TicketNewForm", "NewForm", (object) Global.Global.FrmMain, (EventArgs) new CreateTicketEventArgs((string) null, list));
+      IList<Entity> list = sender.SelectedEntities.Select(e => e.Entity).ToList();
+      Actions.PerformAction("TicketNewForm", "NewForm", Global.Global.FrmMain, new CreateTicketEventArgs(null, list));
     }
 
     #endregion
@@ -890,7 +890,7 @@ namespace PELDEBEX.Client.Entity
     public static void ShowSummary(ISinglePanel sender)
     {
       Entity entityKey = sender.SelectedEntities[0].Entity;
-      Actions.PerformAction("CommentMgr", "CommentMgr", (object) Global.Global.FrmMain, (EventArgs) new CommentEventArgs(entityKey));
+      Actions.PerformAction("CommentMgr", "CommentMgr", Global.Global.FrmMain, new CommentEventArgs(entityKey));
     }
     #endregion
 
@@ -1064,22 +1064,22 @@ namespace PELDEBEX.Client.Entity
         switch (populatedAction)
         {
           case ActionType.Email:
-            Actions.PerformAction("MailMessageCompose", "MailMessageCompose", (object)Global.Global.FrmMain, (EventArgs)new ComposeNewEmailEventArgs(emailRecipients));
+            Actions.PerformAction("MailMessageCompose", "MailMessageCompose", Global.Global.FrmMain, new ComposeNewEmailEventArgs(emailRecipients));
             break;
           case ActionType.Appointment:
             string appMessage = LanguageService.GetString(LangKeys.Appointment) + Lb.Colon + contact.Contact.FirstName + Lb.Space + contact.Contact.LastName;
-            Actions.PerformAction("NewCalendarAppointment", "NewCalendarAppointment", (object)Global.Global.FrmMain, (EventArgs)new ComposeNewAppointmentArgs(appMessage, entityList));
+            Actions.PerformAction("NewCalendarAppointment", "NewCalendarAppointment", Global.Global.FrmMain, new ComposeNewAppointmentArgs(appMessage, entityList));
             break;
           case ActionType.Note:
             string noteMessage = contact.Contact.FirstName + Lb.Space + contact.Contact.LastName + Lb.Colon + LanguageService.GetString(LangKeys.Note);
-            Actions.PerformAction("CreateEntityAction", "CreateEntityAction", (object)Global.Global.FrmMain, (EventArgs)new CreateEntityEventArgs(noteMessage, entityList));
+            Actions.PerformAction("CreateEntityAction", "CreateEntityAction", Global.Global.FrmMain, new CreateEntityEventArgs(noteMessage, entityList));
             break;
           case ActionType.Opportunity:
-            Actions.PerformAction("OppoNewForm", "NewForm", (object)Global.Global.FrmMain, (EventArgs)new CreateOpportunityEventArgs(contact.Contact.FirstName + Lb.Space + contact.Contact.LastName + Lb.Colon + ItemName.Opportunity, entityList));
+            Actions.PerformAction("OppoNewForm", "NewForm", Global.Global.FrmMain, new CreateOpportunityEventArgs(contact.Contact.FirstName + Lb.Space + contact.Contact.LastName + Lb.Colon + ItemName.Opportunity, entityList));
             break;
           case ActionType.Task:
             string taskMessage = contact.Contact.FirstName + Lb.Space + contact.Contact.LastName + Lb.Colon + ItemName.Task;
-            ModuleInfoCollection.InstanceOf()["TaskNewForm"].PrimaryModule.PerformAction("NewForm", (object)Global.Global.FrmMain, (EventArgs)new CreateTaskEventArgs(taskMessage, entityList));
+            ModuleInfoCollection.InstanceOf()["TaskNewForm"].PrimaryModule.PerformAction("NewForm", Global.Global.FrmMain, new CreateTaskEventArgs(taskMessage, entityList));
             break;
           case ActionType.Letter:
             try
