@@ -15,27 +15,26 @@ public class AddProjectParticipantsWorker : AsyncWorker<ProjectParticipantsArgs,
     protected override PELDEBEX.Client.Framework.Business.ProjectItem _Run(ProjectParticipantsArgs param)
     {
         int currentCount = 0;
-        OnWorkerProgress(currentCount, param.EntitiesToAdd.Length, LanguageService.GetString(StringTable.Get(18672), (object) currentCount, (object) param.EntitiesToAdd.Length, param.EntitiesToAdd.Length == 1 ? (object) LanguageService.GetString(StringTable.Get(18788)).ToLower() : (object) LanguageService.GetString(StringTable.Get(18732)).ToLower()));
+        OnWorkerProgress(currentCount, param.EntitiesToAdd.Length, LanguageService.GetString(StringTable.Get(18672), currentCount, param.EntitiesToAdd.Length, param.EntitiesToAdd.Length == 1 ? LanguageService.GetString(StringTable.Get(18788)).ToLower() : LanguageService.GetString(StringTable.Get(18732)).ToLower()));
         this.mData = param;
-        System.Collections.Generic.IList<IEntityItem> iEntityItemList = (System.Collections.Generic.IList<IEntityItem>) new System.Collections.Generic.List<IEntityItem>();
+        System.Collections.Generic.IList<IEntityItem> participants = new System.Collections.Generic.List<IEntityItem>();
         for (int index = 0; index < param.EntitiesToAdd.Length; ++index)
         {
-            IEntityItem entitiesToAdd = param.EntitiesToAdd[index];
-            iEntityItemList.Add(entitiesToAdd);
+            participants.Add(param.EntitiesToAdd[index]);
             ++currentCount;
             if (index % 500 == 499)
             {
-                ProjectDB.InsertProjectParticipants(this.mData.Project, iEntityItemList, this.mData.SendEmailNotification);
-                OnWorkerProgress(currentCount, param.EntitiesToAdd.Length, LanguageService.GetString(StringTable.Get(18672), (object) currentCount, (object) param.EntitiesToAdd.Length, param.EntitiesToAdd.Length == 1 ? (object) LanguageService.GetString(StringTable.Get(18788)).ToLower() : (object) LanguageService.GetString(StringTable.Get(18732)).ToLower()));
-                ShareRelatedEntities(iEntityItemList);
-                iEntityItemList.Clear();
+                ProjectDB.InsertProjectParticipants(this.mData.Project, participants, this.mData.SendEmailNotification);
+                OnWorkerProgress(currentCount, param.EntitiesToAdd.Length, LanguageService.GetString(StringTable.Get(18672), currentCount, param.EntitiesToAdd.Length, param.EntitiesToAdd.Length == 1 ? LanguageService.GetString(StringTable.Get(18788)).ToLower() : LanguageService.GetString(StringTable.Get(18732)).ToLower()));
+                ShareRelatedEntities(participants);
+                participants.Clear();
             }
         }
-        if (iEntityItemList.Count > 0)
+        if (participants.Count > 0)
         {
-            ProjectDB.InsertProjectParticipants(this.mData.Project, iEntityItemList, this.mData.SendEmailNotification);
-            OnWorkerProgress(currentCount, param.EntitiesToAdd.Length, LanguageService.GetString(StringTable.Get(18672), (object) currentCount, (object) param.EntitiesToAdd.Length, param.EntitiesToAdd.Length == 1 ? (object) LanguageService.GetString(StringTable.Get(18788)).ToLower() : (object) LanguageService.GetString(StringTable.Get(18732)).ToLower()));
-            ShareRelatedEntities(iEntityItemList);
+            ProjectDB.InsertProjectParticipants(this.mData.Project, participants, this.mData.SendEmailNotification);
+            OnWorkerProgress(currentCount, param.EntitiesToAdd.Length, LanguageService.GetString(StringTable.Get(18672), currentCount, param.EntitiesToAdd.Length, param.EntitiesToAdd.Length == 1 ? LanguageService.GetString(StringTable.Get(18788)).ToLower() : LanguageService.GetString(StringTable.Get(18732)).ToLower()));
+            ShareRelatedEntities(participants);
         }
         return this.mData.Project;
     }
@@ -49,20 +48,20 @@ public class AddProjectParticipantsWorker : AsyncWorker<ProjectParticipantsArgs,
             shareContactCompanies = true;
         if (linkingSettings[PELDEBEX.Client.Config.Linking.AllowShareCompanysContactsProject].IsAllowed)
             shareCompanyContacts = true;
-        foreach (IEntityItem participant in (System.Collections.Generic.IEnumerable<IEntityItem>) participants)
+        foreach (IEntityItem participant in participants)
         {
             if (participant.EntityType == EntityType.Contact & shareContactCompanies)
             {
                 System.Guid[] relatedIds = EntityRelationDB.ListAllIds(EntityType.Contact, participant.Id, EntityType.Company, EntityRelationType.EntityParentIsChild);
                 if (relatedIds != null)
                 {
-                    foreach (System.Guid entityId2 in relatedIds)
+                    foreach (System.Guid relatedId in relatedIds)
                     {
-                        if (!CompanyDB.CompanyFromCompanyId(entityId2).IfSystem)
+                        if (!CompanyDB.CompanyFromCompanyId(relatedId).IfSystem)
                         {
-                            EntityRelationItem entityRelationItem = new EntityRelationItem(EntityType.Project, this.mData.Project.ProjectId, EntityType.Company, entityId2, EntityRelationType.EntityChildIsParent);
+                            EntityRelationItem entityRelationItem = new EntityRelationItem(EntityType.Project, this.mData.Project.ProjectId, EntityType.Company, relatedId, EntityRelationType.EntityChildIsParent);
                             if (!EntityRelationDB.Contains(entityRelationItem))
-                                EntityRelationDB.Insert((object) this, entityRelationItem);
+                                EntityRelationDB.Insert(this, entityRelationItem);
                         }
                     }
                 }
@@ -72,13 +71,13 @@ public class AddProjectParticipantsWorker : AsyncWorker<ProjectParticipantsArgs,
                 System.Guid[] relatedIds = EntityRelationDB.ListAllIds(EntityType.Company, participant.Id, EntityType.Contact, EntityRelationType.EntityParentIsChild);
                 if (relatedIds != null)
                 {
-                    foreach (System.Guid entityId2 in relatedIds)
+                    foreach (System.Guid relatedId in relatedIds)
                     {
-                        if (!ContactDB.ContactFromContactId(entityId2).IfSystem)
+                        if (!ContactDB.ContactFromContactId(relatedId).IfSystem)
                         {
-                            EntityRelationItem entityRelationItem = new EntityRelationItem(EntityType.Project, this.mData.Project.ProjectId, EntityType.Contact, entityId2, EntityRelationType.EntityChildIsParent);
+                            EntityRelationItem entityRelationItem = new EntityRelationItem(EntityType.Project, this.mData.Project.ProjectId, EntityType.Contact, relatedId, EntityRelationType.EntityChildIsParent);
                             if (!EntityRelationDB.Contains(entityRelationItem))
-                                EntityRelationDB.Insert((object) this, entityRelationItem);
+                                EntityRelationDB.Insert(this, entityRelationItem);
                         }
                     }
                 }

@@ -82,31 +82,29 @@ public class MSWordQueue
     {
         string[] filelst = new string[]{filename};
         FolderShort folderShort = ServerProvider.Server.FolderDB.FolderRoot(new PELDEBEX.ServerCluster.Object.Entity(entityItem.EntityType, entityItem.Id));
-        AssociateEventArgs associateEventArgs = new AssociateEventArgs((object) filelst, entityItem, entityItem.Name, folderShort, (DevExpress.XtraTreeList.Nodes.TreeListNode) null);
+        AssociateEventArgs associateEventArgs = new AssociateEventArgs(filelst, entityItem, entityItem.Name, folderShort, null);
         associateEventArgs.IfSkipConfirm = false;
         associateEventArgs.PreferCurrentFolder = true;
         if (ModuleInfoCollection.InstanceOf()[StringTable.Get(18300)].PrimaryModule == null)
         {
-            CurrentContentArgs e1 = new CurrentContentArgs(ItemType.Module);
-            Actions.PerformAction(StringTable.Get(18402), StringTable.Get(18490), (object) this, (System.EventArgs) e1);
+            Actions.PerformAction(StringTable.Get(18402), StringTable.Get(18490), this, new CurrentContentArgs(ItemType.Module));
         }
-        Actions.PerformAction(StringTable.Get(18300), StringTable.Get(18574), (object) this, (System.EventArgs) associateEventArgs);
+        Actions.PerformAction(StringTable.Get(18300), StringTable.Get(18574), this, associateEventArgs);
     }
 
     private void AssociateProjectDocument(IEntityItem entityItem, ProjectItem project, string filename)
     {
         string[] filelst = new string[]{filename};
         FolderShort folderShort = ServerProvider.Server.FolderDB.FolderRoot(new PELDEBEX.ServerCluster.Object.Entity(project.EntityType, project.Id));
-        AssociateEventArgs associateEventArgs = new AssociateEventArgs((object) filelst, (IEntityItem) project, project.Name, folderShort, (DevExpress.XtraTreeList.Nodes.TreeListNode) null);
+        AssociateEventArgs associateEventArgs = new AssociateEventArgs(filelst, project, project.Name, folderShort, null);
         associateEventArgs.IfSkipConfirm = false;
         associateEventArgs.PreferCurrentFolder = true;
-        System.EventArgs selectArgs = new SelectItemsArgs(EntityType.Project, (IList<IEntityItem>) new IEntityItem[]{project});
-        Actions.PerformAction(StringTable.Get(2746), StringTable.Get(5296), (object) this, selectArgs);
+        System.EventArgs selectArgs = new SelectItemsArgs(EntityType.Project, new IEntityItem[]{project});
+        Actions.PerformAction(StringTable.Get(2746), StringTable.Get(5296), this, selectArgs);
         if (ModuleInfoCollection.InstanceOf()[StringTable.Get(18300)].PrimaryModule == null)
         {
-            CurrentContentArgs e1 = new CurrentContentArgs(ItemType.Module);
-            Actions.PerformAction(StringTable.Get(18402), StringTable.Get(18490), (object) this, (System.EventArgs) e1);
+            Actions.PerformAction(StringTable.Get(18402), StringTable.Get(18490), this, new CurrentContentArgs(ItemType.Module));
         }
-        Actions.PerformAction(StringTable.Get(18300), StringTable.Get(18574), (object) this, (System.EventArgs) associateEventArgs);
+        Actions.PerformAction(StringTable.Get(18300), StringTable.Get(18574), this, associateEventArgs);
     }
 }

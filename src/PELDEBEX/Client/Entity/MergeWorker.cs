@@ -1,3 +1,4 @@
+using System.Linq;
 using PELDEBEX.Client.Access.Cache.Shared;
 using PELDEBEX.Client.Access.Proxy;
 using PELDEBEX.Client.Framework.Business;
@@ -18,9 +19,9 @@ public class MergeWorker : PELDEBEX.Library.FormLibrary.AsyncWorker<System.Tuple
         System.Collections.Generic.IList<IEntityItem> itemsToBeMerged = data.Item2;
         System.Guid guid = System.Guid.Empty;
         if (itemToBeMergeInto.EntityType == EntityType.Contact)
-            guid = mIBaseServer.ContactDB.MergeContacts(itemToBeMergeInto.Id, (System.Collections.Generic.IList<System.Guid>) System.Linq.Enumerable.ToList<System.Guid>(System.Linq.Enumerable.Select<IEntityItem, System.Guid>((System.Collections.Generic.IEnumerable<IEntityItem>) itemsToBeMerged, (System.Func<IEntityItem, System.Guid>) (e => e.Id))));
+            guid = mIBaseServer.ContactDB.MergeContacts(itemToBeMergeInto.Id, itemsToBeMerged.Select(e => e.Id).ToList());
         else if (itemToBeMergeInto.EntityType == EntityType.Company)
-            guid = mIBaseServer.CompanyDB.MergeCompanies(itemToBeMergeInto.Id, (System.Collections.Generic.IList<System.Guid>) System.Linq.Enumerable.ToList<System.Guid>(System.Linq.Enumerable.Select<IEntityItem, System.Guid>((System.Collections.Generic.IEnumerable<IEntityItem>) itemsToBeMerged, (System.Func<IEntityItem, System.Guid>) (e => e.Id))));
+            guid = mIBaseServer.CompanyDB.MergeCompanies(itemToBeMergeInto.Id, itemsToBeMerged.Select(e => e.Id).ToList());
         int waitSeconds = 0;
         while (!(itemToBeMergeInto.EntityType == EntityType.Contact ? mIBaseServer.ContactDB.IsMergeContactsDone(guid) : itemToBeMergeInto.EntityType == EntityType.Company && mIBaseServer.CompanyDB.IsMergeCompaniesDone(guid)))
         {
@@ -28,24 +29,24 @@ public class MergeWorker : PELDEBEX.Library.FormLibrary.AsyncWorker<System.Tuple
                 return false;
             if (waitSeconds < 5)
                 ++waitSeconds;
-            System.Threading.Thread.Sleep(System.TimeSpan.FromSeconds((double)waitSeconds));
+            System.Threading.Thread.Sleep(System.TimeSpan.FromSeconds(waitSeconds));
         }
         if (itemToBeMergeInto.EntityType == EntityType.Contact)
         {
             ContactLong contactLong = mIBaseServer.ContactDB.Read(itemToBeMergeInto.Id);
-            ContactDB.UpdateCache((object) this, contactLong);
+            ContactDB.UpdateCache(this, contactLong);
         }
         else if (itemToBeMergeInto.EntityType == EntityType.Company)
         {
             CompanyLong companyLong = mIBaseServer.CompanyDB.Read(itemToBeMergeInto.Id);
-            CompanyDB.UpdateCache((object) this, companyLong);
+            CompanyDB.UpdateCache(this, companyLong);
         }
-        foreach (IEntityItem iEntityItem in (System.Collections.Generic.IEnumerable<IEntityItem>) itemsToBeMerged)
+        foreach (IEntityItem mergedItem in itemsToBeMerged)
         {
-            if (iEntityItem.EntityType == EntityType.Contact)
-                ContactDB.DeleteCache((object) this, iEntityItem.Id);
-            else if (iEntityItem.EntityType == EntityType.Company)
-                CompanyDB.DeleteCache((object) this, iEntityItem.Id);
+            if (mergedItem.EntityType == EntityType.Contact)
+                ContactDB.DeleteCache(this, mergedItem.Id);
+            else if (mergedItem.EntityType == EntityType.Company)
+                CompanyDB.DeleteCache(this, mergedItem.Id);
         }
         return true;
     }
