@@ -57,15 +57,15 @@ public class ProjectMemberTests
         {
             form.Show();
             Select(form, "Ben Cole", "Dora Eck");
-            Ui.Click(form, "E60UF91h3");
-            Ui.Click(form, "GpS9ug8Rm");
+            Ui.Click(form, "btnAdd");
+            Ui.Click(form, "btnOk");
         }
         using (var form = new FrmAddProjectMember(project, ParticipantsPanel(project), EntityType.Company))
         {
             form.Show();
             Select(form, "Acme Ltd");
-            Ui.Click(form, "E60UF91h3");
-            Ui.Click(form, "GpS9ug8Rm");
+            Ui.Click(form, "btnAdd");
+            Ui.Click(form, "btnOk");
         }
 
         // Acme's contact Finn (108) is shared with the project; Ben's company Bolt (203) is not: the seed doesn't allow it.
@@ -93,16 +93,16 @@ public class ProjectMemberTests
         using (var ui = new Ui().Answer(DialogResult.OK).Answer(DialogResult.OK))
         {
             Select(form, "Ben Cole");
-            Ui.Click(form, "E60UF91h3");
-            Ui.Click(form, "E60UF91h3");
+            Ui.Click(form, "btnAdd");
+            Ui.Click(form, "btnAdd");
             Select(form, "Anna Berg");
-            Ui.Click(form, "E60UF91h3");
+            Ui.Click(form, "btnAdd");
             Assert.Equal(2, ui.Seen.Count(m => m.Contains("already takes part in Website Relaunch")));
         }
         Assert.Equal(new[] { "Ben Cole", "Anna Berg" }, participants.Items.Cast<ListViewItem>().Select(m => m.Text));
 
         participants.Items[0].Selected = true;
-        Ui.Click(form, "OLmDgqPke");
+        Ui.Click(form, "btnRemove");
         Assert.Equal("Anna Berg", Assert.Single(participants.Items.Cast<ListViewItem>()).Text);
     }
 

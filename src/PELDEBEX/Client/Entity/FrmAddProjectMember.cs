@@ -264,7 +264,7 @@ namespace PELDEBEX.Client.Entity
             // lblDescription
             // 
             this.lblDescription.Location = new System.Drawing.Point(16, 16);
-            this.lblDescription.Name = "fTS2MMCrU";
+            this.lblDescription.Name = "lblDescription";
             this.lblDescription.Size = new System.Drawing.Size(592, 16);
             this.lblDescription.TabIndex = 1;
             this.lblDescription.Text = "Select a Contact or a Company to add to this project.";
@@ -283,7 +283,7 @@ namespace PELDEBEX.Client.Entity
             // 
             this.btnRemove.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
             this.btnRemove.Location = new System.Drawing.Point(400, 224);
-            this.btnRemove.Name = "OLmDgqPke";
+            this.btnRemove.Name = "btnRemove";
             this.btnRemove.Size = new System.Drawing.Size(40, 24);
             this.btnRemove.TabIndex = 7;
             this.btnRemove.Text = "<<";
@@ -292,7 +292,7 @@ namespace PELDEBEX.Client.Entity
             // 
             this.btnAdd.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
             this.btnAdd.Location = new System.Drawing.Point(400, 192);
-            this.btnAdd.Name = "E60UF91h3";
+            this.btnAdd.Name = "btnAdd";
             this.btnAdd.Size = new System.Drawing.Size(40, 24);
             this.btnAdd.TabIndex = 6;
             this.btnAdd.Text = ">>";
@@ -301,7 +301,7 @@ namespace PELDEBEX.Client.Entity
             // 
             this.btnOk.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
             this.btnOk.Location = new System.Drawing.Point(260, 438);
-            this.btnOk.Name = "GpS9ug8Rm";
+            this.btnOk.Name = "btnOk";
             this.btnOk.Size = new System.Drawing.Size(84, 28);
             this.btnOk.TabIndex = 12;
             this.btnOk.Text = "OK";
@@ -311,7 +311,7 @@ namespace PELDEBEX.Client.Entity
             this.btnCancel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
             this.btnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
             this.btnCancel.Location = new System.Drawing.Point(352, 438);
-            this.btnCancel.Name = "tVmJkt8lm";
+            this.btnCancel.Name = "btnCancel";
             this.btnCancel.Size = new System.Drawing.Size(84, 28);
             this.btnCancel.TabIndex = 13;
             this.btnCancel.Text = "Cancel";
@@ -321,7 +321,7 @@ namespace PELDEBEX.Client.Entity
             this.grpSeparator.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left) 
                       | System.Windows.Forms.AnchorStyles.Right)));
             this.grpSeparator.Location = new System.Drawing.Point(0, 422);
-            this.grpSeparator.Name = "TiTPnWjAr";
+            this.grpSeparator.Name = "grpSeparator";
             this.grpSeparator.Size = new System.Drawing.Size(694, 3);
             this.grpSeparator.TabIndex = 11;
             this.grpSeparator.TabStop = false;
@@ -333,7 +333,7 @@ namespace PELDEBEX.Client.Entity
                       | System.Windows.Forms.AnchorStyles.Right)));
             this.lblAvailable.AutoSize = true;
             this.lblAvailable.Location = new System.Drawing.Point(16, 48);
-            this.lblAvailable.Name = "avTfqrkmC";
+            this.lblAvailable.Name = "lblAvailable";
             this.lblAvailable.Size = new System.Drawing.Size(99, 13);
             this.lblAvailable.TabIndex = 14;
             this.lblAvailable.Text = "Available Contacts";
@@ -344,7 +344,7 @@ namespace PELDEBEX.Client.Entity
                       | System.Windows.Forms.AnchorStyles.Right)));
             this.lblParticipants.AutoSize = true;
             this.lblParticipants.Location = new System.Drawing.Point(451, 48);
-            this.lblParticipants.Name = "qaxjVlpUi";
+            this.lblParticipants.Name = "lblParticipants";
             this.lblParticipants.Size = new System.Drawing.Size(67, 13);
             this.lblParticipants.TabIndex = 15;
             this.lblParticipants.Text = "Participants";
@@ -410,9 +410,9 @@ namespace PELDEBEX.Client.Entity
             // colName
             // 
             this.colName.Caption = "Name";
-            this.colName.FieldName = "v8UXgcfTi";
+            this.colName.FieldName = "Name";
             this.colName.MinWidth = 27;
-            this.colName.Name = "v8UXgcfTi";
+            this.colName.Name = "colName";
             this.colName.OptionsColumn.AllowEdit = false;
             this.colName.OptionsColumn.AllowMove = false;
             this.colName.OptionsColumn.AllowMoveToCustomizationForm = false;
