@@ -62,11 +62,11 @@ namespace PELDEBEX.Client.Entity
             if (disposing)
             {
                 Language.LanguageService.LanguageChanged -= OnLanguageChanged;
-                foreach (Control wtp in m_pnlList.Controls)
+                foreach (Control control in m_pnlList.Controls)
                 {
-                    RadioButton v = wtp as RadioButton;
-                    if (v != null)
-                        v.CheckedChanged -= OnRadioButtonCheckedChanged;
+                    RadioButton radio = control as RadioButton;
+                    if (radio != null)
+                        radio.CheckedChanged -= OnRadioButtonCheckedChanged;
                 }
                 components?.Dispose();
             }
@@ -113,25 +113,25 @@ namespace PELDEBEX.Client.Entity
         /// <param name="e"></param>
         private void OnOkButtonClicked(object sender, EventArgs e)
         {
-            IEntityItem x = null;
+            IEntityItem target = null;
             IList<IEntityItem> items = new List<IEntityItem>();
-            foreach (Control wtp in m_pnlList.Controls)
+            foreach (Control control in m_pnlList.Controls)
             {
-                RadioButton v = wtp as RadioButton;
-                if (v != null)
+                RadioButton radio = control as RadioButton;
+                if (radio != null)
                 {
-                    if (v.Checked)
+                    if (radio.Checked)
                     {
-                        x = (IEntityItem)v.Tag;
+                        target = (IEntityItem)radio.Tag;
                     }
                     else
                     {
-                        items.Add((IEntityItem)v.Tag);
+                        items.Add((IEntityItem)radio.Tag);
                     }
                 }
             }
 
-            if (x == null)
+            if (target == null)
             {
                 PELDEBEXMessageBox
                     .Show(
@@ -143,9 +143,9 @@ namespace PELDEBEX.Client.Entity
                 return;
             }
 
-            foreach (IEntityItem dtn in items)
+            foreach (IEntityItem item in items)
             {
-                if (dtn.IfSystem)
+                if (item.IfSystem)
                 {
                     PELDEBEXMessageBox
                         .Show(
@@ -157,7 +157,7 @@ namespace PELDEBEX.Client.Entity
                     return;
                 }
 
-                if (!PermissionDB.IsAuthorized(dtn, AccessRight.FullControl))
+                if (!PermissionDB.IsAuthorized(item, AccessRight.FullControl))
                 {
                     PELDEBEXMessageBox
                         .Show(
@@ -175,7 +175,7 @@ namespace PELDEBEX.Client.Entity
             {
                 // Call mergeWorker
                 if ((new MergeWorker())
-                            .Run(new Tuple<IEntityItem, IList<IEntityItem>>(x, items), true, true, Global.Global.FrmMain))
+                            .Run(new Tuple<IEntityItem, IList<IEntityItem>>(target, items), true, true, Global.Global.FrmMain))
                 {
                     if (Modal)
                         DialogResult = DialogResult.OK;
@@ -251,20 +251,20 @@ namespace PELDEBEX.Client.Entity
             this.SuspendLayout();
             try
             {
-                foreach (Control wtp in m_pnlList.Controls)
+                foreach (Control control in m_pnlList.Controls)
                 {
-                    RadioButton v = wtp as RadioButton;
-                    if (v != null)
-                        v.CheckedChanged -= OnRadioButtonCheckedChanged;
+                    RadioButton radio = control as RadioButton;
+                    if (radio != null)
+                        radio.CheckedChanged -= OnRadioButtonCheckedChanged;
                 }
                 m_pnlList.Controls.Clear();
 
-                int num = 18;
-                int num2 = 18;
+                int y = 18;
+                int x = 18;
 
-                foreach (IEntityItem feb in entityItems)
+                foreach (IEntityItem item in entityItems)
                 {
-                    num = AddRadioButton(num, num2, feb, m_pnlList);
+                    y = AddRadioButton(y, x, item, m_pnlList);
                 }
             }
             finally
@@ -282,9 +282,9 @@ namespace PELDEBEX.Client.Entity
         /// <param name="panel"></param>
         private int AddRadioButton(int y, int x, IEntityItem item, Panel panel)
         {
-            int num = 20;
-            int num2 = 5;
-            int num3 = 15;
+            int itemSpacing = 20;
+            int lineSpacing = 5;
+            int radioSpacing = 15;
 
             // Add radio button
             RadioButton radio = new RadioButton()
@@ -300,7 +300,7 @@ namespace PELDEBEX.Client.Entity
             radio.TabStop = true;
             panel.Controls.Add(radio);
 
-            x += radio.Width + num3;
+            x += radio.Width + radioSpacing;
 
             // Add file name label
             DevExpress.XtraEditors.LabelControl labelName = new DevExpress.XtraEditors.LabelControl()
@@ -317,7 +317,7 @@ namespace PELDEBEX.Client.Entity
                 System.Drawing.FontStyle.Bold);
             panel.Controls.Add(labelName);
 
-            y += labelName.Height + num2;
+            y += labelName.Height + lineSpacing;
 
             if (!string.IsNullOrEmpty(item.EmailAddress))
             {
@@ -333,7 +333,7 @@ namespace PELDEBEX.Client.Entity
                 };
                 panel.Controls.Add(labelEmail);
 
-                y += labelEmail.Height + num2;
+                y += labelEmail.Height + lineSpacing;
             }
 
             if (item.EntityType == ServerCluster.Object.EntityType.Contact)
@@ -351,7 +351,7 @@ namespace PELDEBEX.Client.Entity
                 };
                 panel.Controls.Add(labelCreateTime);
 
-                y += labelCreateTime.Height + num2;
+                y += labelCreateTime.Height + lineSpacing;
             }
 
             // Add owner
@@ -368,7 +368,7 @@ namespace PELDEBEX.Client.Entity
             };
             panel.Controls.Add(labelOwner);
 
-            y += labelOwner.Height + num;
+            y += labelOwner.Height + itemSpacing;
             return y;
         }
 
