@@ -102,7 +102,7 @@ public partial class MSWordDocument
 
     private static readonly IList<MSWordField> _msWordFields;
 
-    private static readonly IList<Guid> _guidMissing;
+    private static readonly IList<Guid> _builtInFieldIds;
 
     public string Populate(MSWordTemplateLong templateLong, IEntityItem item)
     {
@@ -118,7 +118,7 @@ public partial class MSWordDocument
             if (item.EntityType == EntityType.Contact)
             {
                 var contactLong = ContactDB.Read(item.Id);
-                result = JobApplicationOperation(templateLong, contactLong);
+                result = ContactOperation(templateLong, contactLong);
             }
             else if (item.EntityType == EntityType.Company)
             {
@@ -150,7 +150,7 @@ public partial class MSWordDocument
             if (item.EntityType == EntityType.Contact)
             {
                 var contactLong = ContactDB.Read(item.Id);
-                result = JobApplicationOperation(templateLong, contactLong);
+                result = ContactOperation(templateLong, contactLong);
             }
             else if (item.EntityType == EntityType.Company)
             {
@@ -199,10 +199,10 @@ public partial class MSWordDocument
         }
     }
 
-    private string CompanyOperation(MSWordTemplateLong e, CompanyLong m)
+    private string CompanyOperation(MSWordTemplateLong templateLong, CompanyLong companyLong)
     {
-        var dictionary = LoadSetDefaultFieldsWithDynamicPlaceholdersForCompany(m);
-        var populated = PopulateAndSaveAndDisposeMSWord(e, dictionary);
+        var dictionary = LoadSetDefaultFieldsWithDynamicPlaceholdersForCompany(companyLong);
+        var populated = PopulateAndSaveAndDisposeMSWord(templateLong, dictionary);
         return populated;
     }
 
@@ -214,7 +214,7 @@ public partial class MSWordDocument
         mergeField_ValueTuples.Add(EntityMiddleName, companyLong.Company.CompanyName);
         mergeField_ValueTuples.Add(EntityFullName, companyLong.Company.CompanyName);
         mergeField_ValueTuples.Add(Prefix, string.Empty);
-        foreach (var mSWordField in _msWordFields.Where(e => !_guidMissing.Contains(e.Id)))
+        foreach (var mSWordField in _msWordFields.Where(e => !_builtInFieldIds.Contains(e.Id)))
         {
             var companyMeta =
                 companyLong.CompanyMetas.SingleOrDefault(e => StringUtils.EqualsInvariant(e.Description, mSWordField.FieldName));
@@ -313,28 +313,28 @@ public partial class MSWordDocument
                     defaultPostAddress = postAddress.ToString();
         mergeField_ValueTuples.Add(MyDefaultAddress, defaultPostAddress);
 
-        var defaultPhone1 = string.Empty;
+        var myDefaultPhone = string.Empty;
         if ((systemContactLong.PhoneNumbers != null) && (systemContactLong.PhoneNumbers.Count > 0))
             foreach (var phoneDefault in systemContactLong.PhoneNumbers)
                 if (phoneDefault.IsDefault)
-                    defaultPhone1 = phoneDefault.ToString();
-        mergeField_ValueTuples.Add(MyDefaultPhone, defaultPhone1);
+                    myDefaultPhone = phoneDefault.ToString();
+        mergeField_ValueTuples.Add(MyDefaultPhone, myDefaultPhone);
 
-        var faxPhone1 = string.Empty;
+        var myFaxPhone = string.Empty;
         if ((systemContactLong.PhoneNumbers != null) && (systemContactLong.PhoneNumbers.Count > 0))
             foreach (var phoneDefault in systemContactLong.PhoneNumbers)
                 if (phoneDefault.Label.IndexOf(LanguageService.GetString("Work_49"),
                         StringComparison.CurrentCultureIgnoreCase) != -1)
-                    faxPhone1 = phoneDefault.ToString();
+                    myFaxPhone = phoneDefault.ToString();
 
-        mergeField_ValueTuples.Add(MyDefaultFax, faxPhone1);
+        mergeField_ValueTuples.Add(MyDefaultFax, myFaxPhone);
 
-        var defaultEmail1 = string.Empty;
+        var myDefaultEmail = string.Empty;
         if ((systemContactLong.EmailAddresses != null) && (systemContactLong.EmailAddresses.Count > 0))
             foreach (var email in systemContactLong.EmailAddresses)
                 if (email.IsDefault)
-                    defaultEmail1 = email.Email;
-        mergeField_ValueTuples.Add(MyDefaultEmail, defaultEmail1);
+                    myDefaultEmail = email.Email;
+        mergeField_ValueTuples.Add(MyDefaultEmail, myDefaultEmail);
 
         mergeField_ValueTuples.Add(MyJobTitle, systemContactLong.Contact.JobTitle);
         var companies = CompanyDB.CompaniesFromEntity(new ContactItem(systemContactId), EntityRelationType.Work);
@@ -348,13 +348,13 @@ public partial class MSWordDocument
         return mergeField_ValueTuples;
     }
 
-    private string ProjectOperation(MSWordTemplateLong e, ProjectItem m, CompanyLong o)
+    private string ProjectOperation(MSWordTemplateLong templateLong, ProjectItem projectItem, CompanyLong companyLong)
     {
-        var dictionary = LoadSetDefaultFieldsWithDynamicPlaceholdersForCompany(o);
-        dictionary.Add(StartDate, m.StartDate.ToLongDateString());
-        dictionary.Add(EndDate, m.DueDate.ToLongDateString());
-        var dynamicFields = _msWordFields.Where(e => !_guidMissing.Contains(e.Id));
-        var projectLong = ProjectDB.Read(m.Id);
+        var dictionary = LoadSetDefaultFieldsWithDynamicPlaceholdersForCompany(companyLong);
+        dictionary.Add(StartDate, projectItem.StartDate.ToLongDateString());
+        dictionary.Add(EndDate, projectItem.DueDate.ToLongDateString());
+        var dynamicFields = _msWordFields.Where(e => !_builtInFieldIds.Contains(e.Id));
+        var projectLong = ProjectDB.Read(projectItem.Id);
         foreach (var mSWordField in dynamicFields)
         {
             var projectMeta =
@@ -373,13 +373,13 @@ public partial class MSWordDocument
                 MSWordTemplate.InstanceOf().AutoNumberIncrement
                     .ToString(CultureInfo.InvariantCulture));
 
-        return PopulateAndSaveAndDisposeMSWord(e, dictionary);
+        return PopulateAndSaveAndDisposeMSWord(templateLong, dictionary);
     }
 
-    private string JobApplicationOperation(MSWordTemplateLong e, ContactLong m)
+    private string ContactOperation(MSWordTemplateLong templateLong, ContactLong contactLong)
     {
-        var dictionary = JobApplicationOperationX2(m);
-        return PopulateAndSaveAndDisposeMSWord(e, dictionary);
+        var dictionary = LoadSetDefaultFieldsWithDynamicPlaceholdersForContact(contactLong);
+        return PopulateAndSaveAndDisposeMSWord(templateLong, dictionary);
     }
 
     private void Close()
@@ -418,27 +418,27 @@ public partial class MSWordDocument
         }
     }
 
-    private Dictionary<Guid, string> JobApplicationOperationX2(ContactLong e)
+    private Dictionary<Guid, string> LoadSetDefaultFieldsWithDynamicPlaceholdersForContact(ContactLong contactLong)
     {
         try
         {
-            var myFullName = e.Contact.FirstName + @" " + e.Contact.LastName;
+            var myFullName = contactLong.Contact.FirstName + @" " + contactLong.Contact.LastName;
             var dictionary = new Dictionary<Guid, string>
             {
-                { EntityFirstName, e.Contact.FirstName },
-                { EntityLastName, e.Contact.LastName },
-                { EntityMiddleName, e.Contact.MiddleName },
+                { EntityFirstName, contactLong.Contact.FirstName },
+                { EntityLastName, contactLong.Contact.LastName },
+                { EntityMiddleName, contactLong.Contact.MiddleName },
                 { EntityFullName, myFullName },
-                { Prefix, e.Contact.Prefix }
+                { Prefix, contactLong.Contact.Prefix }
             };
 
-            foreach (var mSWordField in _msWordFields.Where(e => !_guidMissing.Contains(e.Id)))
+            foreach (var mSWordField in _msWordFields.Where(e => !_builtInFieldIds.Contains(e.Id)))
             {
                 var contactMeta =
-                    e.ContactMetas.SingleOrDefault(e =>
+                    contactLong.ContactMetas.SingleOrDefault(e =>
                         StringUtils.EqualsInvariant(e.Description, mSWordField.FieldName));
                 if (contactMeta == null ||
-                    !e.Extension.Extensions.TryGetValue(contactMeta.Name, out var fieldValue) ||
+                    !contactLong.Extension.Extensions.TryGetValue(contactMeta.Name, out var fieldValue) ||
                     fieldValue == null)
                     continue;
 
@@ -460,8 +460,8 @@ public partial class MSWordDocument
             dictionary.Add(EntityShippingAddress, string.Empty);
             dictionary.Add(EntityBillingAddress, string.Empty);
 
-            if ((e.PostAddresses != null) && (e.PostAddresses.Count > 0))
-                foreach (var postAddress in e.PostAddresses)
+            if ((contactLong.PostAddresses != null) && (contactLong.PostAddresses.Count > 0))
+                foreach (var postAddress in contactLong.PostAddresses)
                 {
                     if (postAddress.IsDefault)
                     {
@@ -497,16 +497,16 @@ public partial class MSWordDocument
 
             //phone (default)
             var defaultPhone = string.Empty;
-            if ((e.PhoneNumbers != null) && (e.PhoneNumbers.Count > 0))
-                foreach (var phoneDefault in e.PhoneNumbers)
+            if ((contactLong.PhoneNumbers != null) && (contactLong.PhoneNumbers.Count > 0))
+                foreach (var phoneDefault in contactLong.PhoneNumbers)
                     if (phoneDefault.IsDefault)
                         defaultPhone = phoneDefault.ToString();
             dictionary.Add(EntityDefaultPhone, defaultPhone);
 
             //fax
             var faxPhone = string.Empty;
-            if ((e.PhoneNumbers != null) && (e.PhoneNumbers.Count > 0))
-                foreach (var phoneDefault in e.PhoneNumbers)
+            if ((contactLong.PhoneNumbers != null) && (contactLong.PhoneNumbers.Count > 0))
+                foreach (var phoneDefault in contactLong.PhoneNumbers)
                     if (phoneDefault.Label.IndexOf(LanguageService.GetString("Work_49"),
                             StringComparison.CurrentCultureIgnoreCase) != -1)
                         faxPhone = phoneDefault.ToString();
@@ -514,16 +514,16 @@ public partial class MSWordDocument
 
             //email (default)
             var defaultEmail = string.Empty;
-            if ((e.EmailAddresses != null) && (e.EmailAddresses.Count > 0))
-                foreach (var email in e.EmailAddresses)
+            if ((contactLong.EmailAddresses != null) && (contactLong.EmailAddresses.Count > 0))
+                foreach (var email in contactLong.EmailAddresses)
                     if (email.IsDefault)
                         defaultEmail = email.Email;
             dictionary.Add(EntityDefaultEmail, defaultEmail);
             //job title
-            dictionary.Add(EntityJobTitle, e.Contact.JobTitle);
+            dictionary.Add(EntityJobTitle, contactLong.Contact.JobTitle);
 
             //company
-            var companies = CompanyDB.CompaniesFromEntity(new ContactItem(e.Contact.Id), EntityRelationType.Work);
+            var companies = CompanyDB.CompaniesFromEntity(new ContactItem(contactLong.Contact.Id), EntityRelationType.Work);
             var companyNameMain = string.Empty;
             if ((companies != null) && (companies.Length > 0)) companyNameMain = companies[0].CompanyName;
             dictionary.Add(EntityCompanyName, companyNameMain);
@@ -546,28 +546,28 @@ public partial class MSWordDocument
                         defaultPostAddress = postAddress.ToString();
             dictionary.Add(MyDefaultAddress, defaultPostAddress);
 
-            var defaultPhone1 = string.Empty;
+            var myDefaultPhone = string.Empty;
             if ((systemContactLong.PhoneNumbers != null) && (systemContactLong.PhoneNumbers.Count > 0))
                 foreach (var phoneDefault in systemContactLong.PhoneNumbers)
                     if (phoneDefault.IsDefault)
-                        defaultPhone1 = phoneDefault.ToString();
-            dictionary.Add(MyDefaultPhone, defaultPhone1);
+                        myDefaultPhone = phoneDefault.ToString();
+            dictionary.Add(MyDefaultPhone, myDefaultPhone);
 
-            var faxPhone1 = string.Empty;
+            var myFaxPhone = string.Empty;
             if ((systemContactLong.PhoneNumbers != null) && (systemContactLong.PhoneNumbers.Count > 0))
                 foreach (var phoneDefault in systemContactLong.PhoneNumbers)
                     if (phoneDefault.Label.IndexOf(LanguageService.GetString("Work_49"),
                             StringComparison.CurrentCultureIgnoreCase) != -1)
-                        faxPhone1 = phoneDefault.ToString();
+                        myFaxPhone = phoneDefault.ToString();
 
-            dictionary.Add(MyDefaultFax, faxPhone1);
+            dictionary.Add(MyDefaultFax, myFaxPhone);
 
-            var defaultEmail1 = string.Empty;
+            var myDefaultEmail = string.Empty;
             if ((systemContactLong.EmailAddresses != null) && (systemContactLong.EmailAddresses.Count > 0))
                 foreach (var email in systemContactLong.EmailAddresses)
                     if (email.IsDefault)
-                        defaultEmail1 = email.Email;
-            dictionary.Add(MyDefaultEmail, defaultEmail1);
+                        myDefaultEmail = email.Email;
+            dictionary.Add(MyDefaultEmail, myDefaultEmail);
 
             dictionary.Add(MyJobTitle, systemContactLong.Contact.JobTitle);
 
@@ -583,7 +583,7 @@ public partial class MSWordDocument
         }
         catch (Exception ex)
         {
-            _logger.LogError(ex, "MSWordDocument.JobApplicationOperationX2:");
+            _logger.LogError(ex, "MSWordDocument.LoadSetDefaultFieldsWithDynamicPlaceholdersForContact:");
             throw;
         }
     }
@@ -669,7 +669,7 @@ public partial class MSWordDocument
 
         _msWordFields = ServerProvider.Server.MSWordFieldDB.LoadAll();
 
-        _guidMissing = new List<Guid>
+        _builtInFieldIds = new List<Guid>
         {
             EntityFirstName,
             EntityLastName,
