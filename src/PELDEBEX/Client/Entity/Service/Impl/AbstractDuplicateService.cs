@@ -117,8 +117,8 @@ public abstract class AbstractDuplicateService<TDuplicateViewModel, TEntityItem>
             }
 
             //查到名称
-            if (!string.IsNullOrWhiteSpace(currentName) && nameMap.TryGetValue(currentName, out Guid paren))
-                matchParentSet.Add(FindGroupParent(parentMap, paren));
+            if (!string.IsNullOrWhiteSpace(currentName) && nameMap.TryGetValue(currentName, out Guid nameParent))
+                matchParentSet.Add(FindGroupParent(parentMap, nameParent));
 
             //找到重复项
             if (matchParentSet.Count > 1)
@@ -164,18 +164,18 @@ public abstract class AbstractDuplicateService<TDuplicateViewModel, TEntityItem>
         }
 
         IDictionary<Guid, IList<TEntityItem>> groupMap = new Dictionary<Guid, IList<TEntityItem>>();
-        foreach (TEntityItem companyItem in itemList)
+        foreach (TEntityItem item in itemList)
         {
-            if (!itemMap.TryGetValue(companyItem.Id, out Guid group)) continue;
+            if (!itemMap.TryGetValue(item.Id, out Guid group)) continue;
 
-            Guid group1 = FindGroupParent(parentMap, group);
-            if (!groupMap.TryGetValue(group1, out IList<TEntityItem> companyList))
+            Guid root = FindGroupParent(parentMap, group);
+            if (!groupMap.TryGetValue(root, out IList<TEntityItem> groupItems))
             {
-                companyList = new List<TEntityItem>();
-                groupMap[group1] = companyList;
+                groupItems = new List<TEntityItem>();
+                groupMap[root] = groupItems;
             }
 
-            companyList.Add(companyItem);
+            groupItems.Add(item);
         }
 
         return groupMap.Values.ToList();
