@@ -61,7 +61,7 @@ namespace PELDEBEX.Client.Entity
             this.BtnOK.Enabled = true;
         }
 
-        private void LanguageService_LanguageChanged(object some, string dNote)
+        private void LanguageService_LanguageChanged(object sender, string language)
         {
             if (this.InvokeRequired)
             {

@@ -64,8 +64,8 @@ namespace PELDEBEX.Client.Entity
         {
             imageStatus.Properties.Items.Clear();
             imageStatus.Properties.SmallImages = ControlIconList.ImageList;
-            ImageComboBoxItem iitem = new ImageComboBoxItem(LanguageService.GetString("$ProjectManager.Control.ProjectPropertyListView.ProjectPropertyListViewControl.Text.NoStatus"), Guid.Empty, -1);
-            imageStatus.Properties.Items.Add(iitem);
+            ImageComboBoxItem item = new ImageComboBoxItem(LanguageService.GetString("$ProjectManager.Control.ProjectPropertyListView.ProjectPropertyListViewControl.Text.NoStatus"), Guid.Empty, -1);
+            imageStatus.Properties.Items.Add(item);
             foreach (ServerCluster.Entity.ProjectProperty property in properties.Values)
             {
                 if (property.PropertyType == ServerCluster.Entity.ProjectPropertyType.Status)
@@ -75,8 +75,8 @@ namespace PELDEBEX.Client.Entity
                     {
                         iconIndex = ControlIconList.GetStatusIconIndex(property.IconIndex);
                     }
-                    iitem = new ImageComboBoxItem(property.Name, property.Id, iconIndex);
-                    imageStatus.Properties.Items.Add(iitem);
+                    item = new ImageComboBoxItem(property.Name, property.Id, iconIndex);
+                    imageStatus.Properties.Items.Add(item);
                 }
             }
             imageStatus.EditValue = -1;
@@ -93,7 +93,7 @@ namespace PELDEBEX.Client.Entity
         }
         #endregion 绑定到数据对象
 
-        private void LanguageService_LanguageChanged(object some, string dNote)
+        private void LanguageService_LanguageChanged(object sender, string language)
         {
             if (this.InvokeRequired)
             {
