@@ -51,7 +51,7 @@ public class ShareProjectWorker : AsyncWorker<ShareProjectArgs, ProjectLong>
 
         mProjectLong.Project.Name = projectName;
         mProjectLong.Project.TicketId = GetDefaultTicketId();
-        ((ObjectBase)mProjectLong.Project).IsRemoved = false;
+        mProjectLong.Project.IsRemoved = false;
         mProjectLong.MemberEntities = Array.Empty<ObjectEntity>();
     }
 
