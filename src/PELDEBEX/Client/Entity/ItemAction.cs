@@ -81,7 +81,7 @@ namespace PELDEBEX.Client.Entity
     {
       if (sender.PanelEntityType == EntityType.Category)
       {
-        NewFormArgs newFormArgs = new NewFormArgs(EntityType.Category, Global.Global.LoginUserId, sender.SelectedEntities.Count == 0 ? (IEntityItem) CategoryDB.GetCategoryRoot() : (IEntityItem) (CategoryItem) sender.SelectedEntities[0], EntityRelationType.Belong);
+        NewFormArgs newFormArgs = new NewFormArgs(EntityType.Category, Global.Global.LoginUserId, sender.SelectedEntities.Count == 0 ? CategoryDB.GetCategoryRoot() : (CategoryItem) sender.SelectedEntities[0], EntityRelationType.Belong);
         Actions.PerformAction("ItemNewForm", "NewForm", Global.Global.FrmMain, newFormArgs);
       }
       else if (sender.ParentEntity.EntityType == EntityType.Project && sender.ParentRelation == EntityRelationType.Relation)
