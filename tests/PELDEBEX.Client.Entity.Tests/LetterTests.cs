@@ -56,6 +56,7 @@ public class LetterTests
                      ("MyDefaultAddress", "Lindenallee 12, 10115 Berlin, Germany"), ("MyDefaultFax", "+49 30 5550209"), ("CustomerNo", "4711"), ("StartDate", "") })
             Assert.Contains(field, fields);
         Assert.DoesNotContain(fields, m => m.Item2.StartsWith("«"));
+        Assert.Equal("CustomerNo", MSWordDocument.GetFieldName(" MERGEFIELD CustomerNo "));
         var associate = depot.Wait<AssociateEventArgs>();
         Assert.Equal(new[] { path }, associate.Data);
         Assert.Equal(Ben, associate.EntityItem.Id);
@@ -85,6 +86,9 @@ public class LetterTests
         var project = ProjectDB.Read(Relaunch);
         project.ProjectMetas.Add(new ProjectMeta { Name = "pf_1", Description = "CustomerNo" });
         project.Extension.Extensions["pf_1"] = "R-26";
+        var client = CompanyDB.Read(Acme);
+        client.CompanyMetas.Add(new CompanyMeta { Name = "cf_1", Description = "CustomerNo" });
+        client.Extension.Extensions["cf_1"] = "A-1";
         using var modules = new RecordingModule(Depot, "Main.BusinessPanel.Modules.ctrlBusinessPanel");
 
         string path = new MSWordDocument().PopulateProject(Template(), new ProjectItem(project));

@@ -64,6 +64,21 @@ public class MergeTests
     }
 
     [UiFact]
+    public void DetectShowsTheSelectedGroupInAMergeDialogThatIsReleasedOnceClosed()
+    {
+        Ui.Login();
+        FrmMerge shown = null;
+        int choices = 0;
+        using (var ui = new Ui().Then<FrmContactDuplicateManager>(m => Button(m, "Detect").PerformClick(), Loaded)
+                   .Then<FrmMerge>(m => { choices = AllControls(m).OfType<RadioButton>().Count(); (shown = m).Close(); })
+                   .Then<FrmContactDuplicateManager>(m => m.Close()))
+            Ui.Run(new FrmDuplicateManagerFactory().CreateFrmDuplicateManager(typeof(ContactItem)));
+
+        Assert.Equal(2, choices);
+        Assert.True(shown.IsDisposed);
+    }
+
+    [UiFact]
     public void DuplicateManagerRefusesItemsTheUserMayNotDelete()
     {
         var server = Ui.Login();
@@ -83,8 +98,12 @@ public class MergeTests
     {
         var server = Ui.Login();
         Guid kept = new Guid("00000000-0000-0000-0000-000000000101"), merged = new Guid("00000000-0000-0000-0000-000000000102");
+        FrmMerge frm = MergeForm(kept, merged);
+        RadioButton loadedFirst = AllControls(frm).OfType<RadioButton>().First();
+        frm.LoadMergeList(new List<IEntityItem> { new ContactItem(Access.Cache.Shared.ContactDB.Read(kept)), new ContactItem(Access.Cache.Shared.ContactDB.Read(merged)) });
+        Assert.True(loadedFirst.IsDisposed);
         using (var ui = new Ui().Then<FrmMerge>(m => Keep(m, kept)))
-            Assert.Equal(DialogResult.OK, MergeForm(kept, merged).ShowDialog());
+            Assert.Equal(DialogResult.OK, frm.ShowDialog());
 
         Assert.Equal(kept, Assert.Single(server.Data.Contacts, m => m.Contact.FirstName == "Anna").Contact.Id);
         Assert.Contains(server.Data.Relations, m => m.LeftId == kept && m.RelationType == EntityRelationType.Work);

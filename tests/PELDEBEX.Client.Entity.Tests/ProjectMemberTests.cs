@@ -84,6 +84,27 @@ public class ProjectMemberTests
     }
 
     [UiFact]
+    public void DroppedItemsAreAskedForOneByOneAndTheSystemItemsNamedAsNotAdded()
+    {
+        var server = Ui.Login();
+        var forAllOffered = new List<bool>();
+        Action<FrmMessageBox> yes = form =>
+        {
+            forAllOffered.Add(form.Controls.OfType<CheckBox>().Any());
+            Ui.Click(form, "btnYes");
+        };
+        using (var ui = new Ui().Then(yes).Then(yes).Answer(DialogResult.OK))
+        {
+            EntityRelation.AddMemberToProject(null, Project(server, 301), new[] { Contact(104), Contact(106), Contact(103), Contact(105) });
+            Assert.Contains("Carl Diaz, Eva Fink are system items and were not added to the Project.", ui.Seen[2]);
+        }
+
+        // The last item asked for leaves none to do the same for.
+        Assert.Equal(new[] { true, false }, forAllOffered);
+        Assert.Equal(new[] { 101, 103, 104, 105 }, Participants(server, 301));
+    }
+
+    [UiFact]
     public void RefusesAnItemAlreadyListedOrTakingPartAndRemovesOnRequest()
     {
         var server = Ui.Login();

@@ -56,8 +56,15 @@ public class ProjectTests
             Assert.Equal("Add to project | Project \"Website Relaunch\" already exists. Add the items to it?", ui.Seen.Single());
         }
         Assert.Equal(DialogResult.None, form.DialogResult);
+        using var readOnly = new FrmAddToProject("Board Meeting");
+        readOnly.Show();
         using (new Ui().Answer(DialogResult.Yes))
+        {
+            // The user may only read Board Meeting: its name makes a new project, unasked.
+            Ui.Click(readOnly, "btnOK");
+            Assert.Equal(Guid.Empty, readOnly.ProjectId);
             Ui.Click(form, "btnOK");
+        }
         Assert.Equal(DialogResult.OK, form.DialogResult);
         Assert.Equal(Id(301), form.ProjectId);
 
@@ -120,6 +127,18 @@ public class ProjectTests
         Assert.Equal(Id(302), form.ProjectId);
         Assert.Equal("Trade Fair 2027", form.ProjectName);
 
+        using var readOnly = new Library.FormLibrary.FrmAddToProject("Board Meeting");
+        using var existing = new Library.FormLibrary.FrmAddToProject("Website Relaunch");
+        readOnly.Show();
+        existing.Show();
+        using (new Ui().Answer(DialogResult.Yes))
+        {
+            Ui.Click(readOnly, "btnOK");
+            Assert.Equal(Guid.Empty, readOnly.ProjectId);
+            Ui.Click(existing, "btnOK");
+        }
+        Assert.Equal(Id(301), existing.ProjectId);
+
         server.Data.Permissions.RemoveAll(m => m.EntityId == Global.Global.LoginUserId);
         using var limited = new Library.FormLibrary.FrmAddToProject("Expo 2027");
         bool listEnabled = false;
@@ -158,14 +177,17 @@ public class ProjectTests
         Ui.Login();
         ProjectLong project = ProjectDB.Read(Id(301));
         using var form = new frmEditStatus(project);
+        string cancel = null;
         using (new Ui().Then<frmEditStatus>(f =>
                {
+                   cancel = Find<SimpleButton>(f, "m_cmdCancel").Text;
                    Find<ImageComboBoxEdit>(f, "m_cboProjectStatus").SelectedIndex = 0;
                    Ui.Click(f, "m_cmdOK");
                }))
             Assert.Equal(DialogResult.OK, form.ShowDialog());
 
         Assert.Equal("Change Project status: Website Relaunch", form.Text);
+        Assert.Equal("Cancel", cancel);
         Assert.Equal(Guid.Empty, project.Project.Status);
     }
 
@@ -188,9 +210,15 @@ public class ProjectTests
     [UiFact]
     public void PrintHoldsTheValuesOfAContactACompanyAndAProjectEncoded()
     {
-        Ui.Login();
-        var items = new List<IEntityItem> { new ContactItem(ContactDB.Read(Id(101))), new CompanyItem(CompanyDB.Read(Id(201))), new ProjectItem(ProjectDB.Read(Id(301))) };
+        var server = Ui.Login();
+        ContactDB.Read(Id(101)).EmailAddresses[0].Label = "";
+        var items = new List<IEntityItem> { new ContactItem(ContactDB.Read(Id(101))), new CompanyItem(CompanyDB.Read(Id(201))), new ProjectItem(ProjectDB.Read(Id(301))), new ContactItem(ContactDB.Read(Id(103))) };
         string html = new PrintWorker().Run(items, false, false, null);
+
+        // Each item ends on its own page; a contact's unlabelled email address is labelled once.
+        Assert.Equal(4, html.Split(new[] { "<pageBreaker/>" }, StringSplitOptions.None).Length - 1);
+        Assert.Contains("<nobr>email:</nobr>", html);
+        Assert.DoesNotContain("::", html);
 
         foreach (string text in new[]
                  {
@@ -204,5 +232,9 @@ public class ProjectTests
                  })
             Assert.Contains(text, html);
         Assert.DoesNotContain("Internal rating", html);
+
+        // A record gone from the server fails the print instead of printing nothing.
+        server.Data.Contacts.RemoveAll(m => m.Contact.Id == Id(103));
+        Assert.ThrowsAny<Exception>(() => new PrintWorker().Run(items, false, false, null));
     }
 }

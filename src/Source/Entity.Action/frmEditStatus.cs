@@ -42,6 +42,7 @@ namespace PELDEBEX.Client.Entity
                 this.m_cmdOK.Enabled = false;
                 base.Text = String.Format(LanguageService.GetString("Form.Entity.ProjectAction.frmEditStatus.Text"), Entity.GetCurrentEntityName(EntityType.Projects, true, true), m_projectLong.Project.Name);
             }
+            this.ChangeUILanguage();
         }
 
         private void InitControls()
@@ -53,6 +54,7 @@ namespace PELDEBEX.Client.Entity
         {
             this.m_cboProjectStatus.SelectedIndexChanged += new EventHandler(this.m_cboProjectStatus_SelectedIndexChanged);
             this.m_cmdOK.Click += new EventHandler(this.m_cmdOK_Click);
+            LanguageService.LanguageChanged += new LanguageChangedDlg(this.LanguageService_OnLanguageChanged);
         }
 
         private void m_cmdOK_Click(object sender, EventArgs e)
@@ -144,6 +146,7 @@ namespace PELDEBEX.Client.Entity
         {
             if (disposing)
             {
+                LanguageService.LanguageChanged -= new LanguageChangedDlg(this.LanguageService_OnLanguageChanged);
                 if (this.components != null)
                 {
                     this.components.Dispose();

@@ -179,7 +179,7 @@ namespace PELDEBEX.Client.Entity
             {
                 foreach (var p in projectList)
                 {
-                    if (p.AllowEditAll || p.OwnerId == Global.Global.LoginUserId)
+                    if (Access.Cache.Shared.PermissionDB.IsAuthorized(p, AccessRight.Update) && (p.AllowEditAll || p.OwnerId == Global.Global.LoginUserId))
                     {
                         if (p.Name.Equals(name)) return p.Id;
                     }

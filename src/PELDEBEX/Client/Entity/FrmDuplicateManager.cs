@@ -284,7 +284,7 @@ public class FrmDuplicateManager<TDuplicateViewModel, TEntityItem> : XtraForm
         foreach (TDuplicateViewModel model in rowHandleList.Select(GetRow!).ToList())
         {
             IList<IEntityItem> itemList = model.EntityItems.Select(m => m as IEntityItem).ToList();
-            FrmMerge frm = new();
+            using FrmMerge frm = new();
             frm.LoadMergeList(itemList);
             if (frm.ShowDialog() != DialogResult.OK) continue;
 

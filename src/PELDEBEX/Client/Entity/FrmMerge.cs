@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using PELDEBEX.Client.Framework.Business;
 using PELDEBEX.Client.Access.Cache.Shared;
@@ -251,11 +252,12 @@ namespace PELDEBEX.Client.Entity
             this.SuspendLayout();
             try
             {
-                foreach (Control control in m_pnlList.Controls)
+                foreach (Control control in m_pnlList.Controls.Cast<Control>().ToArray())
                 {
                     RadioButton radio = control as RadioButton;
                     if (radio != null)
                         radio.CheckedChanged -= OnRadioButtonCheckedChanged;
+                    control.Dispose();
                 }
                 m_pnlList.Controls.Clear();
 

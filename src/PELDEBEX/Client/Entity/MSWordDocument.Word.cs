@@ -18,18 +18,26 @@ public partial class MSWordDocument
     private string PopulateAndSaveAndDisposeMSWord(MSWordTemplateLong templateLong, Dictionary<Guid, string> values)
     {
         _objWordApp = new ApplicationClass();
-        _objWordDoc = _objWordApp.Documents.Open(templateLong.TempLoc);
-        foreach (Field field in _objWordDoc.Fields)
+        try
         {
-            var fieldName = GetFieldName(field.Code.Text);
-            var mSWordField = _msWordFields.FirstOrDefault(m => fieldName.Length > 0 && StringUtils.EqualsInvariant(m.FieldName, fieldName));
-            if (mSWordField == null) continue;
-            field.Result.Text = values.TryGetValue(mSWordField.Id, out var value) && value != null ? value : string.Empty;
-        }
+            _objWordDoc = _objWordApp.Documents.Open(templateLong.TempLoc);
+            foreach (Field field in _objWordDoc.Fields)
+            {
+                var fieldName = GetFieldName(field.Code.Text);
+                var mSWordField = _msWordFields.FirstOrDefault(m => fieldName.Length > 0 && StringUtils.EqualsInvariant(m.FieldName, fieldName));
+                if (mSWordField == null) continue;
+                field.Result.Text = values.TryGetValue(mSWordField.Id, out var value) && value != null ? value : string.Empty;
+            }
 
-        var fileName = $"{Path.GetFileNameWithoutExtension(templateLong.TempLoc)} {_entityItem.Name} {DateTime.Now:yyyyMMdd-HHmmss-fff}.docx";
-        _tempStoreMSWordfile = Path.Combine(Path.GetTempPath(), string.Concat(fileName.Split(Path.GetInvalidFileNameChars())));
-        _objWordDoc.SaveAs2(_tempStoreMSWordfile);
+            var fileName = $"{Path.GetFileNameWithoutExtension(templateLong.TempLoc)} {_entityItem.Name} {DateTime.Now:yyyyMMdd-HHmmss-fff}.docx";
+            _tempStoreMSWordfile = Path.Combine(Path.GetTempPath(), string.Concat(fileName.Split(Path.GetInvalidFileNameChars())));
+            _objWordDoc.SaveAs2(_tempStoreMSWordfile);
+        }
+        catch
+        {
+            _objWordApp.Application.Quit();
+            throw;
+        }
         Close();
         return _tempStoreMSWordfile;
     }

@@ -364,8 +364,8 @@ public partial class MSWordDocument
                 !projectLong.Extension.Extensions.TryGetValue(projectMeta.Name, out var fieldValue) ||
                 fieldValue == null) continue;
 
-            dictionary.Add(mSWordField.Id,
-                CustomField.GetValue(projectMeta, fieldValue));
+            dictionary[mSWordField.Id] =
+                CustomField.GetValue(projectMeta, fieldValue);
         }
 
         if (!dictionary.ContainsKey(AutoNumber))
@@ -389,11 +389,14 @@ public partial class MSWordDocument
             try
             {
                 _objWordDoc.Save();
-                _objWordApp.Application.Quit();
             }
             catch (Exception ex)
             {
                 _logger.LogError(ex, "MSWord.Close");
+            }
+            finally
+            {
+                _objWordApp.Application.Quit();
             }
 
             Marshal.ReleaseComObject(_objWordApp);
@@ -595,6 +598,7 @@ public partial class MSWordDocument
             var fieldCode = mergeFieldCode.Trim();
             var lastIndex = fieldCode.IndexOf("\\", StringComparison.Ordinal);
             if (!fieldCode.StartsWith("MERGEFIELD")) return string.Empty;
+            if (lastIndex < 0) return fieldCode.Remove(0, 10).Trim();
             if (lastIndex < 11)
                 return string.Empty;
             return fieldCode.Remove(lastIndex).Remove(0, 10).Trim();

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
+using Microsoft.Extensions.Logging;
 
 using PELDEBEX.Client.Access.Cache;
 using PELDEBEX.Client.Config;
@@ -56,9 +57,10 @@ namespace PELDEBEX.Client.Entity
 
 				return builder.ToString();
 			}
-			catch
+			catch( Exception ex )
 			{
-				return string.Empty;
+				m_logger.LogError( ex, "PrintWorker._Run" );
+				throw;
 			}
 		}
 
@@ -224,7 +226,7 @@ namespace PELDEBEX.Client.Entity
 
 				foreach( EmailAddress emailAddress in contactLong.EmailAddresses )
 				{
-					string emailLabel = Encode( string.IsNullOrEmpty( emailAddress.Label ) ? "Email:" : emailAddress.Label.Trim( ':' ) + " " + LanguageService.GetString( "IDS_EMAIL" ) );
+					string emailLabel = Encode( string.IsNullOrEmpty( emailAddress.Label ) ? LanguageService.GetString( "IDS_EMAIL" ) : emailAddress.Label.Trim( ':' ) + " " + LanguageService.GetString( "IDS_EMAIL" ) );
 					builder.AppendFormat(
 						"<table class=\"fieldtable\"><tr><td class=\"labelcell\"><div><nobr>{0}:</nobr></div></td><td class=\"valuecell\">{1}</td></tr></table>",
 						emailLabel, Encode( emailAddress.Email ) );
@@ -592,6 +594,11 @@ namespace PELDEBEX.Client.Entity
 				builder.AppendFormat(
 					"<table class=\"fieldtable\"><tr><td class=\"labelcell\"><div><nobr>{0}:</nobr></div></td><td class=\"valuecell\">{1}</td></tr></table>", categoryTitle, categories );
 			}
+
+			//end
+
+			builder.Append( "</table></div>" );
+			builder.Append( "<pageBreaker/>" );
 
 			return builder.ToString();
 		}

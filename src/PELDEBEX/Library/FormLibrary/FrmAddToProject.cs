@@ -196,7 +196,8 @@ namespace PELDEBEX.Library.FormLibrary
             {
                 foreach (ProjectShort project in projectList)
                 {
-                    if ((project.AllowEditAll || project.AuthorUser == PELDEBEX.Client.Global.Global.LoginUserId) && project.Name.Equals(pPrjName))
+                    if (PELDEBEX.Client.Access.Cache.Shared.PermissionDB.IsAuthorized(project, AccessRight.SaveObject) &&
+                        (project.AllowEditAll || project.AuthorUser == PELDEBEX.Client.Global.Global.LoginUserId) && project.Name.Equals(pPrjName))
                         return project.Id;
                 }
             }

@@ -454,6 +454,8 @@ namespace PELDEBEX.Client.Entity
 
                 foreach (var currentEntity in dropEntities)
                 {
+                    entityCount--;
+
                     if (currentEntity.IfSystem)
                     {
                         systemEntities.Add(currentEntity);
@@ -1141,7 +1143,7 @@ namespace PELDEBEX.Client.Entity
                 PELDEBEXMessageBox.Show(systemEntities.Count == 1
 	                    ? LanguageService.GetString(LanguageConstant.LANG_SYSTEM_ENTITY_NOT_ADDED, systemEntitiesConv, Library.ClientLibrary.Entity.GetEntityName(EntityType.Project))
 	                    : LanguageService.GetString(
-		                    LanguageConstant.LANG_SYSTEM_ENTITIES_NOT_MOVED, systemEntitiesConv, Library.ClientLibrary.Entity.GetEntityName(EntityType.Project)),
+		                    LanguageConstant.LANG_SYSTEM_ENTITIES_NOT_ADDED, systemEntitiesConv, Library.ClientLibrary.Entity.GetEntityName(EntityType.Project)),
                     systemEntities.Count == 1 ? LanguageService.GetString(LanguageConstant.LANG_CANT_INSERT_SYSTEM_ENTITY) : LanguageService.GetString(LanguageConstant.LANG_CANT_INSERT_SYSTEM_ENTITIES), MessageBoxButtons.OK,
                     MessageBoxIcon.Warning);
             }
